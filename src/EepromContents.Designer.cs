@@ -62,6 +62,7 @@ namespace PCIBuddy
             this.dataGridViewContents.DragOver += new System.Windows.Forms.DragEventHandler(this.dataGridViewContents_DragOver);
             this.dataGridViewContents.MouseDown += new System.Windows.Forms.MouseEventHandler(this.dataGridViewContents_MouseDown);
             this.dataGridViewContents.MouseMove += new System.Windows.Forms.MouseEventHandler(this.dataGridViewContents_MouseMove);
+            this.dataGridViewContents.MouseUp += new System.Windows.Forms.MouseEventHandler(this.dataGridViewContents_MouseUp);
             this.dataGridViewContents.Resize += new System.EventHandler(this.dataGridViewContents_Resize);
             // 
             // contextMenuStrip

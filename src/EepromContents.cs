@@ -274,7 +274,6 @@ namespace PCIBuddy
             dataGridViewContents.Columns["m_strRegisterString"].SortMode = DataGridViewColumnSortMode.NotSortable;
 
             dataGridViewContents.Columns["m_nAttribute"].HeaderText = " ";
-            dataGridViewContents.Columns["m_nAttribute"].Width = 0;
             dataGridViewContents.Columns["m_nAttribute"].SortMode = DataGridViewColumnSortMode.NotSortable;
             dataGridViewContents.Columns["m_nAttribute"].Visible = false;
         }
@@ -287,6 +286,9 @@ namespace PCIBuddy
         private void dataGridViewContents_DragDrop(object sender, DragEventArgs e)
         {
             dataGridViewContents.ClearSelection();
+            // Mono rebuilds the grid rows of moved records; a current cell left on one of them
+            // throws when the selection below moves off it.
+            dataGridViewContents.CurrentCell = null;
 
             Point clientPoint = dataGridViewContents.PointToClient(new Point(e.X, e.Y));
 
@@ -385,6 +387,9 @@ namespace PCIBuddy
                     }
                     else
                     {
+                        // Mono keeps each grid row's visibility at its index, not with its moved
+                        // record, so a parent can land on a hidden row.
+                        dataGridViewContents.Rows[i].Visible = true;
                         if ((UInt32)dataGridViewContents.Rows[i].Cells[0].Value == 0x1U)
                         {
                             bVisible = false;
@@ -411,15 +416,24 @@ namespace PCIBuddy
             }
         }
 
+        // Row under the pointer as a press begins; the double-click handler acts on it. Under Mono a press
+        // that makes a row current can scroll the grid first (its scroll-into-view counts the hidden
+        // field rows), and the events that follow would name the row moved under the pointer. A
+        // double-click's second press is at the same point, so it keeps the first press's row.
+        int m_nDownRow = -1;
         private void dataGridViewContents_MouseDown(object sender, MouseEventArgs e)
         {
+            if (e.Clicks == 1)
+                m_nDownRow = dataGridViewContents.HitTest(e.X, e.Y).RowIndex;
             if (e.Button == System.Windows.Forms.MouseButtons.Right)
             {
                 DataGridView.HitTestInfo hitTest = dataGridViewContents.HitTest(e.X, e.Y);
                 if (dataGridViewContents.RowCount > 0 && hitTest.Type == DataGridViewHitTestType.Cell)
                 {
                     // The delete handler acts on the current cell, so the right-clicked cell is
-                    // made current before the menu opens.
+                    // made current before the menu opens. Read-only first: Mono would open an edit
+                    // on it, and Delete or Clear under an open edit corrupts the grid.
+                    dataGridViewContents.ReadOnly = true;
                     dataGridViewContents.CurrentCell = dataGridViewContents[hitTest.ColumnIndex, hitTest.RowIndex];
                     contextMenuStrip.Show(dataGridViewContents, e.X, e.Y);
                 }
@@ -437,6 +451,14 @@ namespace PCIBuddy
                 else
                 dragBoxFromMouseDown = Rectangle.Empty;
             }
+        }
+
+        // A release that the scroll left below the last row raises no cell events under Mono; its
+        // double-click still belongs to the cell pressed, now the current one.
+        private void dataGridViewContents_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (e.Clicks == 2 && m_nDownRow >= 0 && dataGridViewContents.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.None)
+                dataGridViewContents_CellDoubleClick(sender, new DataGridViewCellEventArgs(dataGridViewContents.CurrentCell.ColumnIndex, m_nDownRow));
         }
 
         private void EepromContents_Load(object sender, EventArgs e)
@@ -846,6 +868,7 @@ namespace PCIBuddy
 
         private void dataGridViewContents_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            e = new DataGridViewCellEventArgs(e.ColumnIndex, m_nDownRow);
             if (e.RowIndex < 0) return;
 
             UInt32 nPageNum = (UInt32)m_dtContents.Rows[e.RowIndex]["m_nAttribute"];

@@ -567,7 +567,7 @@ namespace PCIBuddy
             this.label13.Text = "1";
             this.label13.MouseMove += new System.Windows.Forms.MouseEventHandler(this.label13_MouseMove);
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.Controls.Add(this.label12);
             this.Controls.Add(this.label13);

@@ -370,7 +370,7 @@ namespace PCIBuddy
             
 
             dataGridViewCfgList.Columns["m_nOffset"].HeaderText = "Offset";
-            dataGridViewCfgList.Columns["m_nOffset"].Width = 60;
+            dataGridViewCfgList.Columns["m_nOffset"].Width = 70;
             dataGridViewCfgList.Columns["m_nOffset"].SortMode = DataGridViewColumnSortMode.NotSortable;
 
             dataGridViewCfgList.Columns["m_nRange"].HeaderText = "Range";
@@ -690,7 +690,6 @@ namespace PCIBuddy
             // headers and widths are reapplied.
             dataGridViewCfgList.DataSource = null;
             dataGridViewCfgList.Refresh();
-            InitializeDataGridViewCfgList();
             m_xProgressBar.Minimum = 0;
             m_xProgressBar.Maximum = lstRegister.Count;
             m_xProgressBar.Value = 0;
@@ -839,6 +838,8 @@ namespace PCIBuddy
                 m_dtCfgList.Rows.Add(xDataRow);
             }
 
+            // Bound once filled: Mono takes the last row added to a bound table for its new row.
+            InitializeDataGridViewCfgList();
             dataGridViewCfgList.ClearSelection();
                 for (int nAnd = 0; nAnd < m_dtCfgList.Rows.Count; nAnd++)
                 {
@@ -1032,6 +1033,7 @@ namespace PCIBuddy
 
         private void dataGridViewCfgList_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
+            e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
             if (e.RowIndex < 0 || e.RowIndex >= m_dtCfgList.Rows.Count)
                 return;
             if ((e.ColumnIndex == 4) || (e.ColumnIndex == 5))
@@ -1044,6 +1046,7 @@ namespace PCIBuddy
 
         private void dataGridViewCfgList_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
         {
+            e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
             if (e.RowIndex < 0 || e.RowIndex >= m_dtCfgList.Rows.Count)
                 return;
             if ((e.ColumnIndex == 4) || (e.ColumnIndex == 5))
@@ -1056,6 +1059,7 @@ namespace PCIBuddy
 
         private void dataGridViewCfgList_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
+            e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
             if (e.RowIndex >= dataGridViewCfgList.RowCount - 1)
                 return;
             if (e.RowIndex < 0)
@@ -1078,12 +1082,11 @@ namespace PCIBuddy
             UInt32 lOffset = (uint)m_dtCfgList.Rows[nAnd]["m_nOffset"];
 
 
-            // Reads and writes go over I2C whenever a serial interface is set, whatever m_nSelect
-            // holds; otherwise the PCI object must be set.
+            // Reads and writes go over the interface the list was loaded from (m_nSelect).
             if (e.ColumnIndex == 4)
             {
                 UInt32 lValue = 0;
-                if (m_xI2C != null)
+                if (m_nSelect == 1)
                     lValue = (UInt32)m_xI2C.ReadReg((UInt32)lOffset);
                 else
                     lValue = (UInt32)m_xPCI.ReadCFG((int)lOffset);
@@ -1186,7 +1189,7 @@ namespace PCIBuddy
                         break;
                     }
                 }
-                if (m_xI2C != null)
+                if (m_nSelect == 1)
                 {
                     m_xI2C.WriteReg((UInt32)lOffset, (UInt32)lValue);
                     // Reads the register back after the write, so the grid shows what the hardware
@@ -1269,6 +1272,7 @@ namespace PCIBuddy
 
         private void dataGridViewCfgList_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            e = new DataGridViewCellEventArgs(e.ColumnIndex, m_nDownRow);
             if (e.RowIndex >= 0)
             {
                 uint ulRset = (uint)m_dtCfgList.Rows[e.RowIndex]["m_nAttribute"];
@@ -1312,8 +1316,15 @@ namespace PCIBuddy
         ToolStripStatusLabel m_xProgressMessage;
 
         DataGridView.HitTestInfo m_xHit;
+        // Row under the pointer as a press begins; the cell mouse handlers act on it. Under Mono a press
+        // that makes a row current can scroll the grid first (its scroll-into-view counts the hidden
+        // field rows), and the events that follow would name the row moved under the pointer. A
+        // double-click's second press is at the same point, so it keeps the first press's row.
+        int m_nDownRow = -1;
         private void dataGridViewCfgList_MouseDown(object sender, MouseEventArgs e)
         {
+            if (e.Clicks == 1)
+                m_nDownRow = dataGridViewCfgList.HitTest(e.X, e.Y).RowIndex;
             if ((e.Button == MouseButtons.Right) && (m_dtCfgList != null))
             {
                 m_xHit = this.dataGridViewCfgList.HitTest(e.X, e.Y);
@@ -1426,6 +1437,8 @@ namespace PCIBuddy
             this.dataGridViewCfgList.Location = new System.Drawing.Point(3, 3);
             this.dataGridViewCfgList.MultiSelect = false;
             this.dataGridViewCfgList.Name = "dataGridViewCfgList";
+            // Until a Value cell is clicked: Mono starts editing on a click at the current cell.
+            this.dataGridViewCfgList.ReadOnly = true;
             this.dataGridViewCfgList.RowHeadersVisible = false;
             this.dataGridViewCfgList.RowTemplate.Height = 24;
             this.dataGridViewCfgList.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;

@@ -80,6 +80,8 @@ namespace PCIBuddy
             this.dataGridViewItems.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridViewItems_CellMouseDown);
             this.dataGridViewItems.CellMouseUp += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridViewItems_CellMouseUp);
             this.dataGridViewItems.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dataGridViewItems_CellPainting);
+            this.dataGridViewItems.MouseDown += new System.Windows.Forms.MouseEventHandler(this.dataGridViewItems_MouseDown);
+            this.dataGridViewItems.MouseUp += new System.Windows.Forms.MouseEventHandler(this.dataGridViewItems_MouseUp);
             this.dataGridViewItems.Resize += new System.EventHandler(this.dataGridViewItems_Resize);
             // 
             // buttonLoadFile

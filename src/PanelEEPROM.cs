@@ -440,7 +440,6 @@ namespace PCIBuddy
 
             dataGridViewItems.Columns["m_nAttribute"].HeaderText = " ";
             // The attribute column holds the datasheet page number and is never shown.
-            dataGridViewItems.Columns["m_nAttribute"].Width = 0;
             dataGridViewItems.Columns["m_nAttribute"].SortMode = DataGridViewColumnSortMode.NotSortable;
             dataGridViewItems.Columns["m_nAttribute"].Visible = false;
 
@@ -576,7 +575,8 @@ namespace PCIBuddy
                     // reset to 0 here.
                     if (e.RowIndex >= dataGridViewItems.RowCount - 2)
                     {
-                        m_dtItems.Rows[e.RowIndex][e.ColumnIndex] = 0;
+                        if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] != 0)
+                            m_dtItems.Rows[e.RowIndex][e.ColumnIndex] = 0;
                         e.Graphics.DrawString(" ", e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
                     }
                     else if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] == 1)
@@ -728,8 +728,34 @@ namespace PCIBuddy
             }
         }
 
+        // Row under the pointer as a press begins; the cell mouse handlers act on it. Under Mono a press
+        // that makes a row current can scroll the grid first (its scroll-into-view counts the hidden
+        // field rows), and the events that follow would name the row moved under the pointer. A
+        // double-click's second press is at the same point, so it keeps the first press's row.
+        int m_nDownRow = -1;
+        private void dataGridViewItems_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (e.Clicks == 1)
+                m_nDownRow = dataGridViewItems.HitTest(e.X, e.Y).RowIndex;
+        }
+
+        // A release that the scroll left below the last row raises no cell events under Mono; its
+        // release and click (or double-click) still belong to the cell pressed, now the current one.
+        private void dataGridViewItems_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (m_nDownRow < 0 || dataGridViewItems.HitTest(e.X, e.Y).Type != DataGridViewHitTestType.None)
+                return;
+            int nColumn = dataGridViewItems.CurrentCell.ColumnIndex;
+            if (e.Clicks == 1)
+                dataGridViewItems_CellMouseClick(sender, new DataGridViewCellMouseEventArgs(nColumn, m_nDownRow, e.X, e.Y, e));
+            else
+                dataGridViewItems_CellDoubleClick(sender, new DataGridViewCellEventArgs(nColumn, m_nDownRow));
+            dataGridViewItems_CellMouseUp(sender, new DataGridViewCellMouseEventArgs(nColumn, m_nDownRow, e.X, e.Y, e));
+        }
+
         private void dataGridViewItems_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
         {
+            e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
             if (e.ColumnIndex == 1)
             {
                 // Restores the value held before mouse down. Example: 1 + 0x1000 = 0x1001, and
@@ -740,6 +766,7 @@ namespace PCIBuddy
 
         private void dataGridViewItems_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
+            e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
             if (e.ColumnIndex == 1)
             {
                 m_dtItems.Rows[e.RowIndex][e.ColumnIndex] = (uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] + BUTTON_ENTER_CELL;
@@ -748,6 +775,7 @@ namespace PCIBuddy
 
         private void dataGridViewItems_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
+            e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
             if (e.RowIndex < 0)
                 return;
 
@@ -924,6 +952,7 @@ namespace PCIBuddy
 
         private void dataGridViewItems_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            e = new DataGridViewCellEventArgs(e.ColumnIndex, m_nDownRow);
             if (e.RowIndex < 0)
                 return;
 

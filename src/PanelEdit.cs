@@ -260,7 +260,6 @@ namespace PCIBuddy
             dataGridViewItems.Columns["m_strRegisterString"].SortMode = DataGridViewColumnSortMode.NotSortable;
 
             dataGridViewItems.Columns["m_nAttribute"].HeaderText = " ";
-            dataGridViewItems.Columns["m_nAttribute"].Width = 0;
             dataGridViewItems.Columns["m_nAttribute"].SortMode = DataGridViewColumnSortMode.NotSortable;
             dataGridViewItems.Columns["m_nAttribute"].Visible = false;
 
@@ -400,7 +399,8 @@ namespace PCIBuddy
                     // to 0 in the table, which also keeps CellClick from toggling them.
                     if ((e.RowIndex >= dataGridViewItems.RowCount - 2))
                     {
-                        m_dtItems.Rows[e.RowIndex][e.ColumnIndex] = 0;
+                        if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] != 0)
+                            m_dtItems.Rows[e.RowIndex][e.ColumnIndex] = 0;
 
                         // Default description
                         e.Graphics.DrawString(" ", e.CellStyle.Font, brushText, e.CellBounds.X + hOffset, e.CellBounds.Y + nOffset);
@@ -574,6 +574,31 @@ namespace PCIBuddy
             }
         }
 
+        // Row under the pointer as a press begins; the cell mouse handlers act on it. Under Mono a press
+        // that makes a row current can scroll the grid first (its scroll-into-view counts the hidden
+        // field rows), and the events that follow would name the row moved under the pointer. A
+        // double-click's second press is at the same point, so it keeps the first press's row.
+        int m_nDownRow = -1;
+        private void dataGridViewItems_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (e.Clicks == 1)
+                m_nDownRow = dataGridViewItems.HitTest(e.X, e.Y).RowIndex;
+        }
+
+        // A release that the scroll left below the last row raises no cell events under Mono; its
+        // release and click (or double-click) still belong to the cell pressed, now the current one.
+        private void dataGridViewItems_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (m_nDownRow < 0 || dataGridViewItems.HitTest(e.X, e.Y).Type != DataGridViewHitTestType.None)
+                return;
+            int nColumn = dataGridViewItems.CurrentCell.ColumnIndex;
+            if (e.Clicks == 1)
+                dataGridViewItems_CellMouseClick(sender, new DataGridViewCellMouseEventArgs(nColumn, m_nDownRow, e.X, e.Y, e));
+            else
+                dataGridViewItems_CellDoubleClick(sender, new DataGridViewCellEventArgs(nColumn, m_nDownRow));
+            dataGridViewItems_CellMouseUp(sender, new DataGridViewCellMouseEventArgs(nColumn, m_nDownRow, e.X, e.Y, e));
+        }
+
         /// <summary>
         /// 當前MOUSE按鍵
 
@@ -582,6 +607,7 @@ namespace PCIBuddy
         /// <param name="e"></param>
         private void dataGridViewItems_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
         {
+            e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
             // The modulo strips any number of added BUTTON_ENTER_CELL amounts and leaves an
             // unpressed 1 as 1, so an unmatched MouseUp changes nothing.
             if (e.ColumnIndex == 1)
@@ -598,6 +624,7 @@ namespace PCIBuddy
         /// <param name="e"></param>
         private void dataGridViewItems_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
+            e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
             if (e.ColumnIndex == 1)
             {
                 //Add BUTTON_ENTER_CELL to dataTable
@@ -612,6 +639,7 @@ namespace PCIBuddy
         /// </summary>
         private void dataGridViewItems_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
+            e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
             if (e.RowIndex < 0) return;
             int playIndex = e.RowIndex;
 
@@ -775,6 +803,7 @@ namespace PCIBuddy
 
         private void dataGridViewItems_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            e = new DataGridViewCellEventArgs(e.ColumnIndex, m_nDownRow);
             if (e.RowIndex < 0) return;
             uint yPDFPageIndex = (uint)m_dtItems.Rows[e.RowIndex]["m_nAttribute"];
             // Page numbers are zero-padded to four digits, so page 37 gives /A "page=0037" ahead
@@ -1334,6 +1363,8 @@ namespace PCIBuddy
             this.dataGridViewItems.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridViewItems_CellMouseDown);
             this.dataGridViewItems.CellMouseUp += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridViewItems_CellMouseUp);
             this.dataGridViewItems.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dataGridViewItems_CellPainting);
+            this.dataGridViewItems.MouseDown += new System.Windows.Forms.MouseEventHandler(this.dataGridViewItems_MouseDown);
+            this.dataGridViewItems.MouseUp += new System.Windows.Forms.MouseEventHandler(this.dataGridViewItems_MouseUp);
             this.dataGridViewItems.Resize += new System.EventHandler(this.dataGridViewItems_Resize);
             // 
             // tabControl

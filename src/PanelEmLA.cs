@@ -46,7 +46,7 @@ namespace PCIBuddy
 
         /// <summary>
         /// The setter casts, so anything other than a PscI2C or null throws InvalidCastException.
-        /// ButtonThreadProc uses it without a null check, so it must be set before Run.
+        /// While it is null (no serial adapter), Run does nothing.
         /// </summary>
         public object SerialInterface
         {
@@ -575,6 +575,8 @@ namespace PCIBuddy
 
         private void buttonRun_Click(object sender, EventArgs e)
         {
+            if (m_xI2C == null)
+                return;
             // A new run starts only when no worker is alive, no stop is pending and the button
             // reads "Run". Any other click requests a stop at most once.
             if (((m_threadButton == null) || (!m_threadButton.IsAlive)) && (!m_fStop) && (buttonRun.Text == "Run"))

@@ -200,6 +200,9 @@ namespace PCIBuddy
 			comboBoxTriggerSelect.SelectedIndex = 0;
 			m_dtLtssm = CreateLtssmDataTable();
 			SetDoubleBuffered(dataGridViewItems);
+			// Mono rebinds the grid when its handle is created, which regenerates the columns and
+			// drops the settings below, so the handle is created before binding.
+			_ = dataGridViewItems.Handle;
 			m_dtLtssm.Clear();
 			dataGridViewItems.ClearSelection();
 			dataGridViewItems.DataSource = m_dtLtssm;
@@ -283,9 +286,8 @@ namespace PCIBuddy
 
 		public bool InsertItemToTable(uint nValue)
 		{
-			// Only the low 20 bits are used, and the Value column shows them as five hex digits.
-			nValue &= 0xFFFFF;
-			string text = ValueToStringLTSSM(nValue);
+			// The low 20 bits are the state code, shown as five hex digits; bits 31:20 are the time.
+			string text = ValueToStringLTSSM(nValue & 0xFFFFF);
 			// An unknown value ends the run. The caller stops at the first false, so no later rows
 			// are shown.
 			if (text == "")
@@ -294,7 +296,7 @@ namespace PCIBuddy
 			}
 			DataRow dataRow = m_dtLtssm.NewRow();
 			dataRow["m_nIndex"] = m_nItemCount;
-			dataRow["m_nTime"] = (nValue >> 19) & 0xFFF;
+			dataRow["m_nTime"] = (nValue >> 20) & 0xFFF;
 			dataRow["m_nValue"] = $"{nValue & 0xFFFFF:X5}";
 			dataRow["m_strDesc"] = text;
 			m_dtLtssm.Rows.Add(dataRow);
@@ -731,6 +733,8 @@ namespace PCIBuddy
 		private void buttonRun_Click(object sender, EventArgs e)
 		{
 			m_dtLtssm.Clear();
+			buttonRun.Enabled = false;
+			comboBoxTriggerSelect.Enabled = false;
 			m_threadButton = new Thread(ButtonThreadProc);
 			m_threadButton.Start();
 		}
@@ -1690,12 +1694,14 @@ namespace PCIBuddy
 			Tile_textBox.TabIndex = 18;
 			Tile_textBox.Text = "0";
 			Tile_textBox.TextChanged += new System.EventHandler(Tile_textBox_TextChanged);
+			Tile_textBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(Tile_textBox_KeyPress);
 			Port_textBox.Location = new System.Drawing.Point(152, 13);
 			Port_textBox.Name = "Port_textBox";
 			Port_textBox.Size = new System.Drawing.Size(12, 20);
 			Port_textBox.TabIndex = 17;
 			Port_textBox.Text = "0";
 			Port_textBox.TextChanged += new System.EventHandler(Port_textBox_TextChanged);
+			Port_textBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(Port_textBox_KeyPress);
 			label1.AutoSize = true;
 			label1.Location = new System.Drawing.Point(6, 16);
 			label1.Name = "label1";

@@ -197,6 +197,7 @@ namespace PCIBuddy
             int disper0;
 
             phyEyeMap = new double[256, 256];
+            m_nCenter = 0;
 
             // PhyCollectData may run off the UI thread. Invoke blocks until the UI thread has
             // applied the update.
@@ -506,7 +507,7 @@ namespace PCIBuddy
             phyWrite(RX_STAT_MATCH_CTL0, 0x1f, 0x05, (uint)YMAX);
 
             // The row index is m_nCenter + n. m_nCenter takes -n from the first negative n and is
-            // only set while it is zero, so a value left from an earlier capture is kept.
+            // only set while it is zero; PhyCollectData resets it to 0 at its start.
             for (n = saved - 32; n <= saved + 16; n++)
             {
                 if (buttonCapture.InvokeRequired)

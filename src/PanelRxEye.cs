@@ -403,5 +403,54 @@ namespace PCIBuddy
             // capture.
             m_fStop = false;
         }
+
+        private void buttonCapture_Click(object sender, EventArgs e)
+        {
+            // A click while a capture runs asks it to stop; ButtonThreadProc restores the controls.
+            if ((m_threadButton == null) || (!m_threadButton.IsAlive))
+            {
+                buttonCapture.Text = "Stop";
+                comboBoxPort.Enabled = false;
+                comboBoxLane.Enabled = false;
+                comboBox_scope_sel.Enabled = false;
+                comboBox_scope_dac_sel.Enabled = false;
+                textBox_limit.Enabled = false;
+                buttonSave.Enabled = false;
+
+                m_threadButton = new Thread(new ThreadStart(ButtonThreadProc));
+                m_threadButton.Start();
+            }
+            else
+            {
+                m_fStop = true;
+            }
+        }
+
+        private void comboBoxPort_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            m_nPortNumber = comboBoxPort.SelectedIndex;
+        }
+
+        private void comboBoxLane_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            m_nLaneNumber = comboBoxLane.SelectedIndex;
+        }
+
+        private void comboBox_scope_sel_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            scope_sel = (uint)comboBox_scope_sel.SelectedIndex;
+        }
+
+        private void comboBox_scope_dac_sel_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            scope_dac_range = (uint)comboBox_scope_dac_sel.SelectedIndex + 1;
+        }
+
+        private void textBox_limit_TextChanged(object sender, EventArgs e)
+        {
+            double value;
+            if (double.TryParse(textBox_limit.Text, out value))
+                nLimit = value;
+        }
     }
 }

@@ -1,0 +1,179 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace PCIBuddy.Tests
+{
+    public class PanelEEPROMTests
+    {
+        // Offsets 0x04, 0x78, 0xB0 (all in the register list); port, tile, offset / 4, value, little-endian.
+        static readonly byte[] Image = {
+            0x00, 0x00, 0x01, 0x00, 0x07, 0x00, 0x10, 0x00,
+            0x00, 0x00, 0x1E, 0x00, 0x00, 0x00, 0x43, 0x10,
+            0x02, 0x01, 0x2C, 0x00, 0xCD, 0x56, 0xAB, 0x12 };
+
+        [Fact]
+        public void ProgramThenReadGivesBackTheImage()
+        {
+            new PscPci().WriteCFG(0xB0, 0x5A5AC3C3);
+            MainForm form = Host.Open("PCI");
+            try
+            {
+                PanelEEPROM panel = Show(form);
+                EepromContents page = Page(panel);
+                page.ClearContents();
+                Add(panel, 0x78);
+                Add(panel, 0xB0);
+                byte[] image = page.GetContents();
+                Assert.Equal(new byte[] { 0x00, 0x00, 0x2C, 0x00, 0xC3, 0xC3, 0x5A, 0x5A }, image.Skip(8));
+
+                Run(panel, "Program");
+                Assert.Equal("Done", form.progressMessage.Text);
+                page.ClearContents();
+                Run(panel, "Read");
+                Assert.Equal("Done", form.progressMessage.Text);
+                Assert.Equal(image, Page(panel).GetContents());
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ImageIsFramedByMarksAndADamagedChecksumIsReported()
+        {
+            MainForm form = Host.Open("PCI");
+            try
+            {
+                PanelEEPROM panel = Show(form);
+                Assert.True(ParseText(panel, Text(Image)));
+                Run(panel, "Program");
+
+                Assert.Equal(0x1516, Word(panel, 0));
+                Assert.Equal(Image.Length, Word(panel, 2));
+                for (int n = 0; n < Image.Length; n += 2)
+                    Assert.Equal(Image[n] | Image[n + 1] << 8, Word(panel, 4 + n));
+                Assert.Equal(0x1516, Word(panel, 4 + Image.Length));
+                Assert.Equal(0xEE3C, Word(panel, 6 + Image.Length));
+
+                Call(panel, "EepromWriteWord", 6 + Image.Length, 0xEE3D);
+                Run(panel, "Read");
+                Assert.Equal("CRC Error !!!", form.progressMessage.Text);
+                Assert.Equal(Image, Page(panel).GetContents());
+
+                Call(panel, "EepromWriteWord", 4 + Image.Length, 0xFFFF);
+                Run(panel, "Read");
+                Assert.Equal("Without CRC", form.progressMessage.Text);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void TextImageKeepsListedRegistersAndNeedsTheMark()
+        {
+            MainForm form = Host.Open("PCI");
+            try
+            {
+                PanelEEPROM panel = Show(form);
+                // A record at offset 0x3FC is in no list: it is dropped.
+                byte[] unknown = { 0x00, 0x00, 0xFF, 0x00, 0x11, 0x22, 0x33, 0x44 };
+                Assert.True(ParseText(panel, Text(Image.Take(8).Concat(unknown).Concat(Image.Skip(16)).ToArray())));
+                Assert.Equal(Image.Take(8).Concat(Image.Skip(16)), Page(panel).GetContents());
+
+                Assert.False(ParseText(panel, Text(Image).Replace("16 15", "15 16")));
+                Assert.Equal(0, Tabs(panel).TabCount);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void BinaryImageLoadsBackAndNeedsTheMark()
+        {
+            MainForm form = Host.Open("PCI");
+            try
+            {
+                PanelEEPROM panel = Show(form);
+                MethodInfo parse = typeof(PanelEEPROM).GetMethod("ParsingEepromFile", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(byte[]) }, null);
+                byte[] file = new byte[] { 0x16, 0x15, (byte)Image.Length, 0 }.Concat(Image).ToArray();
+                Assert.True((bool)parse.Invoke(panel, new object[] { file }));
+                Assert.Equal(Image, Page(panel).GetContents());
+
+                file[0] = 0x15;
+                Assert.False((bool)parse.Invoke(panel, new object[] { file }));
+                Assert.Equal(0, Tabs(panel).TabCount);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        // The text file as Save writes it, its lines joined with spaces as Load does.
+        static string Text(byte[] image)
+        {
+            return String.Format("{0:X2} 00 00 00 16 15 {1:X2} 00 ", image.Length + 8, image.Length)
+                + String.Join(" ", image.Select(b => b.ToString("X2"))) + " 16 15 00 00 ";
+        }
+
+        static PanelEEPROM Show(MainForm form)
+        {
+            form.tabControl.SelectedTab = (TabPage)form.panelEEPROM.Parent;
+            Application.DoEvents();
+            return form.panelEEPROM;
+        }
+
+        static TabControl Tabs(PanelEEPROM panel)
+        {
+            return panel.Controls.OfType<TabControl>().Single();
+        }
+
+        static EepromContents Page(PanelEEPROM panel)
+        {
+            return (EepromContents)Tabs(panel).TabPages[0].Controls[0];
+        }
+
+        // Clicks the Add cell of the register at nOffset in the register list.
+        static void Add(PanelEEPROM panel, uint nOffset)
+        {
+            DataGridView items = panel.Controls.OfType<DataGridView>().Single();
+            int nRow = items.Rows.Cast<DataGridViewRow>().First(r => (uint)r.Cells["m_nOffset"].Value == nOffset).Index;
+            typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(items,
+                new object[] { new DataGridViewCellMouseEventArgs(1, nRow, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+        }
+
+        // Clicks a button and pumps messages until its worker thread has ended.
+        static void Run(PanelEEPROM panel, string strButton)
+        {
+            panel.Controls.OfType<Button>().Single(b => b.Text == strButton).PerformClick();
+            Thread thread = (Thread)typeof(PanelEEPROM).GetField("m_threadButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+            Assert.True(Host.Wait(() => !thread.IsAlive));
+            Application.DoEvents();
+        }
+
+        static bool ParseText(PanelEEPROM panel, string strContents)
+        {
+            MethodInfo parse = typeof(PanelEEPROM).GetMethod("ParsingEepromFile", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(string) }, null);
+            return (bool)parse.Invoke(panel, new object[] { strContents });
+        }
+
+        static object Call(PanelEEPROM panel, string strMethod, params object[] args)
+        {
+            return typeof(PanelEEPROM).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, args);
+        }
+
+        static int Word(PanelEEPROM panel, int nOffset)
+        {
+            return (int)Call(panel, "EepromReadWord", nOffset);
+        }
+    }
+}
