@@ -62,6 +62,7 @@ namespace PCIBuddy
                 new Label { Text = "Port", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, numericPort });
 
             StatusStrip statusStrip = new StatusStrip();
+            statusStrip.MinimumSize = new Size(0, 22);
             progressMessage.Spring = true;
             progressMessage.TextAlign = ContentAlignment.MiddleLeft;
             statusStrip.Items.AddRange(new ToolStripItem[] { progressBar, progressMessage });

@@ -1321,6 +1321,20 @@ namespace PCIBuddy
         // field rows), and the events that follow would name the row moved under the pointer. A
         // double-click's second press is at the same point, so it keeps the first press's row.
         int m_nDownRow = -1;
+        // A release that the scroll left below the last row raises no cell events under Mono; its
+        // release and click (or double-click) still belong to the cell pressed, now the current one.
+        private void dataGridViewCfgList_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (m_nDownRow < 0 || dataGridViewCfgList.HitTest(e.X, e.Y).Type != DataGridViewHitTestType.None)
+                return;
+            int nColumn = dataGridViewCfgList.CurrentCell.ColumnIndex;
+            if (e.Clicks == 1)
+                dataGridViewCfgList_CellMouseClick(sender, new DataGridViewCellMouseEventArgs(nColumn, m_nDownRow, e.X, e.Y, e));
+            else
+                dataGridViewCfgList_CellDoubleClick(sender, new DataGridViewCellEventArgs(nColumn, m_nDownRow));
+            dataGridViewCfgList_CellMouseUp(sender, new DataGridViewCellMouseEventArgs(nColumn, m_nDownRow, e.X, e.Y, e));
+        }
+
         private void dataGridViewCfgList_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Clicks == 1)
@@ -1454,6 +1468,7 @@ namespace PCIBuddy
             this.dataGridViewCfgList.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dataGridViewCfgList_CellPainting);
             this.dataGridViewCfgList.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.dataGridViewCfgList_EditingControlShowing);
             this.dataGridViewCfgList.MouseDown += new System.Windows.Forms.MouseEventHandler(this.dataGridViewCfgList_MouseDown);
+            this.dataGridViewCfgList.MouseUp += new System.Windows.Forms.MouseEventHandler(this.dataGridViewCfgList_MouseUp);
             this.dataGridViewCfgList.Resize += new System.EventHandler(this.dataGridViewCfgList_Resize);
             // 
             // contextMenuStrip

@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -30,6 +32,17 @@ namespace PCIBuddy.Tests
             while (!done() && watch.Elapsed.TotalSeconds < nSeconds)
                 Application.DoEvents();
             return done();
+        }
+
+        // Clicks the Add cell of the register at nOffset in a panel's register list; the handler acts on the
+        // row the press began on (m_nDownRow).
+        public static void Add(UserControl panel, uint nOffset)
+        {
+            DataGridView items = panel.Controls.OfType<DataGridView>().Single();
+            int nRow = items.Rows.Cast<DataGridViewRow>().First(r => (uint)r.Cells["m_nOffset"].Value == nOffset).Index;
+            panel.GetType().GetField("m_nDownRow", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, nRow);
+            typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(items,
+                new object[] { new DataGridViewCellMouseEventArgs(1, nRow, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
         }
     }
 }

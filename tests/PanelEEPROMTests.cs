@@ -25,8 +25,8 @@ namespace PCIBuddy.Tests
                 PanelEEPROM panel = Show(form);
                 EepromContents page = Page(panel);
                 page.ClearContents();
-                Add(panel, 0x78);
-                Add(panel, 0xB0);
+                Host.Add(panel, 0x78);
+                Host.Add(panel, 0xB0);
                 byte[] image = page.GetContents();
                 Assert.Equal(new byte[] { 0x00, 0x00, 0x2C, 0x00, 0xC3, 0xC3, 0x5A, 0x5A }, image.Skip(8));
 
@@ -118,6 +118,33 @@ namespace PCIBuddy.Tests
             }
         }
 
+        [Fact]
+        public void AddActsOnTheRowPressedThoughMonoScrollsTheGridOnThePress()
+        {
+            MainForm form = Host.Open("PCI");
+            try
+            {
+                PanelEEPROM panel = Show(form);
+                EepromContents page = Page(panel);
+                page.ClearContents();
+                // The grid's own press, click and release at Add of 0x18, the last register of the first
+                // screenful: the press scrolls the list to its end and the release falls below its last row.
+                DataGridView items = panel.Controls.OfType<DataGridView>().Single();
+                int nRow = items.Rows.Cast<DataGridViewRow>().First(r => (uint)r.Cells["m_nOffset"].Value == 0x18).Index;
+                System.Drawing.Rectangle cell = items.GetCellDisplayRectangle(1, nRow, false);
+                MouseEventArgs mouse = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
+                foreach (string strMethod in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+                    typeof(Control).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(items, new object[] { mouse });
+                Assert.Equal(new byte[] { 0x00, 0x00, 0x06, 0x00 }, page.GetContents().Take(4));
+                Assert.Equal(8, page.GetContents().Length);
+                Assert.Equal(1u, items.Rows[nRow].Cells["m_nAddButton"].Value);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         // The text file as Save writes it, its lines joined with spaces as Load does.
         static string Text(byte[] image)
         {
@@ -140,15 +167,6 @@ namespace PCIBuddy.Tests
         static EepromContents Page(PanelEEPROM panel)
         {
             return (EepromContents)Tabs(panel).TabPages[0].Controls[0];
-        }
-
-        // Clicks the Add cell of the register at nOffset in the register list.
-        static void Add(PanelEEPROM panel, uint nOffset)
-        {
-            DataGridView items = panel.Controls.OfType<DataGridView>().Single();
-            int nRow = items.Rows.Cast<DataGridViewRow>().First(r => (uint)r.Cells["m_nOffset"].Value == nOffset).Index;
-            typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(items,
-                new object[] { new DataGridViewCellMouseEventArgs(1, nRow, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
         }
 
         // Clicks a button and pumps messages until its worker thread has ended.

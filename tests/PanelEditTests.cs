@@ -19,8 +19,8 @@ namespace PCIBuddy.Tests
                 PanelEdit panel = Show(form);
                 EepromContents page = Page(panel);
                 page.ClearContents();
-                Add(panel, 0x78);
-                Add(panel, 0xB0);
+                Host.Add(panel, 0x78);
+                Host.Add(panel, 0xB0);
                 DataGridView grid = (DataGridView)page.Controls[0];
                 grid.Rows[0].Cells["m_nValue"].Value = "10430002";
                 grid.Rows[4].Cells["m_nValue"].Value = "0000ABCD";
@@ -81,15 +81,6 @@ namespace PCIBuddy.Tests
         static EepromContents Page(PanelEdit panel)
         {
             return (EepromContents)panel.Controls.OfType<TabControl>().Single().TabPages[0].Controls[0];
-        }
-
-        // Clicks the Add cell of the register at nOffset in the register list.
-        static void Add(PanelEdit panel, uint nOffset)
-        {
-            DataGridView items = panel.Controls.OfType<DataGridView>().Single();
-            int nRow = items.Rows.Cast<DataGridViewRow>().First(r => (uint)r.Cells["m_nOffset"].Value == nOffset).Index;
-            typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(items,
-                new object[] { new DataGridViewCellMouseEventArgs(1, nRow, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
         }
 
         static void Click(PanelEdit panel, string strButton)
