@@ -258,7 +258,7 @@ namespace PCIBuddy
             dataGridViewContents.Columns["m_nPort"].SortMode = DataGridViewColumnSortMode.NotSortable;
 
             dataGridViewContents.Columns["m_nOffset"].HeaderText = "Offset";
-            dataGridViewContents.Columns["m_nOffset"].Width = 60;
+            dataGridViewContents.Columns["m_nOffset"].Width = 70;
             dataGridViewContents.Columns["m_nOffset"].SortMode = DataGridViewColumnSortMode.NotSortable;
 
             dataGridViewContents.Columns["m_nRange"].HeaderText = "Range";

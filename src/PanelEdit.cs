@@ -243,7 +243,7 @@ namespace PCIBuddy
             dataGridViewItems.Columns["m_nAddButton"].SortMode = DataGridViewColumnSortMode.NotSortable;
 
             dataGridViewItems.Columns["m_nOffset"].HeaderText = "Offset";
-            dataGridViewItems.Columns["m_nOffset"].Width = 60;
+            dataGridViewItems.Columns["m_nOffset"].Width = 70;
             dataGridViewItems.Columns["m_nOffset"].SortMode = DataGridViewColumnSortMode.NotSortable;
 
             dataGridViewItems.Columns["m_nRange"].HeaderText = "Range";
