@@ -57,9 +57,8 @@ namespace PCIBuddy
                 m_xPCI.Index = i;
                 comboBoxDevice.Items.Add(m_xPCI.DeviceString);
             }
-            panelTop.Controls.AddRange(new Control[] { new Label { Text = "Interface", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, comboBoxInterface,
-                comboBoxDevice, new Label { Text = "Tile", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, numericTile,
-                new Label { Text = "Port", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, numericPort });
+            panelTop.Controls.AddRange(new Control[] { Caption("Interface"), comboBoxInterface, comboBoxDevice,
+                Caption("Tile"), numericTile, Caption("Port"), numericPort });
 
             StatusStrip statusStrip = new StatusStrip();
             statusStrip.MinimumSize = new Size(0, 22);
@@ -98,6 +97,11 @@ namespace PCIBuddy
             SetProperty(panel, "SetProgressBar", progressBar);
             SetProperty(panel, "SetProgressMessage", progressMessage);
             panel.Load += delegate { JoinPanel(panel); };
+        }
+
+        static Label Caption(string strText)
+        {
+            return new Label { Text = strText, AutoSize = true, Padding = new Padding(0, 6, 0, 0) };
         }
 
         // The panels share these property names but no base type.

@@ -34,12 +34,26 @@ namespace PCIBuddy.Tests
             return done();
         }
 
+        /// <summary>Brings a panel's tab to the front, which loads and joins it the first time.</summary>
+        public static T Show<T>(MainForm form, T panel) where T : UserControl
+        {
+            form.tabControl.SelectedTab = (TabPage)panel.Parent;
+            Application.DoEvents();
+            return panel;
+        }
+
+        /// <summary>Index of the register at nOffset in a register list.</summary>
+        public static int Row(DataGridView items, uint nOffset)
+        {
+            return items.Rows.Cast<DataGridViewRow>().First(r => (uint)r.Cells["m_nOffset"].Value == nOffset).Index;
+        }
+
         // Clicks the Add cell of the register at nOffset in a panel's register list; the handler acts on the
         // row the press began on (m_nDownRow).
         public static void Add(UserControl panel, uint nOffset)
         {
             DataGridView items = panel.Controls.OfType<DataGridView>().Single();
-            int nRow = items.Rows.Cast<DataGridViewRow>().First(r => (uint)r.Cells["m_nOffset"].Value == nOffset).Index;
+            int nRow = Row(items, nOffset);
             panel.GetType().GetField("m_nDownRow", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, nRow);
             typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(items,
                 new object[] { new DataGridViewCellMouseEventArgs(1, nRow, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });

@@ -22,7 +22,7 @@ namespace PCIBuddy.Tests
             MainForm form = Host.Open("PCI");
             try
             {
-                PanelEEPROM panel = Show(form);
+                PanelEEPROM panel = Host.Show(form, form.panelEEPROM);
                 EepromContents page = Page(panel);
                 page.ClearContents();
                 Host.Add(panel, 0x78);
@@ -49,7 +49,7 @@ namespace PCIBuddy.Tests
             MainForm form = Host.Open("PCI");
             try
             {
-                PanelEEPROM panel = Show(form);
+                PanelEEPROM panel = Host.Show(form, form.panelEEPROM);
                 Assert.True(ParseText(panel, Text(Image)));
                 Run(panel, "Program");
 
@@ -81,7 +81,7 @@ namespace PCIBuddy.Tests
             MainForm form = Host.Open("PCI");
             try
             {
-                PanelEEPROM panel = Show(form);
+                PanelEEPROM panel = Host.Show(form, form.panelEEPROM);
                 // A record at offset 0x3FC is in no list: it is dropped.
                 byte[] unknown = { 0x00, 0x00, 0xFF, 0x00, 0x11, 0x22, 0x33, 0x44 };
                 Assert.True(ParseText(panel, Text(Image.Take(8).Concat(unknown).Concat(Image.Skip(16)).ToArray())));
@@ -102,7 +102,7 @@ namespace PCIBuddy.Tests
             MainForm form = Host.Open("PCI");
             try
             {
-                PanelEEPROM panel = Show(form);
+                PanelEEPROM panel = Host.Show(form, form.panelEEPROM);
                 MethodInfo parse = typeof(PanelEEPROM).GetMethod("ParsingEepromFile", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(byte[]) }, null);
                 byte[] file = new byte[] { 0x16, 0x15, (byte)Image.Length, 0 }.Concat(Image).ToArray();
                 Assert.True((bool)parse.Invoke(panel, new object[] { file }));
@@ -124,13 +124,13 @@ namespace PCIBuddy.Tests
             MainForm form = Host.Open("PCI");
             try
             {
-                PanelEEPROM panel = Show(form);
+                PanelEEPROM panel = Host.Show(form, form.panelEEPROM);
                 EepromContents page = Page(panel);
                 page.ClearContents();
                 // The grid's own press, click and release at Add of 0x18, the last register of the first
                 // screenful: the press scrolls the list to its end and the release falls below its last row.
                 DataGridView items = panel.Controls.OfType<DataGridView>().Single();
-                int nRow = items.Rows.Cast<DataGridViewRow>().First(r => (uint)r.Cells["m_nOffset"].Value == 0x18).Index;
+                int nRow = Host.Row(items, 0x18);
                 System.Drawing.Rectangle cell = items.GetCellDisplayRectangle(1, nRow, false);
                 MouseEventArgs mouse = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
                 foreach (string strMethod in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
@@ -150,13 +150,6 @@ namespace PCIBuddy.Tests
         {
             return String.Format("{0:X2} 00 00 00 16 15 {1:X2} 00 ", image.Length + 8, image.Length)
                 + String.Join(" ", image.Select(b => b.ToString("X2"))) + " 16 15 00 00 ";
-        }
-
-        static PanelEEPROM Show(MainForm form)
-        {
-            form.tabControl.SelectedTab = (TabPage)form.panelEEPROM.Parent;
-            Application.DoEvents();
-            return form.panelEEPROM;
         }
 
         static TabControl Tabs(PanelEEPROM panel)

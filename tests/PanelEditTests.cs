@@ -16,7 +16,7 @@ namespace PCIBuddy.Tests
             MainForm form = Host.Open("PCI");
             try
             {
-                PanelEdit panel = Show(form);
+                PanelEdit panel = Host.Show(form, form.panelEdit);
                 EepromContents page = Page(panel);
                 page.ClearContents();
                 Host.Add(panel, 0x78);
@@ -54,7 +54,7 @@ namespace PCIBuddy.Tests
             MainForm form = Host.Open("PCI");
             try
             {
-                PanelEdit panel = Show(form);
+                PanelEdit panel = Host.Show(form, form.panelEdit);
                 EepromContents page = Page(panel);
                 page.ClearContents();
                 MethodInfo parse = typeof(PanelEdit).GetMethod("ParsingEepromFile", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -69,13 +69,6 @@ namespace PCIBuddy.Tests
             {
                 form.Close();
             }
-        }
-
-        static PanelEdit Show(MainForm form)
-        {
-            form.tabControl.SelectedTab = (TabPage)form.panelEdit.Parent;
-            Application.DoEvents();
-            return form.panelEdit;
         }
 
         static EepromContents Page(PanelEdit panel)

@@ -12,12 +12,6 @@ namespace PCIBuddy.Tests
             return (T)typeof(PanelRxEye).GetField(strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rx);
         }
 
-        static PanelRxEye Show(MainForm form)
-        {
-            form.tabControl.SelectedTab = (TabPage)form.panelRxEye.Parent;
-            return form.panelRxEye;
-        }
-
         // Clicks Capture (and at once again, for Stop) and pumps until the capture thread has ended.
         static void Capture(PanelRxEye rx, bool fStop)
         {
@@ -33,7 +27,7 @@ namespace PCIBuddy.Tests
         {
             using (MainForm form = Host.Open("PCI"))
             {
-                PanelRxEye rx = Show(form);
+                PanelRxEye rx = Host.Show(form, form.panelRxEye);
                 // The chip stand-in's eye (chip.txt: 24 phase steps by 96 DAC codes) lies at phase 4 on
                 // lane 2 and phase -4 on lane 0 of PHY port 0, so the second capture centres elsewhere.
                 foreach (int nLane in new[] { 2, 0 })
@@ -56,7 +50,7 @@ namespace PCIBuddy.Tests
         {
             using (MainForm form = Host.Open("PCI"))
             {
-                PanelRxEye rx = Show(form);
+                PanelRxEye rx = Host.Show(form, form.panelRxEye);
                 Capture(rx, true);
                 Assert.Equal("Stop", form.progressMessage.Text);
                 Assert.Equal("Capture", rx.Controls["buttonCapture"].Text);
