@@ -420,11 +420,16 @@ namespace PCIBuddy
         // that makes a row current can scroll the grid first (its scroll-into-view counts the hidden
         // field rows), and the events that follow would name the row moved under the pointer. A
         // double-click's second press is at the same point, so it keeps the first press's row.
+        // When all the shown rows fit, that scroll would move rows out of reach, with no scroll bar to
+        // bring them back; the hidden bar's range is closed so that the scroll leaves the page in place.
         int m_nDownRow = -1;
         private void dataGridViewContents_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Clicks == 1)
                 m_nDownRow = dataGridViewContents.HitTest(e.X, e.Y).RowIndex;
+            VScrollBar scrollBar = dataGridViewContents.Controls.OfType<VScrollBar>().First();
+            if (!scrollBar.Visible)
+                scrollBar.Maximum = 0;
             if (e.Button == System.Windows.Forms.MouseButtons.Right)
             {
                 DataGridView.HitTestInfo hitTest = dataGridViewContents.HitTest(e.X, e.Y);

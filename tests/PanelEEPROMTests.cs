@@ -25,10 +25,20 @@ namespace PCIBuddy.Tests
                 PanelEEPROM panel = Host.Show(form, form.panelEEPROM);
                 EepromContents page = Page(panel);
                 page.ClearContents();
+                Host.Add(panel, 0x04);
                 Host.Add(panel, 0x78);
                 Host.Add(panel, 0xB0);
                 byte[] image = page.GetContents();
-                Assert.Equal(new byte[] { 0x00, 0x00, 0x2C, 0x00, 0xC3, 0xC3, 0x5A, 0x5A }, image.Skip(8));
+                Assert.Equal(new byte[] { 0x00, 0x00, 0x2C, 0x00, 0xC3, 0xC3, 0x5A, 0x5A }, image.Skip(16));
+
+                // The grid's own press and release on the third record, which lies past the first screenful when
+                // the hidden field rows are counted: every record stays in view, though the page has no scroll bar.
+                DataGridView grid = page.Controls.OfType<DataGridView>().Single();
+                System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(4, Host.Row(grid, 0xB0), false);
+                MouseEventArgs mouse = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
+                foreach (string strMethod in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+                    typeof(Control).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { mouse });
+                Assert.Equal(0, grid.HitTest(5, grid.ColumnHeadersHeight + 5).RowIndex);
 
                 Run(panel, "Program");
                 Assert.Equal("Done", form.progressMessage.Text);
