@@ -48,6 +48,15 @@ namespace PCIBuddy.Tests
             return items.Rows.Cast<DataGridViewRow>().First(r => (uint)r.Cells["m_nOffset"].Value == nOffset).Index;
         }
 
+        /// <summary>The grid's own press, click and release at a cell, as a mouse gives them.</summary>
+        public static void Press(DataGridView grid, int nColumn, int nRow)
+        {
+            System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(nColumn, nRow, false);
+            MouseEventArgs mouse = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
+            foreach (string strMethod in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+                typeof(Control).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { mouse });
+        }
+
         // Clicks the Add cell of the register at nOffset in a panel's register list; the handler acts on the
         // row the press began on (m_nDownRow).
         public static void Add(UserControl panel, uint nOffset)

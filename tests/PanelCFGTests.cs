@@ -112,10 +112,7 @@ namespace PCIBuddy.Tests
                 // The grid's own press, click and release at Rd of 0x18, which lies past the first screenful when
                 // the hidden field rows are counted.
                 DataGridView grid = Grid(form);
-                System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(4, row.Table.Rows.IndexOf(row), false);
-                MouseEventArgs mouse = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
-                foreach (string strMethod in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
-                    typeof(Control).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { mouse });
+                Host.Press(grid, 4, row.Table.Rows.IndexOf(row));
                 Assert.Equal("18181818", row["m_nValue"]);
                 Assert.Equal(1u, row["m_nRdButton"]);
                 Assert.NotEqual("24242424", other["m_nValue"]);

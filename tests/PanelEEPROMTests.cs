@@ -34,10 +34,7 @@ namespace PCIBuddy.Tests
                 // The grid's own press and release on the third record, which lies past the first screenful when
                 // the hidden field rows are counted: every record stays in view, though the page has no scroll bar.
                 DataGridView grid = page.Controls.OfType<DataGridView>().Single();
-                System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(4, Host.Row(grid, 0xB0), false);
-                MouseEventArgs mouse = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
-                foreach (string strMethod in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
-                    typeof(Control).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { mouse });
+                Host.Press(grid, 4, Host.Row(grid, 0xB0));
                 Assert.Equal(0, grid.HitTest(5, grid.ColumnHeadersHeight + 5).RowIndex);
 
                 Run(panel, "Program");
@@ -141,10 +138,7 @@ namespace PCIBuddy.Tests
                 // screenful: the press scrolls the list to its end and the release falls below its last row.
                 DataGridView items = panel.Controls.OfType<DataGridView>().Single();
                 int nRow = Host.Row(items, 0x18);
-                System.Drawing.Rectangle cell = items.GetCellDisplayRectangle(1, nRow, false);
-                MouseEventArgs mouse = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
-                foreach (string strMethod in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
-                    typeof(Control).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(items, new object[] { mouse });
+                Host.Press(items, 1, nRow);
                 Assert.Equal(new byte[] { 0x00, 0x00, 0x06, 0x00 }, page.GetContents().Take(4));
                 Assert.Equal(8, page.GetContents().Length);
                 Assert.Equal(1u, items.Rows[nRow].Cells["m_nAddButton"].Value);
