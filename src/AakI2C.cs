@@ -66,7 +66,7 @@ internal class AakI2C
 	
 	public AakI2C()
 	{
-		if(m_fFound)
+		if(Exist)
 		{
 			//open the 1st adapter
 			handle=TotalPhase.AardvarkApi.aa_open(0);
@@ -75,6 +75,12 @@ internal class AakI2C
 				TotalPhase.AardvarkApi.aa_close(0);
 			}
 		}
+	}
+
+	~AakI2C()
+	{
+		if(handle>0)
+			TotalPhase.AardvarkApi.aa_close(handle);
 	}
 
 	private bool IsAllDigits(string s)

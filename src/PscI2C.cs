@@ -24,14 +24,14 @@ namespace PCIBuddy
 
         public PscI2C()
         {
-            try
+            byte[] buffer = new byte[8192];
+            m_SerialPort = new SerialPort();
+
+            string[] sPortList = SerialPort.GetPortNames();
+
+            for (int nIndex = 0; nIndex < sPortList.Length; nIndex++)
             {
-                byte[] buffer = new byte[8192];
-                m_SerialPort = new SerialPort();
-
-                string[] sPortList = SerialPort.GetPortNames();
-
-                for (int nIndex = 0; nIndex < sPortList.Length; nIndex++)
+                try
                 {
                     if (m_SerialPort.IsOpen)
                     {
@@ -111,19 +111,21 @@ namespace PCIBuddy
                             }
                         }
                     }
-
-                    // Ports that did not give a full handshake are closed before the next name is
-                    // tried. m_fFound stays true once set, though, so later ports also go through
-                    // the handshake.
-                    if (m_SerialPort.IsOpen)
-                    {
-                        m_SerialPort.Close();
-                    }
                 }
-            }
-            catch (Exception ex)
-            {
+                catch (Exception ex)
+                {
+                    // A port that is busy or stops answering leaves no address behind.
+                    m_strAddr = "";
+                }
 
+                // Ports that did not give a full handshake are forgotten and closed before the
+                // next name is tried.
+                m_fFound = false;
+                m_strPortName = "";
+                if (m_SerialPort.IsOpen)
+                {
+                    m_SerialPort.Close();
+                }
             }
         }
 
@@ -222,9 +224,9 @@ namespace PCIBuddy
                         string sRes = Encoding.ASCII.GetString(buffer);
                         if (sRes.IndexOf("selected") != -1)
                         {
-                            // Error records only the outcome of the last port selection: 0 when
-                            // the reply contains "selected", -1 otherwise. If nothing is received,
-                            // it keeps its earlier value.
+                            // Error records the outcome of the last port selection or register
+                            // read: here 0 when the reply contains "selected", -1 otherwise. If
+                            // nothing is received, it keeps its earlier value.
                             m_nError = 0;
                         }
                         else
@@ -264,16 +266,18 @@ namespace PCIBuddy
                     }
                 }
 
-                // If the loop ran to the end without a match, the value is not in the scanned list
-                // and nothing is sent to the adapter.
-                if(nIndex == m_lstPort.Count)
+                // If the loop ran to the end without a match, the value is not in the scanned list,
+                // or if the serial port is closed, nothing is sent to the adapter.
+                if(nIndex == m_lstPort.Count || !m_SerialPort.IsOpen)
                     m_nPort = -1;
                 else
                 {
-                    // Unlike the Port setter, this sends the stored number in decimal and without
-                    // the 0x20 remapping. Values of 10 or more therefore go out in a different
-                    // form than Port would send.
-                    SendData(Encoding.ASCII.GetBytes("p" + m_lstPort[m_nPort].ToString() + "\r\n"));
+                    // Sent in the same form as the Port setter sends it: hex, with numbers of the
+                    // second scan re-encoded as 0x2N, so stored value 18 is sent as "p22".
+                    int nPort = m_lstPort[m_nPort];
+                    if ( !( nPort < MAX_NUM_OF_PORT))
+                        nPort = 0x20 | (nPort & 0xF);
+                    SendData(Encoding.ASCII.GetBytes("p" + nPort.ToString("X") + "\r\n"));
                     Thread.Sleep(10);
 
                     byte[] buffer = new byte[8192];
@@ -310,7 +314,7 @@ namespace PCIBuddy
             {
                 byte[] buffer = new byte[128];
 
-                if (0 <= m_nPort && m_nPort < m_lstPort.Count)
+                if (0 <= m_nPort && m_nPort < m_lstPort.Count && m_SerialPort.IsOpen)
                 {
                     // "r68" reads register 0x68 of the currently selected switch port. The result
                     // is only meaningful after a successful Port or Port_Number assignment.
@@ -324,7 +328,8 @@ namespace PCIBuddy
                         string sRes = Encoding.ASCII.GetString(buffer);
                         Debug.WriteLine(sRes);
 
-                        if (sRes.Substring(0, 2) == "++")
+                        // A reply read only in part has no CR after the eight digits.
+                        if (sRes.Substring(0, 2) == "++" && sRes.IndexOf('\r') == 10)
                         {
                             // MAX_NUM_OF_PORT is 16, so this parses the eight characters after
                             // "++" as a hexadecimal 32-bit word. Bits 23..20 are then isolated;
@@ -978,18 +983,25 @@ namespace PCIBuddy
             // expects a valid address to have been set.
             string sRes = Encoding.ASCII.GetString(buffer);
 
+            // Error is -1 when no value came back (a failed receive, an error reply or a reply
+            // read only in part); ReadCFG then returns 0.
+            m_nError = -1;
             int pIndex = sRes.IndexOf("++");
             if(pIndex >= 0)
             {
                 pIndex += 2;
 
-                // The value lies between "++" and the first CR in the reply. If a CR comes before
-                // "++", nLength goes negative and Substring throws.
-                int nLength = sRes.IndexOf('\r') - pIndex;
+                // The value lies between "++" and the first CR after it. A reply read only in part
+                // has no CR there, and nLength goes negative.
+                int nLength = sRes.IndexOf('\r', pIndex) - pIndex;
 
                 // This also parses as hexadecimal, because the constant 16 is used as the number
                 // base.
-                nData = Convert.ToUInt32(sRes.Substring(pIndex, nLength), MAX_NUM_OF_PORT);
+                if (nLength > 0)
+                {
+                    nData = Convert.ToUInt32(sRes.Substring(pIndex, nLength), MAX_NUM_OF_PORT);
+                    m_nError = 0;
+                }
             }
 
             return nData;
@@ -1017,14 +1029,20 @@ namespace PCIBuddy
 
             string sRes = Encoding.ASCII.GetString(buffer);
 
+            // As in ReadCFG, Error is -1 when no whole value came back.
+            m_nError = -1;
             int pIndex = sRes.IndexOf("++");
             if (pIndex >= 0)
             {
                 pIndex += 2;
 
-                int nLength = sRes.IndexOf('\r') - pIndex;
+                int nLength = sRes.IndexOf('\r', pIndex) - pIndex;
 
-                nData = Convert.ToUInt32(sRes.Substring(pIndex, nLength), MAX_NUM_OF_PORT);
+                if (nLength > 0)
+                {
+                    nData = Convert.ToUInt32(sRes.Substring(pIndex, nLength), MAX_NUM_OF_PORT);
+                    m_nError = 0;
+                }
             }
 
             return nData;

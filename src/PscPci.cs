@@ -189,9 +189,9 @@ namespace PCIBuddy
                 else
                     return PORT_TYPE_NONE;
             }
-            // Scans every device for a matching port number and leaves Index on the first match.
-            // It sets m_nIndex directly, so CollectData is not called and DeviceID and the bus
-            // fields keep the previous device's values. With no match the old index is restored.
+            // Scans every device for a matching port number and leaves Index on the first match,
+            // with DeviceID and the bus fields of that device. With no match the old index is
+            // restored.
             set
             {
                 int i;
@@ -207,6 +207,8 @@ namespace PCIBuddy
                 }
                 if (i == m_nCount)
                     m_nIndex = tmpIndex;
+                else
+                    CollectData(m_nIndex);
             }
         }
         public int PortType

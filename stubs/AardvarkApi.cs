@@ -8,6 +8,7 @@ namespace TotalPhase
     {
         const ushort CHIP_ADDRESS = 0xD0 >> 1;
         const int AA_I2C_NAK = -7;
+        const int AA_INVALID_HANDLE = -9;
         static PscPci m_xChip;
 
         public static int aa_find_devices_ext(int num_devices, ushort[] devices, int num_ids, uint[] unique_ids)
@@ -33,6 +34,8 @@ namespace TotalPhase
             ref ushort num_written, ushort in_num_bytes, byte[] in_data, ref ushort num_read)
         {
             uint nValue = 0;
+            if (aardvark < 1)   // aa_open hands out handles from 1: this one was never opened
+                return AA_INVALID_HANDLE;
             if (!Access(slave_addr, out_data, false, ref nValue))
                 return AA_I2C_NAK;
             for (int i = 0; i < 4 && i < in_num_bytes; i++)
@@ -45,6 +48,8 @@ namespace TotalPhase
         public static int aa_i2c_write(int aardvark, ushort slave_addr, AardvarkI2cFlags flags, ushort num_bytes, byte[] data_out)
         {
             uint nValue = (uint)(data_out[4] << 24 | data_out[5] << 16 | data_out[6] << 8 | data_out[7]);
+            if (aardvark < 1)
+                return AA_INVALID_HANDLE;
             return Access(slave_addr, data_out, true, ref nValue) ? num_bytes : AA_I2C_NAK;
         }
 

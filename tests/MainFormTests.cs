@@ -32,5 +32,11 @@ namespace PCIBuddy.Tests
                 Assert.Equal(1, form.panelRxEye.SelectInterface);
             }
         }
+
+        [Fact]
+        public void TheI2CAdapterFoundAtStartIsOpened()
+        {
+            Assert.Equal(new PscPci().DeviceID, new AakI2C().ReadReg(0));
+        }
     }
 }

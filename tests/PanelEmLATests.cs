@@ -106,6 +106,26 @@ namespace PCIBuddy.Tests
             }
         }
 
+        // The serial adapter's port closed, as a failed write or read leaves it.
+        [Fact]
+        public void ARegisterReadOnAClosedPortIsAnError()
+        {
+            PscI2C psci2c = new PscI2C();
+            psci2c.Close();
+            psci2c.ReadCFG(0x348);
+            Assert.Equal(-1, psci2c.Error);
+        }
+
+        [Fact]
+        public void ChoosingAPortNumberOnAClosedPortSelectsNone()
+        {
+            PscI2C psci2c = new PscI2C();
+            Assert.NotEqual(0, psci2c.Port_Count);
+            psci2c.Close();
+            psci2c.Port_Number = 0;
+            Assert.Equal(-1, psci2c.Port_Number);
+        }
+
         [Fact]
         public void RunWithoutAnAdapterDoesNothing()
         {
