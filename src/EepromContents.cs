@@ -293,14 +293,16 @@ namespace PCIBuddy
             Point clientPoint = dataGridViewContents.PointToClient(new Point(e.X, e.Y));
 
             rowIndexOfItemUnderMouseToDrop = dataGridViewContents.HitTest(clientPoint.X, clientPoint.Y).RowIndex;
+            // A drop outside the rows (empty space or a header) moves nothing.
+            if (rowIndexOfItemUnderMouseToDrop < 0) return;
 
-            // Dropping below the source: skip forward over any parent rows at the hit point, then
-            // over the bit-field rows after them, and step back one. The target is then the last
-            // row of that block, so the dragged block lands after its fields instead of splitting
-            // a parent from them.
+            // Dropping below the source: step over the parent row at the hit point, then over the
+            // bit-field rows after it, and step back one. The target is then the last row of that
+            // block, so the dragged block lands after its fields instead of splitting a parent
+            // from them.
             if (rowIndexFromMouseDown < rowIndexOfItemUnderMouseToDrop)
             {
-                while (rowIndexOfItemUnderMouseToDrop < m_dtContents.Rows.Count && (UInt32)m_dtContents.Rows[rowIndexOfItemUnderMouseToDrop]["m_nOffset"] != uint.MaxValue)
+                if (rowIndexOfItemUnderMouseToDrop < m_dtContents.Rows.Count && (UInt32)m_dtContents.Rows[rowIndexOfItemUnderMouseToDrop]["m_nOffset"] != uint.MaxValue)
                 {
                     rowIndexOfItemUnderMouseToDrop++;
                 }
@@ -502,7 +504,7 @@ namespace PCIBuddy
             // Printable keys that are not hex digits, or that would exceed the limit, are
             // swallowed. Backspace and other control keys pass.
             if ((!char.IsControl(e.KeyChar) && !("0123456789abcdefABCDEF").Contains(e.KeyChar))
-                || (tb.Text.Length >= nMaxTextLength && !char.IsControl(e.KeyChar)))
+                || (tb.Text.Length - tb.SelectionLength >= nMaxTextLength && !char.IsControl(e.KeyChar)))
             {
                 e.Handled = true;
             }
@@ -559,7 +561,7 @@ namespace PCIBuddy
             e.Control.KeyPress -= new KeyPressEventHandler(HexValue_KeyPress);
             e.Control.TextChanged -= new EventHandler(HexValue_TextChanged);
 
-            if (dataGridViewContents.CurrentCell.ColumnIndex == 5 || dataGridViewContents.CurrentCell.ColumnIndex == 6 || dataGridViewContents.CurrentCell.ColumnIndex == 9)
+            if (dataGridViewContents.CurrentCell.ColumnIndex == 2 || dataGridViewContents.CurrentCell.ColumnIndex == 3 || dataGridViewContents.CurrentCell.ColumnIndex == 6)
             {
                 TextBox tb = e.Control as TextBox;
                 if (tb != null)
@@ -587,8 +589,8 @@ namespace PCIBuddy
                 // no button. Bit-field rows carry 0 and offset uint.MaxValue.
                 if ((UInt32)m_dtContents.Rows[e.RowIndex][0] == 1U)
                 {
-                    // Remembered so that a later double-click on a field value writes back into
-                    // this row, the one expanded last.
+                    // The row expanded last. A double-click on a field value finds the field's
+                    // own register again, so it writes back there.
                     m_nCurrentRowIndex = e.RowIndex;
 
                     int i;
@@ -690,13 +692,15 @@ namespace PCIBuddy
             }
             else
             {
-                e.Graphics.FillRectangle(new System.Drawing.SolidBrush(dataGridViewContents.DefaultCellStyle.BackColor), e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height);
+                using (Brush brushBack = new System.Drawing.SolidBrush(dataGridViewContents.DefaultCellStyle.BackColor))
+                    e.Graphics.FillRectangle(brushBack, e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height);
                 brush = Brushes.Black;
             }
 
             // Draw border
             Pen p = new Pen(Brushes.DarkGray, 1.0F);
             e.Graphics.DrawRectangle(p, e.CellBounds.X - 1, e.CellBounds.Y - 1, e.CellBounds.Width, e.CellBounds.Height);
+            p.Dispose();
 
             if (e.ColumnIndex == 0)
             {
@@ -911,11 +915,17 @@ namespace PCIBuddy
                 if (nOffset == uint.MaxValue)
                 {
                     UInt32 nRange = (UInt32)m_dtContents.Rows[e.RowIndex]["m_nRange"];
+                    // The field's register is the nearest row above it that has an offset.
+                    m_nCurrentRowIndex = e.RowIndex;
+                    while ((UInt32)m_dtContents.Rows[m_nCurrentRowIndex]["m_nOffset"] == uint.MaxValue)
+                    {
+                        m_nCurrentRowIndex--;
+                    }
                     string hexValue = (string)m_dtContents.Rows[m_nCurrentRowIndex]["m_nValue"];
                     UInt32 nValue = Convert.ToUInt32(hexValue, 16);
-                    // Clears the field bits in the last expanded row's value, then ORs in the
-                    // field value shifted up to the range's lowest set bit. E.g. 0x1234ABCD with
-                    // range 0x0000FF00 and field "5A" gives 0x12345ACD.
+                    // Clears the field bits in the register's value, then ORs in the field value
+                    // shifted up to the range's lowest set bit and kept within the range. E.g.
+                    // 0x1234ABCD with range 0x0000FF00 and field "5A" gives 0x12345ACD.
                     nValue &= ~nRange;
 
                     for (int cnt = 0; cnt < 32; cnt++)
@@ -923,7 +933,7 @@ namespace PCIBuddy
                         if ((nRange & (((UInt64)0x1) << cnt)) != 0)
                         {
                             hexValue = (string)m_dtContents.Rows[e.RowIndex]["m_nValue"];
-                            nValue |= Convert.ToUInt32(hexValue, 16) << cnt;
+                            nValue |= (Convert.ToUInt32(hexValue, 16) << cnt) & nRange;
                             break;
                         }
                     }

@@ -144,7 +144,7 @@ namespace PCIBuddy
             this.tabPage1.Padding = new System.Windows.Forms.Padding(3);
             this.tabPage1.Size = new System.Drawing.Size(841, 189);
             this.tabPage1.TabIndex = 0;
-            this.tabPage1.Text = "";
+            this.tabPage1.Text = "P. 0";
             this.tabPage1.UseVisualStyleBackColor = true;
             // 
             // eepromContents_P0

@@ -561,13 +561,15 @@ namespace PCIBuddy
                 }
                 else
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(dataGridViewItems.DefaultCellStyle.BackColor), e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height);
+                    using (Brush brushBack = new SolidBrush(dataGridViewItems.DefaultCellStyle.BackColor))
+                        e.Graphics.FillRectangle(brushBack, e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height);
                     brushForeColor = Brushes.Black;
                 }
 
                 // Cell Boarder
                 Pen p = new Pen(Brushes.DarkGray, 1);
                 e.Graphics.DrawRectangle(p, e.CellBounds.X - 1, e.CellBounds.Y - 1, e.CellBounds.Width, e.CellBounds.Height);
+                p.Dispose();
 
                 if (e.ColumnIndex == 0)
                 {
@@ -598,17 +600,21 @@ namespace PCIBuddy
                     {
                         if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] < BUTTON_ENTER_CELL)
                         {
-                            e.Graphics.FillRectangle(new SolidBrush(SystemColors.ButtonFace), e.CellBounds.X + 2, e.CellBounds.Y + 2, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
+                            using (Brush brushButton = new SolidBrush(SystemColors.ButtonFace))
+                                e.Graphics.FillRectangle(brushButton, e.CellBounds.X + 2, e.CellBounds.Y + 2, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
                             p = new Pen(SystemColors.ControlDarkDark, 1.5f);
                             e.Graphics.DrawRectangle(p, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
+                            p.Dispose();
                             e.Graphics.DrawString("Add", e.CellStyle.Font, Brushes.Black, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
                         }
                         else
                         {
                             // Down
-                            e.Graphics.FillRectangle(new SolidBrush(SystemColors.ButtonShadow), e.CellBounds.X + 2, e.CellBounds.Y + 2, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
+                            using (Brush brushButton = new SolidBrush(SystemColors.ButtonShadow))
+                                e.Graphics.FillRectangle(brushButton, e.CellBounds.X + 2, e.CellBounds.Y + 2, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
                             p = new Pen(SystemColors.ControlDarkDark, 1.5f);
                             e.Graphics.DrawRectangle(p, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
+                            p.Dispose();
                             e.Graphics.DrawString("Add", e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
                         }
                     }
@@ -685,6 +691,9 @@ namespace PCIBuddy
 
         private void dataGridViewItems_CellClick(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex < 0)
+                return;
+
             if (e.ColumnIndex == 0)
             {
                 // 1 is collapsed ("+") and 2 is expanded ("-"). Only the contiguous field rows
@@ -756,6 +765,8 @@ namespace PCIBuddy
         private void dataGridViewItems_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
         {
             e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
+            if (e.RowIndex < 0)
+                return;
             if (e.ColumnIndex == 1)
             {
                 // Restores the value held before mouse down. Example: 1 + 0x1000 = 0x1001, and
@@ -767,6 +778,8 @@ namespace PCIBuddy
         private void dataGridViewItems_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
             e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
+            if (e.RowIndex < 0)
+                return;
             if (e.ColumnIndex == 1)
             {
                 m_dtItems.Rows[e.RowIndex][e.ColumnIndex] = (uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] + BUTTON_ENTER_CELL;
@@ -796,14 +809,14 @@ namespace PCIBuddy
                 EepromContents datasheet_page = tabControl.Controls[tabControl.SelectedIndex].Controls[0] as EepromContents;
 
                 // Adds the register row and then every field row that follows it to the selected
-                // page. Field rows go in with tile and port -1.
+                // page. Field rows go in with tile and port -1 and the value read for the register.
                 do
                 {
-                    if (m_nSelect == 0)
+                    if (m_nSelect == 0 && ulOffset != 0xffffffff)
                     {
                         ulValue = m_xPCI.ReadCFG((int)ulOffset);
                     }
-                    else
+                    else if (ulOffset != 0xffffffff)
                     {
                         ulValue = m_xI2C.ReadReg(ulOffset);
                     }
@@ -864,10 +877,10 @@ namespace PCIBuddy
             for (int i = 0; i < contents.Count; i++)
             {
                 // Each line is offset, range, description, direction and attribute. Offset and
-                // range are hex, direction and attribute decimal. Fewer than five comma fields
-                // throws.
+                // range are hex, direction and attribute decimal. A blank line is skipped; other
+                // lines with fewer than five comma fields throw.
                 strComponent = contents[i].Split(',');
-                if (strComponent.Length != 0)
+                if (strComponent.Length > 1)
                 {
                     ulRange = Convert.ToUInt32(strComponent[1], 16);
                     // A blank offset field (empty, two tabs or eight spaces) marks a field row
@@ -1214,8 +1227,9 @@ namespace PCIBuddy
                     }
                 }
                 // The condition calls EepromErase before the retry test, so erase is attempted up
-                // to three times. nRetry is 2 whenever the first two attempts failed.
-                while (!EepromErase() && nRetry < 2)
+                // to three times. bErased holds whether the last attempt succeeded.
+                bool bErased;
+                while (!(bErased = EepromErase()) && nRetry < 2)
                 {
                     nRetry++;
                     if (buttonProgram.InvokeRequired)
@@ -1239,7 +1253,7 @@ namespace PCIBuddy
                     }
                 }
                 strStatus = "Done";
-                if (nRetry == 2)
+                if (!bErased)
                 {
                     strStatus = "Erase Fail";
                     MessageBox.Show(strStatus);
@@ -1348,6 +1362,8 @@ namespace PCIBuddy
                                 }
                             }
                         }
+                        if (strStatus == "Write Fail")
+                            break;
 
                         nData = (int)0x1516;
                         if (!EepromWriteWord(nOffset + contents.Length, nData & 0xffff))
@@ -1478,6 +1494,8 @@ namespace PCIBuddy
                             }
                         }
                     }
+                    if (strStatus == "Write Fail")
+                        break;
 
                     nData = (int)0x1516;
                     if (!EepromWriteWord(nOffset + contents.Length, nData & 0xffff))
@@ -1836,7 +1854,7 @@ namespace PCIBuddy
             // Token layout, all hex and little-endian: [0..1] total length, [2..3] partition,
             // [4..5] "16" "15" marker, [6..7] data length, then 8-token records. The marker check
             // is an exact string comparison, so "16" and "15" must be written that way.
-            if ((strArray.Length < 5) || (strArray[4 + Pchange] != "16") || (strArray[5 + Pchange] != "15"))
+            if ((strArray.Length < 8) || (strArray[4 + Pchange] != "16") || (strArray[5 + Pchange] != "15"))
                 return false;
 
             EepromContents m_datasheetpage;
@@ -1863,7 +1881,7 @@ namespace PCIBuddy
             ushort nPort = 0;
             uint nOffset = 0;
             uint nData = 0;
-            for (ushort nBytes = 0; nBytes < nLength; nBytes += 8)
+            for (ushort nBytes = 0; nBytes < nLength && 15 + Pchange + nBytes < strArray.Length; nBytes += 8)
             {
                 // Each record is port (2 bytes), offset in dwords (2 bytes) and data (4 bytes).
                 // Example: "01 02 04 00 78 56 34 12" gives port 0x0201, offset 0x0004 << 2 = 0x10
@@ -1924,7 +1942,7 @@ namespace PCIBuddy
         private bool ParsingEepromFile(byte[] contents)
         {
             tabControl.Controls.Clear();
-            if (contents.Length < 1)
+            if (contents.Length < 4)
                 return false;
 
             if ((contents[0] != 0x16) || (contents[1] != 0x15))
@@ -2202,10 +2220,10 @@ namespace PCIBuddy
             Rectangle dstRect = ctr.GetTabRect(di);
             // When the source tab is narrower, the swap waits until the cursor is far enough into
             // the target. This keeps the next DragOver from swapping straight back. e.X is in
-            // screen coordinates, hence the PointToScreen.
+            // screen coordinates, so it is measured from the tab control's client origin on screen.
             if (srcRect.Width < dstRect.Width)
             {
-                Point ctrPos = ctr.PointToScreen(ctr.Location);
+                Point ctrPos = ctr.PointToScreen(Point.Empty);
                 if (si < di)
                 {
                     if ((e.X - ctrPos.X) > ((dstRect.X + dstRect.Width) - srcRect.Width))

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -147,6 +148,89 @@ namespace PCIBuddy.Tests
             {
                 form.Close();
             }
+        }
+
+        [Fact]
+        public void EditedCellsStayHexAndAFieldValueGoesBackIntoItsOwnRegisterBits()
+        {
+            MainForm form = Host.Open("PCI");
+            try
+            {
+                PanelEEPROM panel = Host.Show(form, form.panelEEPROM);
+                EepromContents page = Page(panel);
+                page.ClearContents();
+                Host.Add(panel, 0x04);
+                Host.Add(panel, 0x0C);
+                DataGridView grid = page.Controls.OfType<DataGridView>().Single();
+                // The field rows (hidden) hold the value read for their register.
+                Assert.Equal("00100007", grid.Rows[4].Cells["m_nValue"].Value);
+
+                // A letter typed into the tile cell is refused.
+                TypeInto(grid, 2, 0, "z");
+                Assert.Equal(new byte[] { 0x00, 0x00, 0x01, 0x00 }, page.GetContents().Take(4));
+
+                // Expand 0x04, then 0x0C; 3 typed into the one-bit field at bit 6 of 0x04 and
+                // double-clicked sets that bit of 0x04 alone.
+                Host.Press(grid, 0, 0);
+                Host.Press(grid, 0, 7);
+                TypeInto(grid, 6, 4, "3");
+                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(6, 4) });
+                Assert.Equal("00100047", grid.Rows[0].Cells["m_nValue"].Value);
+                Assert.Equal("00010000", grid.Rows[7].Cells["m_nValue"].Value);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void DraggedRecordLandsRightAfterTheRecordItIsDroppedOn()
+        {
+            MainForm form = Host.Open("PCI");
+            try
+            {
+                PanelEEPROM panel = Host.Show(form, form.panelEEPROM);
+                EepromContents page = Page(panel);
+                page.ClearContents();
+                foreach (uint nOffset in new uint[] { 0xB0, 0x1C, 0x24, 0x34 })
+                    Host.Add(panel, nOffset);
+                DataGridView grid = page.Controls.OfType<DataGridView>().Single();
+
+                // 0xB0 dropped on 0x1C, a record without fields with more records after it.
+                Host.Press(grid, 4, 0);
+                Rectangle cell = grid.GetCellDisplayRectangle(4, 1, false);
+                Drop(grid, cell.X + 5, cell.Y + 5);
+                Assert.Equal(new byte[] { 0x07, 0x2C, 0x09, 0x0D }, page.GetContents().Where((b, n) => n % 8 == 2));
+
+                // A drop on the empty space below the rows moves nothing.
+                Host.Press(grid, 4, 1);
+                Drop(grid, 5, grid.Height - 5);
+                Assert.Equal(new byte[] { 0x07, 0x2C, 0x09, 0x0D }, page.GetContents().Where((b, n) => n % 8 == 2));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        // Presses a cell and types into its editor as a user does (each key a WM_CHAR).
+        static void TypeInto(DataGridView grid, int nColumn, int nRow, string strKeys)
+        {
+            Host.Press(grid, nColumn, nRow);
+            grid.BeginEdit(true);
+            Control editor = grid.EditingControl;
+            foreach (char key in strKeys)
+                typeof(TextBox).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { Message.Create(editor.Handle, 0x0102, (IntPtr)key, IntPtr.Zero) });
+            grid.EndEdit();
+        }
+
+        // Drops the row the last press began on at a point of the grid.
+        static void Drop(DataGridView grid, int nX, int nY)
+        {
+            Point point = grid.PointToScreen(new Point(nX, nY));
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid,
+                new object[] { new DragEventArgs(null, 0, point.X, point.Y, DragDropEffects.Move, DragDropEffects.Move) });
         }
 
         // The text file as Save writes it, its lines joined with spaces as Load does.
