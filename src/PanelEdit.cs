@@ -255,8 +255,9 @@ namespace PCIBuddy
             dataGridViewItems.Columns["m_nDirection"].SortMode = DataGridViewColumnSortMode.NotSortable;
 
             dataGridViewItems.Columns["m_strRegisterString"].HeaderText = "Description";
-            // The scrollbar width is subtracted so the columns fit without horizontal scrolling.
-            dataGridViewItems.Columns["m_strRegisterString"].Width = 622 - System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
+            // Sized as on a resize, to the width left less the scrollbar width, so the columns fit
+            // without horizontal scrolling.
+            dataGridViewItems_Resize(dataGridViewItems, EventArgs.Empty);
             dataGridViewItems.Columns["m_strRegisterString"].SortMode = DataGridViewColumnSortMode.NotSortable;
 
             dataGridViewItems.Columns["m_nAttribute"].HeaderText = " ";
@@ -383,13 +384,15 @@ namespace PCIBuddy
                 }
                 else
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(dataGridViewItems.DefaultCellStyle.BackColor), e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height);
+                    using (Brush brushBack = new SolidBrush(dataGridViewItems.DefaultCellStyle.BackColor))
+                        e.Graphics.FillRectangle(brushBack, e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height);
                     brushText = Brushes.Black;
                 }
 
                 Pen drawingPen = new Pen(Brushes.DarkGray, 1);
 
                 e.Graphics.DrawRectangle(drawingPen, e.CellBounds.X - 1, e.CellBounds.Y - 1, e.CellBounds.Width, e.CellBounds.Height);
+                drawingPen.Dispose();
 
 
 
@@ -429,16 +432,20 @@ namespace PCIBuddy
                     {
                         if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] < BUTTON_ENTER_CELL)
                         {
-                            e.Graphics.FillRectangle(new SolidBrush(SystemColors.ButtonFace), e.CellBounds.X + 2, e.CellBounds.Y + 2, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
+                            using (Brush brushButton = new SolidBrush(SystemColors.ButtonFace))
+                                e.Graphics.FillRectangle(brushButton, e.CellBounds.X + 2, e.CellBounds.Y + 2, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
                             drawingPen = new Pen(SystemColors.ControlDarkDark, 1.5f);
                             e.Graphics.DrawRectangle(drawingPen, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
+                            drawingPen.Dispose();
                             e.Graphics.DrawString("Add", e.CellStyle.Font, Brushes.Black, e.CellBounds.X + hOffset, e.CellBounds.Y + nOffset);
                         }
                         else    //Enter
                         {
-                            e.Graphics.FillRectangle(new SolidBrush(SystemColors.ButtonShadow), e.CellBounds.X + 2, e.CellBounds.Y + 2, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
+                            using (Brush brushButton = new SolidBrush(SystemColors.ButtonShadow))
+                                e.Graphics.FillRectangle(brushButton, e.CellBounds.X + 2, e.CellBounds.Y + 2, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
                             drawingPen = new Pen(SystemColors.ControlDarkDark, 1.5f);
                             e.Graphics.DrawRectangle(drawingPen, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
+                            drawingPen.Dispose();
                             e.Graphics.DrawString("Add", e.CellStyle.Font, brushText, e.CellBounds.X + hOffset, e.CellBounds.Y + nOffset);
                         }
                     }
@@ -529,6 +536,7 @@ namespace PCIBuddy
         /// <param name="e"></param>
         private void dataGridViewItems_CellClick(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex < 0) return;
             // Clicking the marker shows or hides the continuation rows that follow, up to the next
             // register row, then flips the state between 1 and 2.
             if (e.ColumnIndex == 0)
@@ -608,6 +616,7 @@ namespace PCIBuddy
         private void dataGridViewItems_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
         {
             e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
+            if (e.RowIndex < 0) return;
             // The modulo strips any number of added BUTTON_ENTER_CELL amounts and leaves an
             // unpressed 1 as 1, so an unmatched MouseUp changes nothing.
             if (e.ColumnIndex == 1)
@@ -625,6 +634,7 @@ namespace PCIBuddy
         private void dataGridViewItems_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
             e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
+            if (e.RowIndex < 0) return;
             if (e.ColumnIndex == 1)
             {
                 //Add BUTTON_ENTER_CELL to dataTable
@@ -689,8 +699,8 @@ namespace PCIBuddy
         private void dataGridViewItems_Resize(object sender, EventArgs e)
         {
             // The width left after all columns but the last two goes to the description column,
-            // since the last is the hidden page column. With an 846-pixel grid and 280 pixels of
-            // fixed columns, the description gets 566 minus the scrollbar width.
+            // since the last is the hidden page column. With an 846-pixel grid and 290 pixels of
+            // fixed columns, the description gets 556 minus the scrollbar width.
             Control ctrl = (Control)sender;
             int cx = ctrl.Size.Width;   //父視窗寬度
             for (int index = 0; index < dataGridViewItems.Columns.Count - 2; index++)
@@ -724,7 +734,7 @@ namespace PCIBuddy
             for (int index = 0; index < lstRegister.Count; index++)
             {
                 strArrays = lstRegister[index].Split(',');
-                if (strArrays.Length != 0)
+                if (strArrays.Length >= 5)
                 {
                     dRange = Convert.ToUInt32(strArrays[1], 16);
                     // Only these three exact strings mark a continuation row; any other blank or
@@ -835,16 +845,16 @@ namespace PCIBuddy
             // Repeated spaces and line breaks leave empty tokens; removing them keeps each token
             // aligned to one byte.
             bArray = bArray.Where(val => val != "").ToArray();
-            tabControl.Controls.Clear();
             ushort length = 0;
             ushort partition = 0;
             ushort index = 0;
             ushort start = 0;
-            // Tokens 4 and 5 must be the signature 16 15; otherwise false is returned and no
-            // entries are added.
+            // Tokens 4 and 5 must be the signature 16 15; otherwise false is returned and the
+            // tabs are left as they were.
             if (!(bArray.Length > 4 + index
                && bArray[4 + index] == "16"
                && bArray[5 + index] == "15")) return false;  //確定讀取檔案為正確的指令碼流形式
+            tabControl.Controls.Clear();
 
             index = start;
             length = (ushort)Convert.ToUInt16(bArray[1 + index], 16);
@@ -1258,10 +1268,11 @@ namespace PCIBuddy
             // When the dragged tab is narrower, the swap waits until the cursor has crossed far
             // enough that the tabs would not swap straight back. With a 40-pixel source over a
             // 60-pixel target at X 100, moving right needs X past 120 and moving left needs X
-            // below 140.
+            // below 140. e.X is on screen, so the tab control's client origin on screen is taken
+            // off.
             if (nSrcRectangle.Width < nDstRectangle.Width)
             {
-                var lstScreen = tc.PointToScreen(tc.Location);
+                var lstScreen = tc.PointToScreen(Point.Empty);
                 if (nSource < hoverIndex)
                 {
                     if (e.X - lstScreen.X > nDstRectangle.X + (nDstRectangle.Width - nSrcRectangle.Width))
