@@ -157,12 +157,8 @@ namespace PCIBuddy
         //------------------
         private void Timer_Leave(object Sender, System.Timers.ElapsedEventArgs e)
         {
-            // Replacing the timer here resets the delay to 3000 ms, so the next time the panel is
-            // shown the user again gets three seconds before it closes by itself. The handler is
-            // attached again because the new instance starts with no subscribers.
-            m_timerLeave.Stop();
-            m_timerLeave = new System.Timers.Timer(3000);
-            m_timerLeave.Elapsed += new ElapsedEventHandler(Timer_Leave);
+            // The timer that elapsed is stopped here, on the thread-pool thread.
+            ((System.Timers.Timer)Sender).Stop();
 
             // No SynchronizingObject is set, so Elapsed arrives on a thread-pool thread. Hiding
             // the panel and reading the boxes must therefore be marshalled to the UI thread with
@@ -171,9 +167,15 @@ namespace PCIBuddy
             {
                 this.Invoke(new MethodInvoker(() =>
                 {
+                    // Replacing the timer here, on the UI thread like the other handlers that
+                    // swap it, resets the delay to 3000 ms, so the next time the panel is shown
+                    // the user again gets three seconds before it closes by itself. The handler
+                    // is attached again because the new instance starts with no subscribers.
+                    m_timerLeave = new System.Timers.Timer(3000);
+                    m_timerLeave.Elapsed += new ElapsedEventHandler(Timer_Leave);
                     // Needs a parent; the panel is expected to sit in the pop-up container that is
-                    // hidden here. Hiding also raises VisibleChanged on checkBoxBit_0, which
-                    // starts the 3000 ms timer created above.
+                    // hidden here. Hiding raises VisibleChanged on checkBoxBit_0, which leaves the
+                    // new timer stopped until the panel is shown again.
                     this.Parent.Hide();
                     UInt32 uiTMP = 0;
                     // Same packing as the VALUE getter, bit 31 first.
@@ -291,9 +293,11 @@ namespace PCIBuddy
         //------------------
         private void checkBoxBit_0_VisibleChanged(object sender, EventArgs e)
         {
-            // Raised when the panel is shown and again when it is hidden, so the countdown starts
-            // without any mouse event.
-            m_timerLeave.Start();
+            // Raised when the panel is shown and again when it is hidden. Only showing starts the
+            // countdown, without any mouse event; one started on hiding would fire on the hidden
+            // panel or cut short its next showing.
+            if (checkBoxBit_0.Visible)
+                m_timerLeave.Start();
         }
         //---
         //------------------

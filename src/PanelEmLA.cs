@@ -272,6 +272,8 @@ namespace PCIBuddy
                     while (m_xI2C.RxDataAvailable() == 0)
                     {
                         Thread.Sleep(500);
+                        if (m_fStop)
+                            goto Exit0;
                     }
                     nRecv = m_xI2C.RecvData(out buffer);
                     responseString = Encoding.ASCII.GetString(buffer);
@@ -416,10 +418,15 @@ namespace PCIBuddy
                     // The address is the sample index in hex, so i = 32 sends "K20 16".
                     m_xI2C.SendData(Encoding.ASCII.GetBytes("K" + i.ToString("X") + " 16\r\n"));
                     Thread.Sleep(200);
-                    // There is no RxDataAvailable check here, so the reply must have arrived
-                    // within the 200 ms pause.
+                    // The reply is read on until its line end, however late or in however many
+                    // pieces it arrives; a read that gets nothing ends the wait.
                     nRecv = m_xI2C.RecvData(out buffer);
-                    responseString = Encoding.ASCII.GetString(buffer);
+                    responseString = Encoding.ASCII.GetString(buffer, 0, nRecv);
+                    while (nRecv > 0 && responseString.IndexOf('\n') < 0)
+                    {
+                        nRecv = m_xI2C.RecvData(out buffer);
+                        responseString += Encoding.ASCII.GetString(buffer, 0, nRecv);
+                    }
                     // The first two characters of the reply are skipped and the next 16
                     // space-separated tokens are parsed as hex words. Fewer than 16 tokens throws.
                     string[] words = responseString.Substring(2).Split(' ');
@@ -524,14 +531,15 @@ namespace PCIBuddy
                 {
                     InitialChart();
                     UpdateChart();
+                    panelCh32.Enabled = true;
                 });
             }
             else
             {
                 InitialChart();
                 UpdateChart();
+                panelCh32.Enabled = true;
             }
-            panelCh32.Enabled = true;
 
             // From here on, mouse movement shows the chart cursors.
             m_fDataAvailable = true;

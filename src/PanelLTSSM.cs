@@ -232,16 +232,18 @@ namespace PCIBuddy
 			// Same marker test that ButtonSaveThreadProc uses before rewriting the block in place.
 			if (array != null && array.Length >= 12 && array[array.Length - 3] == 460 && array[array.Length - 7] == 452 && array[array.Length - 11] == 228)
 			{
-				int num = (array[array.Length - 6] >> 11) & 7;
-				int num2 = (array[array.Length - 6] >> 8) & 7;
+				// Tile and port come from the block's first word, which keeps all 4 bits of each;
+				// the trigger word holds only 3.
+				int num = (array[array.Length - 12] >> 8) & 0xF;
+				int num2 = array[array.Length - 12] & 0xF;
 				int num3 = array[array.Length - 6] & 0xF;
-				Tile_textBox.Text = Convert.ToString(num);
-				Port_textBox.Text = Convert.ToString(num2);
+				Tile_textBox.Text = num.ToString("X");
+				Port_textBox.Text = num2.ToString("X");
 				// Trigger codes 1–10 map back to list positions 0–9.
 				comboBoxTriggerSelect.SelectedIndex = num3 - 1;
 				// Set after the partition read, because every EEPROM access resets Tile_Number to
 				// 0.
-				m_xI2C.Tile_Number = Convert.ToByte((array[array.Length - 6] >> 11) & 7);
+				m_xI2C.Tile_Number = Convert.ToByte(num);
 			}
 		}
 
@@ -1251,6 +1253,7 @@ namespace PCIBuddy
 		{
 			wCRC = 0;
 			int nRetry = 0;
+			bool fErased = false;
 			int num3 = 0;
 			int num4 = 0;
 			string text = "";
@@ -1294,8 +1297,8 @@ namespace PCIBuddy
 						m_xProgressMessage.Invalidate();
 					}
 				}
-				// Erase is attempted at most three times.
-				while (!EepromErase() && nRetry < 2)
+				// Erase is attempted at most three times; it fails only when all three failed.
+				while (!(fErased = EepromErase()) && nRetry < 2)
 				{
 					int num6 = nRetry;
 					nRetry = num6 + 1;
@@ -1319,10 +1322,11 @@ namespace PCIBuddy
 						}
 					}
 				}
-				if (nRetry == 2)
+				if (!fErased)
 				{
 					text = "Erase Fail";
 					MessageBox.Show(text);
+					return false;
 				}
 			}
 			if (buttonSave.InvokeRequired)

@@ -64,7 +64,14 @@ namespace PCIBuddy.Tests
                     d.textBoxTrigger1Mask.Text = "00F0FF0F";
                     d.textBoxTrigger1Pattern.Text = "00503A05";
                 }, DialogResult.OK);
+                // the channel panel is enabled once the capture is drawn, on the window's thread
+                Control channels = (Control)Field(emla, "panelCh32");
+                bool fOffThread = false;
+                channels.EnabledChanged += delegate { fOffThread |= channels.InvokeRequired; };
                 Click(emla, () => Done(emla));
+
+                Assert.True(channels.Enabled);
+                Assert.False(fOffThread);
 
                 uint[] data = (uint[])Field(emla, "m_data");
                 Assert.Equal(0x00503A05u, data[0] & 0x00F0FF0Fu);
