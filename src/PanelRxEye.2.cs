@@ -345,14 +345,14 @@ namespace PCIBuddy
                 valueTemp = valueTemp & 0x7fff;
                 per = value;
                 per = per / valueTemp;
-                if (j > saved && value < nLimit)
+                if (j < saved && per < nLimit)
                 {
                     break;
                 }
             }
 
             dacStart = j;
-            if (dacStart == saved - 32) n = 0;
+            if (dacStart < saved - 32) n = 0;
 
             if (buttonCapture.InvokeRequired)
             {
@@ -394,7 +394,7 @@ namespace PCIBuddy
                 valueTemp = valueTemp & 0x7fff;
                 per = value;
                 per = per / valueTemp;
-                if (j > saved && value < nLimit)
+                if (j > saved && per < nLimit)
                 {
                     break;
                 }
@@ -506,8 +506,8 @@ namespace PCIBuddy
             Debug.WriteLine("PhyCollectData  6");
             phyWrite(RX_STAT_MATCH_CTL0, 0x1f, 0x05, (uint)YMAX);
 
-            // The row index is m_nCenter + n. m_nCenter takes -n from the first negative n and is
-            // only set while it is zero; PhyCollectData resets it to 0 at its start.
+            // The row index is m_nCenter + n. m_nCenter takes -n from the first n, so the rows run
+            // from 0 to 48 wherever saved lies.
             for (n = saved - 32; n <= saved + 16; n++)
             {
                 if (buttonCapture.InvokeRequired)
@@ -535,7 +535,7 @@ namespace PCIBuddy
                 phyWrite(ANA_RX_SCOPE, 1, 3, 1);
                 phyWrite(ANA_RX_SCOPE, 0x01, 0x0C, 1);
 
-                if (m_nCenter == 0 && n < 0) m_nCenter = (-n); 
+                if (n == saved - 32) m_nCenter = (-n); 
 
                 int left = 0;
                 // Even DAC codes 0–254 give 128 columns, stored at even indices. The copy below
@@ -700,7 +700,8 @@ namespace PCIBuddy
                     // Values below 6 draw as 0, and values above 50 draw as 50.
                     if (pix < 6) pix = 0;
                     if (pix > 50) pix = 50;
-                    if (pix >= 0) e.ChartGraphics.Graphics.FillRectangle(new SolidBrush(ValueToColor(pix)), pixelStartX + i * width, pixelEndY + j * height, width, height);
+                    if (pix >= 0) using (SolidBrush brush = new SolidBrush(ValueToColor(pix)))
+                        e.ChartGraphics.Graphics.FillRectangle(brush, pixelStartX + i * width, pixelEndY + j * height, width, height);
                 }
             }
 

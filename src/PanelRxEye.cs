@@ -140,6 +140,8 @@ namespace PCIBuddy
             br.InterpolationColors = blend;
             Graphics gb = Graphics.FromImage(m_b);
             gb.FillRectangle(br, new RectangleF(0, 0, m_b.Width, m_b.Height));
+            gb.Dispose();
+            br.Dispose();
 
             // Init comboBoxPort
             comboBoxPort.Items.Clear();

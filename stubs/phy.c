@@ -27,8 +27,8 @@ static uint16_t *reg(int port, uint32_t addr)
 /* Sampling phase (ANA_RX_SCOPE bits 4-11, 64 steps a unit interval) and voltage (ANA_RX_DAC_CTRL
  * bits 7:0, centre 128) against the eye. The eye's centre lies off phase 0 by a skew of the port
  * and lane (-4, 0, 4 or 8 steps); its opening is chip_eye_phase wide and chip_eye_volt high, a
- * diamond. Deep inside (less than half way to its edge) no sample fails; towards the edge the
- * failures rise to half; outside, 17 of 32 fail. */
+ * diamond. The scope counts the samples that match the selected data bit: deep inside (less than
+ * half way to its edge) all of them; towards the edge the count falls to half; outside, 15 of 32. */
 static double error_ratio(int port, int lane, uint32_t addr)
 {
     int phase = (*reg(port, ANA_RX_SCOPE | addr) >> 4) & 0xFF;
@@ -39,17 +39,17 @@ static double error_ratio(int port, int lane, uint32_t addr)
     if (dp > 32)
         dp -= 64;
     if (chip_eye_phase <= 0 || chip_eye_volt <= 0)
-        return 17.0 / 32;
+        return 15.0 / 32;
     m = 2.0 * (dp < 0 ? -dp : dp) / chip_eye_phase + 2.0 * (volt < 128 ? 128 - volt : volt - 128) / chip_eye_volt;
     if (m >= 1)
-        return 17.0 / 32;
+        return 15.0 / 32;
     if (m < 0.5)
-        return 0;
-    return 2 * (m - 0.5) * (m - 0.5);
+        return 1;
+    return 1 - 2 * (m - 0.5) * (m - 0.5);
 }
 
 /* A write of bit 15 of RX_STAT_LD_VAL_1 runs a measurement of LD_VAL_1 bits 14:0 samples at once:
- * SMPL_CNT1 gets bit 15 (done) and the sample count, STAT_CNT_3 the failed samples. */
+ * SMPL_CNT1 gets bit 15 (done) and the sample count, STAT_CNT_3 the counted samples. */
 static void reg_write(int port, uint32_t addr, uint16_t val)
 {
     uint32_t lanebits = addr & 0x0F00;

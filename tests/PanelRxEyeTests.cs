@@ -46,6 +46,20 @@ namespace PCIBuddy.Tests
         }
 
         [Fact]
+        public void CentresTheCaptureOnTheEye()
+        {
+            using (MainForm form = Host.Open("PCI"))
+            {
+                PanelRxEye rx = Host.Show(form, form.panelRxEye);
+                // Lane 0's eye lies at phase -4 between closed edges at -16 and 8; the rows run from
+                // 32 phase steps below the centre found to 16 above it, so the eye's centre is row 32.
+                Capture(rx, false);
+                Assert.Equal("Done", form.progressMessage.Text);
+                Assert.Equal(32, -4 + Get<int>(rx, "m_nCenter"));
+            }
+        }
+
+        [Fact]
         public void StopEndsACapture()
         {
             using (MainForm form = Host.Open("PCI"))
