@@ -446,10 +446,12 @@ namespace PCIBuddy
                         e.CellBounds.Y,
                         e.CellBounds.Width,
                         e.CellBounds.Height);
+                    brush.Dispose();
                     fontBrush = System.Drawing.Brushes.Black;
                 }
                 pen = new System.Drawing.Pen(System.Drawing.Brushes.DarkGray, 1);
                 e.Graphics.DrawRectangle(pen, e.CellBounds.X - 1, e.CellBounds.Y - 1, e.CellBounds.Width, e.CellBounds.Height);
+                pen.Dispose();
 
                 if (e.ColumnIndex == 0)
                 {
@@ -550,7 +552,7 @@ namespace PCIBuddy
                         if ((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] < BUTTON_ENTER_CELL)
                         {
 
-                            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(SystemColors.ButtonFace),
+                            e.Graphics.FillRectangle(SystemBrushes.ButtonFace,
                                 e.CellBounds.X + 2,
                                 e.CellBounds.Y + 2,
                                 e.CellBounds.Width - 4,
@@ -563,7 +565,7 @@ namespace PCIBuddy
                         }
                         else
                         {
-                            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(SystemColors.ButtonShadow),
+                            e.Graphics.FillRectangle(SystemBrushes.ButtonShadow,
                                 e.CellBounds.X + 2,
                                 e.CellBounds.Y + 2,
                                 e.CellBounds.Width - 4,
@@ -574,6 +576,7 @@ namespace PCIBuddy
                             e.Graphics.DrawString("Read", e.CellStyle.Font,
                            fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
                         }
+                        pen.Dispose();
                     }
                     e.Handled = true;
 
@@ -586,7 +589,7 @@ namespace PCIBuddy
                     {
                         if ((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] < BUTTON_ENTER_CELL)
                         {
-                            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(SystemColors.ButtonFace),
+                            e.Graphics.FillRectangle(SystemBrushes.ButtonFace,
                                 e.CellBounds.X + 2,
                                 e.CellBounds.Y + 2,
                                 e.CellBounds.Width - 4,
@@ -599,7 +602,7 @@ namespace PCIBuddy
                         }
                         else
                         {
-                            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(SystemColors.ButtonShadow),
+                            e.Graphics.FillRectangle(SystemBrushes.ButtonShadow,
                                e.CellBounds.X + 2,
                                e.CellBounds.Y + 2,
                                e.CellBounds.Width - 4,
@@ -610,6 +613,7 @@ namespace PCIBuddy
                             e.Graphics.DrawString("Write", e.CellStyle.Font,
                            fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
                         }
+                        pen.Dispose();
                     }
                     e.Handled = true;
                 }
@@ -700,13 +704,13 @@ namespace PCIBuddy
             {
                 // Each line needs at least five comma-separated fields: offset, range mask,
                 // description at index 2 and datasheet page at index 4. Index 3 is never read, and
-                // a line with fewer fields throws IndexOutOfRangeException.
+                // a non-blank line with fewer fields throws IndexOutOfRangeException.
                 xSubStrings = lstRegister[nIndex].Split(',');
                 m_xProgressBar.Value = nIndex;
                 m_xProgressBar.Invalidate();
 
-                // bug fix in case the data table is empty
-                if (xSubStrings.Length == 0 )
+                // Blank lines are skipped.
+                if (string.IsNullOrWhiteSpace(lstRegister[nIndex]))
                     continue;
 
                 ulRange = Convert.ToUInt32(xSubStrings[1], 16);
@@ -737,9 +741,9 @@ namespace PCIBuddy
                 {
                     // ulExpend still holds the previous row's offset here. If that row was a
                     // register rather than a bitfield row (0xFFFFFFFF), nothing was listed under
-                    // it, so its expand button is set to 0. The nIndex > 0 check keeps this off an
+                    // it, so its expand button is set to 0. The count check keeps this off an
                     // empty table.
-                    if ((ulExpend != 0xFFFFFFFF) && (nIndex > 0))
+                    if ((ulExpend != 0xFFFFFFFF) && (m_dtCfgList.Rows.Count > 0))
                     {
                         m_dtCfgList.Rows[m_dtCfgList.Rows.Count - 1][0] = 0;
                     }
@@ -885,14 +889,13 @@ namespace PCIBuddy
                     //Expend field
                     if (e.RowIndex < dataGridViewCfgList.RowCount - 2)
                     {
-                        // The loop condition stops before the last data row (RowCount - 2), so
-                        // reaching RowCount - 3 also shows the row after it. Scanning ends at the
-                        // first row that isn't a bitfield row.
+                        // Scanning ends at the first row that isn't a bitfield row or at the end
+                        // of the table; reaching RowCount - 3 also shows the row after it.
                         for (int nCalc = e.RowIndex + 1; ; nCalc++)
                         {
-                            if (((uint)m_dtCfgList.Rows[nCalc][0x0] == 0x0) &&
-                                ((uint)m_dtCfgList.Rows[nCalc][0x1] == 0xFFFFFFFF) &&
-                                (nCalc < dataGridViewCfgList.RowCount - 2)
+                            if ((nCalc < m_dtCfgList.Rows.Count) &&
+                                ((uint)m_dtCfgList.Rows[nCalc][0x0] == 0x0) &&
+                                ((uint)m_dtCfgList.Rows[nCalc][0x1] == 0xFFFFFFFF)
                                )
                             {
                                 dataGridViewCfgList.Rows[nCalc].Visible = true;
@@ -916,17 +919,17 @@ namespace PCIBuddy
                         if (e.RowIndex < dataGridViewCfgList.RowCount - 2)
                         {
                             // Mirrors the expand loop: it hides bitfield rows up to the next
-                            // register row and reaches the last data row through the RowCount - 3
-                            // case.
+                            // register row or the end of the table, and in the RowCount - 3 case
+                            // the last data row only when it is a bitfield row too.
                             for (int nCalc = e.RowIndex + 1; ; nCalc++)
                             {
-                                if (((uint)m_dtCfgList.Rows[nCalc][0x0] == 0x0) &&
-                                    ((uint)m_dtCfgList.Rows[nCalc][0x1] == 0xFFFFFFFF) &&
-                                    (nCalc < dataGridViewCfgList.RowCount - 2)
+                                if ((nCalc < m_dtCfgList.Rows.Count) &&
+                                    ((uint)m_dtCfgList.Rows[nCalc][0x0] == 0x0) &&
+                                    ((uint)m_dtCfgList.Rows[nCalc][0x1] == 0xFFFFFFFF)
                                    )
                                 {
                                     dataGridViewCfgList.Rows[nCalc].Visible = false;
-                                    if (nCalc == dataGridViewCfgList.RowCount - 3)
+                                    if (nCalc == dataGridViewCfgList.RowCount - 3 && (uint)m_dtCfgList.Rows[nCalc+1][0x1] == 0xFFFFFFFF)
                                         dataGridViewCfgList.Rows[nCalc+1].Visible = false;
                                 }
                                 else
@@ -1174,8 +1177,11 @@ namespace PCIBuddy
                 // Example: register "00001234" and field range 0x00F0 with value "A" give (0x1234
                 // & ~0xF0) | (0xA << 4) = 0x12A4.
                 UInt32 lBitAnd = (uint)m_dtCfgList.Rows[e.RowIndex]["m_nRange"];
-                string strValue = (string)m_dtCfgList.Rows[nAnd]["m_nValue"];
-                // Convert.ToUInt32 throws FormatException if the Value text is empty.
+                string strValue = m_dtCfgList.Rows[nAnd]["m_nValue"] as string;
+                // A cleared Value cell, the register's or the clicked field's, writes nothing, as a
+                // key that isn't a hex digit enters nothing.
+                if (string.IsNullOrEmpty(strValue) || string.IsNullOrEmpty(m_dtCfgList.Rows[e.RowIndex]["m_nValue"] as string))
+                    return;
                 UInt32 lValue = Convert.ToUInt32(strValue, 16);
                 lValue &= ~lBitAnd;
                 for (int nLen = 0; nLen < 32; nLen++)
@@ -1183,9 +1189,9 @@ namespace PCIBuddy
                     if (((UInt32)lBitAnd & (1 << nLen)) != 0)
                     {
                         strValue = (string)m_dtCfgList.Rows[e.RowIndex]["m_nValue"];
-                        // The entered digits are shifted to the field's lowest bit and ORed in
-                        // without masking, so the value is expected to fit the field's width.
-                        lValue |= (Convert.ToUInt32(strValue, 16) << nLen);
+                        // The entered digits are shifted to the field's lowest bit and masked by
+                        // its range, so digits past the field's width don't reach the bits above it.
+                        lValue |= (Convert.ToUInt32(strValue, 16) << nLen) & lBitAnd;
                         break;
                     }
                 }
@@ -1273,7 +1279,7 @@ namespace PCIBuddy
         private void dataGridViewCfgList_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             e = new DataGridViewCellEventArgs(e.ColumnIndex, m_nDownRow);
-            if (e.RowIndex >= 0)
+            if (e.RowIndex >= 0 && e.RowIndex < m_dtCfgList.Rows.Count)
             {
                 uint ulRset = (uint)m_dtCfgList.Rows[e.RowIndex]["m_nAttribute"];
                 
@@ -1380,7 +1386,7 @@ namespace PCIBuddy
                             (nCols == 1 || nCols ==3 || nCols ==6))
                         {
                             strText += dataGridViewCfgList.Columns[nCols].HeaderText;
-                            if (nCols < m_dtCfgList.Columns.Count - 1)
+                            if (nCols < 6)
                                 strText += ",";
                         }
                     }

@@ -97,6 +97,28 @@ namespace PCIBuddy.Tests
                 Click(form, base_, 5);
                 Assert.Equal(0xABC5456Fu, Port(0).ReadCFG(0x20));
                 Assert.Equal("ABC5456F", Row(form, "Memory Base / Limit")["m_nValue"]);
+
+                // Digits past the field's width don't spill into the bits above it.
+                base_["m_nValue"] = "12789";
+                Click(form, base_, 5);
+                Assert.Equal(0xABC5789Fu, Port(0).ReadCFG(0x20));
+            }
+        }
+
+        [Fact]
+        public void ADoubleClickOnTheNewRowAndTheWriteOfAClearedValueDoNothing()
+        {
+            Port(0).WriteCFG(0xB0, 0x1234ABCD);
+            using (MainForm form = Host.Open("PCI"))
+            {
+                int nNewRow = ((DataTable)Grid(form).DataSource).Rows.Count;
+                typeof(PanelCFG).GetField("m_nDownRow", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form.panelCFG, nNewRow);
+                Invoke(form, "dataGridViewCfgList_CellDoubleClick", new DataGridViewCellEventArgs(6, nNewRow));
+
+                DataRow row = Row(form, "Replay and Ack Latency Timer");
+                row["m_nValue"] = "";
+                Click(form, row, 5);
+                Assert.Equal(0x1234ABCDu, Port(0).ReadCFG(0xB0));
             }
         }
 
