@@ -724,10 +724,12 @@ namespace PCIBuddy
                         for (int i = e.RowIndex + 1; (uint)m_dtItems.Rows[i][0] == 0x0 && (uint)m_dtItems.Rows[i][2] == 0xffffffff && i < dataGridViewItems.RowCount - 2; i++)
                         {
                             dataGridViewItems.Rows[i].Visible = false;
-                            if (i == dataGridViewItems.RowCount - 3)
+                            // Of the last two rows, only field rows are hidden with it.
+                            if (i == dataGridViewItems.RowCount - 3 && (uint)m_dtItems.Rows[i + 1][2] == 0xffffffff)
                             {
                                 dataGridViewItems.Rows[i + 1].Visible = false;
-                                dataGridViewItems.Rows[i + 2].Visible = false;
+                                if ((uint)m_dtItems.Rows[i + 2][2] == 0xffffffff)
+                                    dataGridViewItems.Rows[i + 2].Visible = false;
                             }
                         }
                     }

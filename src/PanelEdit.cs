@@ -568,10 +568,12 @@ namespace PCIBuddy
                         for (int iIndex = e.RowIndex + 1; (uint)m_dtItems.Rows[iIndex][0] == 0 && (uint)m_dtItems.Rows[iIndex][2] == 0xffffffff && (iIndex < dataGridViewItems.RowCount - 2); iIndex++)
                         {
                             dataGridViewItems.Rows[iIndex].Visible = false;
-                            if (iIndex == dataGridViewItems.RowCount - 3)
+                            // Of the last two rows, only continuation rows are hidden with it.
+                            if (iIndex == dataGridViewItems.RowCount - 3 && (uint)m_dtItems.Rows[iIndex + 1][2] == 0xffffffff)
                             {
                                 dataGridViewItems.Rows[iIndex + 1].Visible = false;
-                                dataGridViewItems.Rows[iIndex + 2].Visible = false;
+                                if ((uint)m_dtItems.Rows[iIndex + 2][2] == 0xffffffff)
+                                    dataGridViewItems.Rows[iIndex + 2].Visible = false;
                             }
                         }
                     }
@@ -851,7 +853,7 @@ namespace PCIBuddy
             ushort start = 0;
             // Tokens 4 and 5 must be the signature 16 15; otherwise false is returned and the
             // tabs are left as they were.
-            if (!(bArray.Length > 4 + index
+            if (!(bArray.Length > 7 + index
                && bArray[4 + index] == "16"
                && bArray[5 + index] == "15")) return false;  //確定讀取檔案為正確的指令碼流形式
             tabControl.Controls.Clear();
@@ -884,7 +886,7 @@ namespace PCIBuddy
             ushort tag = 0;
             uint toff = 0;
             uint tval = 0;
-            for (ushort i = 0; i < scriptLength; i += 8)
+            for (ushort i = 0; i < scriptLength && 15 + index + i < bArray.Length; i += 8)
             {
                 // The tag's high and low bytes become the two arguments that a manual Add passes
                 // as 0.
@@ -1408,6 +1410,7 @@ namespace PCIBuddy
             this.tabPage1.Padding = new System.Windows.Forms.Padding(3);
             this.tabPage1.Size = new System.Drawing.Size(841, 189);
             this.tabPage1.TabIndex = 0;
+            this.tabPage1.Text = "P. 0";
             this.tabPage1.UseVisualStyleBackColor = true;
             // 
             // tabPage2

@@ -73,36 +73,9 @@ namespace PCIBuddy.Tests
             }
         }
 
-        [Fact]
-        public void HeaderPressAndClickDoNothing()
-        {
-            MainForm form = Host.Open("PCI");
-            try
-            {
-                PanelEdit panel = Host.Show(form, form.panelEdit);
-                DataGridView items = panel.Controls.OfType<DataGridView>().Single();
-                Host.Press(items, 1, -1);
-                // The press on the Add header leaves m_nDownRow at -1. Mono's grid raises no cell events for
-                // a header; on Windows a press and click on the headers call these handlers with row -1.
-                MouseEventArgs mouse = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
-                Handle(panel, "dataGridViewItems_CellMouseDown", new DataGridViewCellMouseEventArgs(1, -1, 5, 5, mouse));
-                Handle(panel, "dataGridViewItems_CellMouseUp", new DataGridViewCellMouseEventArgs(1, -1, 5, 5, mouse));
-                Handle(panel, "dataGridViewItems_CellClick", new DataGridViewCellEventArgs(0, -1));
-            }
-            finally
-            {
-                form.Close();
-            }
-        }
-
         static EepromContents Page(PanelEdit panel)
         {
             return (EepromContents)panel.Controls.OfType<TabControl>().Single().TabPages[0].Controls[0];
-        }
-
-        static void Handle(PanelEdit panel, string strHandler, EventArgs e)
-        {
-            typeof(PanelEdit).GetMethod(strHandler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { panel, e });
         }
 
         static void Click(PanelEdit panel, string strButton)

@@ -38,24 +38,12 @@ namespace PCIBuddy.Tests
                     double[,] data = Get<double[,]>(rx, "m_PhyData");
                     // Row of the eye's phase; column 64 is DAC code 128.
                     int nRow = 4 * nLane - 4 + Get<int>(rx, "m_nCenter");
+                    // The rows run from 32 phase steps below the centre found to 16 above it: the eye's centre is row 32.
+                    Assert.Equal(32, nRow);
                     Assert.True(data[nRow, 64] > 40);
                     Assert.True(data[nRow - 16, 64] < 6 && data[nRow + 16, 64] < 6);
                     Assert.True(data[nRow, 64 - 28] < 6 && data[nRow, 64 + 28] < 6);
                 }
-            }
-        }
-
-        [Fact]
-        public void CentresTheCaptureOnTheEye()
-        {
-            using (MainForm form = Host.Open("PCI"))
-            {
-                PanelRxEye rx = Host.Show(form, form.panelRxEye);
-                // Lane 0's eye lies at phase -4 between closed edges at -16 and 8; the rows run from
-                // 32 phase steps below the centre found to 16 above it, so the eye's centre is row 32.
-                Capture(rx, false);
-                Assert.Equal("Done", form.progressMessage.Text);
-                Assert.Equal(32, -4 + Get<int>(rx, "m_nCenter"));
             }
         }
 
