@@ -589,10 +589,6 @@ namespace PCIBuddy
                 // no button. Bit-field rows carry 0 and offset uint.MaxValue.
                 if ((UInt32)m_dtContents.Rows[e.RowIndex][0] == 1U)
                 {
-                    // The row expanded last. A double-click on a field value finds the field's
-                    // own register again, so it writes back there.
-                    m_nCurrentRowIndex = e.RowIndex;
-
                     int i;
                     for (i = e.RowIndex + 1; i < m_dtContents.Rows.Count && ((UInt32)m_dtContents.Rows[i][0] == 0) && ((UInt32)m_dtContents.Rows[i]["m_nOffset"] == uint.MaxValue); i++)
                     {
