@@ -18,7 +18,7 @@ namespace PCIBuddy
         private ToolStripStatusLabel m_xProgressMessage;
         private double[,] m_PhyData;
         private Brush[] m_brush;
-        private Bitmap m_b;
+        private Bitmap m_bmpGradient;
         private AutoResetEvent m_xEvent;
 
         // Common Variables:
@@ -132,14 +132,14 @@ namespace PCIBuddy
             // Lookup strip for ValueToColor: a 1000 by 100 bitmap painted with a black-yellow-red
             // blend, so x position 0 maps to black, the middle to yellow and the right edge to
             // red.
-            m_b = new Bitmap(1000, 100);
+            m_bmpGradient = new Bitmap(1000, 100);
             LinearGradientBrush br = new LinearGradientBrush(new RectangleF(0, 0, 100, 50), Color.Red, Color.Yellow, 20f);
             ColorBlend blend = new ColorBlend(3);
             blend.Colors = new Color[] { Color.Black, Color.Yellow, Color.Red };
             blend.Positions = new float[] { 0.0f, .5f, 1.0f };
             br.InterpolationColors = blend;
-            Graphics gb = Graphics.FromImage(m_b);
-            gb.FillRectangle(br, new RectangleF(0, 0, m_b.Width, m_b.Height));
+            Graphics gb = Graphics.FromImage(m_bmpGradient);
+            gb.FillRectangle(br, new RectangleF(0, 0, m_bmpGradient.Width, m_bmpGradient.Height));
             gb.Dispose();
             br.Dispose();
 
@@ -253,7 +253,7 @@ namespace PCIBuddy
         /// </summary>
         private Color ValueToColor(double value)
         {
-            return m_b.GetPixel(Convert.ToInt32(value), 10);
+            return m_bmpGradient.GetPixel(Convert.ToInt32(value), 10);
         }
 
         private void PanelRxEye_Load(object sender, EventArgs e)
