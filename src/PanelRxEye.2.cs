@@ -63,10 +63,10 @@ namespace PCIBuddy
         /// </summary>
         private void phyWrite(uint offset, uint mask, int shift, uint value)
         {
-            uint value2 = Readphy(offset);
-            value2 &= ~(mask << shift);
-            value2 |= (value << shift);
-            Writephy(offset, value2);
+            uint regValue = Readphy(offset);
+            regValue &= ~(mask << shift);
+            regValue |= (value << shift);
+            Writephy(offset, regValue);
         }
 
         private uint phyRead(uint offset, uint mask, int shift)
