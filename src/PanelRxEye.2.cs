@@ -452,7 +452,7 @@ namespace PCIBuddy
             }
 
             // C# % keeps the sign, so a negative saved stays negative here.
-            saved = (int)saved % 64;
+            saved = saved % 64;
             if (per < nLimit)
             {
                 return false;
