@@ -93,7 +93,7 @@ namespace PCIBuddy
         int m_nCount = 0;
         int m_nIndex = -1;
         UInt32 m_nDeviceId = 0;
-        UInt32 m_nDevuceBusId = 0;
+        UInt32 m_nDeviceBusId = 0;
         #endregion
 
         public int Count
@@ -147,14 +147,14 @@ namespace PCIBuddy
             {
                 // The bus id packs bus in bits 16-31, device in bits 8-15 and function in the low
                 // bits, e.g. 0x00030201 gives bus 3, device 2, function 1.
-                return (int)((m_nDevuceBusId >> 16) & 0xFFFF);
+                return (int)((m_nDeviceBusId >> 16) & 0xFFFF);
             }
         }
         public int DeviceNumber
         {
             get
             {
-                return (int)((m_nDevuceBusId >> 8) & 0xFF);
+                return (int)((m_nDeviceBusId >> 8) & 0xFF);
             }
         }
         public int FunctionNumber
@@ -162,7 +162,7 @@ namespace PCIBuddy
             get
             {
                 // Only the low four bits are kept here.
-                return (int)(m_nDevuceBusId & 0xF);
+                return (int)(m_nDeviceBusId & 0xF);
             }
         }
         public string DeviceString
@@ -296,7 +296,7 @@ namespace PCIBuddy
         private void CollectData(int index)
         {
             m_nDeviceId = PscPci_getDeviceIdByIndex(m_hHandle, index);
-            m_nDevuceBusId = PscPci_getDeviceBusIdByIndex(m_hHandle, index);
+            m_nDeviceBusId = PscPci_getDeviceBusIdByIndex(m_hHandle, index);
         }
         public UInt32 ReadCFG(int nOffset)
         {
