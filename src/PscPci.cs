@@ -202,7 +202,7 @@ namespace PCIBuddy
                     UInt32 portValue;
                     portValue = ReadCFG(0x74);
                     portValue = (portValue >> 24) & 0xFF;
-                    if ((long)portValue == value)
+                    if (portValue == value)
                         break;
                 }
                 if (i == m_nCount)
