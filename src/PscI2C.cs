@@ -331,11 +331,11 @@ namespace PCIBuddy
                         // A reply read only in part has no CR after the eight digits.
                         if (sRes.Substring(0, 2) == "++" && sRes.IndexOf('\r') == 10)
                         {
-                            // MAX_NUM_OF_PORT is 16, so this parses the eight characters after
+                            // Base 16 parses the eight characters after
                             // "++" as a hexadecimal 32-bit word. Bits 23..20 are then isolated;
                             // for a reply of "++00500000", (0x00500000 >> 20) & 0xF is 5, which is
                             // reported as PCIe.
-                            UInt32 nData = Convert.ToUInt32(sRes.Substring(2, 8), MAX_NUM_OF_PORT);
+                            UInt32 nData = Convert.ToUInt32(sRes.Substring(2, 8), 16);
                             nData = (nData >> 20) & 0xf;
                             if (nData == 5)
                                 return 1;   // PCIE
@@ -416,11 +416,11 @@ namespace PCIBuddy
 
                             if (sRes.Substring(0, 2) == "++")
                             {
-                                // The same constant 16 is used here as the number base, so the
+                                // The same base 16 is used here, so the
                                 // eight characters after "++" are read as hex, not decimal. Only
                                 // bits 8..6 (mask 0x1C0) are kept, which gives one of eight values
                                 // in steps of 0x40.
-                                nData = Convert.ToUInt32(sRes.Substring(2, 8), MAX_NUM_OF_PORT);
+                                nData = Convert.ToUInt32(sRes.Substring(2, 8), 16);
                                 nData &= 0x1C0;
 
                                 // Masked values 0x180 and 0x1C0 match no case, so they add no
@@ -669,7 +669,7 @@ namespace PCIBuddy
 
                             if (sRes.Substring(0, 2) == "++")
                             {
-                                nData = Convert.ToUInt32(sRes.Substring(2, 8), MAX_NUM_OF_PORT);
+                                nData = Convert.ToUInt32(sRes.Substring(2, 8), 16);
                                 nData &= 0x1C0;
 
                                 switch (nData)
@@ -995,11 +995,11 @@ namespace PCIBuddy
                 // has no CR there, and nLength goes negative.
                 int nLength = sRes.IndexOf('\r', pIndex) - pIndex;
 
-                // This also parses as hexadecimal, because the constant 16 is used as the number
+                // This also parses as hexadecimal, because 16 is given as the number
                 // base.
                 if (nLength > 0)
                 {
-                    nData = Convert.ToUInt32(sRes.Substring(pIndex, nLength), MAX_NUM_OF_PORT);
+                    nData = Convert.ToUInt32(sRes.Substring(pIndex, nLength), 16);
                     m_nError = 0;
                 }
             }
@@ -1040,7 +1040,7 @@ namespace PCIBuddy
 
                 if (nLength > 0)
                 {
-                    nData = Convert.ToUInt32(sRes.Substring(pIndex, nLength), MAX_NUM_OF_PORT);
+                    nData = Convert.ToUInt32(sRes.Substring(pIndex, nLength), 16);
                     m_nError = 0;
                 }
             }
