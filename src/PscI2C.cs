@@ -930,7 +930,7 @@ namespace PCIBuddy
 
         public int RecvData(out byte[] recvBuffer)
         {
-            int num = 0;
+            int nRxByte = 0;
             recvBuffer = null;
 
             // The 512-byte buffer is always returned when the address is set, even after a failed
@@ -944,7 +944,7 @@ namespace PCIBuddy
                 {
                     // This is a single Read, so a reply split across several serial chunks may
                     // come back only in part.
-                    num = m_SerialPort.Read(byBuffer, 0, byBuffer.Length);
+                    nRxByte = m_SerialPort.Read(byBuffer, 0, byBuffer.Length);
                     DebugOut("recv", byBuffer);
                 }
                 catch (Exception ex)
@@ -955,7 +955,7 @@ namespace PCIBuddy
                 }
             }
 
-            return num;
+            return nRxByte;
         }
 
         public void Close()
