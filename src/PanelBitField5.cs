@@ -26,15 +26,15 @@ namespace PCIBuddy
 
                 // Bit 4 goes in first and is shifted left four times, so checking bits 4 and 0
                 // gives binary 10001, which is 17. The result is always 0 to 31.
-                if (checkBoxBit_4.Checked) x |= (uint)1;
+                if (checkBoxBit_4.Checked) x |= 1;
                 x <<= 1;
-                if (checkBoxBit_3.Checked) x |= (uint)1;
+                if (checkBoxBit_3.Checked) x |= 1;
                 x <<= 1;
-                if (checkBoxBit_2.Checked) x |= (uint)1;
+                if (checkBoxBit_2.Checked) x |= 1;
                 x <<= 1;
-                if (checkBoxBit_1.Checked) x |= (uint)1;
+                if (checkBoxBit_1.Checked) x |= 1;
                 x <<= 1;
-                if (checkBoxBit_0.Checked) x |= (uint)1;
+                if (checkBoxBit_0.Checked) x |= 1;
 
                 return x;
             }
