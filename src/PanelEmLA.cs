@@ -646,7 +646,7 @@ namespace PCIBuddy
                     // The j-th enabled channel is labelled at y = 2j, matching the row its series
                     // is drawn on. The text sits 40 px left of the plot and 7 px up.
                     e.ChartGraphics.Graphics.DrawString("ch_" + i.ToString(), (e.Chart.ChartAreas[0].AxisX.TitleFont),
-                                                Brushes.Black, (float)(minx - 40),
+                                                Brushes.Black, minx - 40,
                                                 (float)(chartArea.AxisY.ValueToPixelPosition(2.0 * j)) - 7);
                     ++j;
                 }
