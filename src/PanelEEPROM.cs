@@ -540,7 +540,7 @@ namespace PCIBuddy
 
             m_xTabAddItems = new ToolStripItem[addToolStripMenuItem.DropDownItems.Count];
             for (int x = 0; x < addToolStripMenuItem.DropDownItems.Count; x++)
-                m_xTabAddItems[x] = (ToolStripItem)addToolStripMenuItem.DropDownItems[x];
+                m_xTabAddItems[x] = addToolStripMenuItem.DropDownItems[x];
         }
 
         private void dataGridViewItems_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
@@ -579,15 +579,15 @@ namespace PCIBuddy
                     {
                         if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] != 0)
                             m_dtItems.Rows[e.RowIndex][e.ColumnIndex] = 0;
-                        e.Graphics.DrawString(" ", e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                        e.Graphics.DrawString(" ", e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     }
                     else if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] == 1)
                     {
-                        e.Graphics.DrawString("+", e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                        e.Graphics.DrawString("+", e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     }
                     else if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] == 2)
                     {
-                        e.Graphics.DrawString("-", e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                        e.Graphics.DrawString("-", e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     }
                     e.Handled = true;
                 }
@@ -605,7 +605,7 @@ namespace PCIBuddy
                             p = new Pen(SystemColors.ControlDarkDark, 1.5f);
                             e.Graphics.DrawRectangle(p, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
                             p.Dispose();
-                            e.Graphics.DrawString("Add", e.CellStyle.Font, Brushes.Black, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                            e.Graphics.DrawString("Add", e.CellStyle.Font, Brushes.Black, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                         }
                         else
                         {
@@ -615,7 +615,7 @@ namespace PCIBuddy
                             p = new Pen(SystemColors.ControlDarkDark, 1.5f);
                             e.Graphics.DrawRectangle(p, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
                             p.Dispose();
-                            e.Graphics.DrawString("Add", e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                            e.Graphics.DrawString("Add", e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                         }
                     }
                     e.Handled = true;
@@ -630,7 +630,7 @@ namespace PCIBuddy
                         str = "Down";
                     else if (index == 1)
                         str = "Up";
-                    e.Graphics.DrawString(str, e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                    e.Graphics.DrawString(str, e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     e.Handled = true;
                 }
                 else if (e.ColumnIndex == 2)
@@ -639,7 +639,7 @@ namespace PCIBuddy
                     // 0xFFFFFFFF marks a field row, which has no offset of its own.
                     if ((uint)e.Value == 0xFFFFFFFF)
                         strValue = "";
-                    e.Graphics.DrawString(strValue, e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                    e.Graphics.DrawString(strValue, e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     e.Handled = true;
                 }
                 else if (e.ColumnIndex == 3)
@@ -677,13 +677,13 @@ namespace PCIBuddy
                         end = 31;
                     }
                     string strValue = String.Format("{1}:{0}", start, end);
-                    e.Graphics.DrawString(strValue, e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                    e.Graphics.DrawString(strValue, e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     e.Handled = true;
                 }
                 else if (e.ColumnIndex == 5)
                 {
                     string strValue = (string)e.Value;
-                    e.Graphics.DrawString(strValue, e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                    e.Graphics.DrawString(strValue, e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     e.Handled = true;
                 }
             }
@@ -998,7 +998,7 @@ namespace PCIBuddy
                 // every 2 ms test if eeprom is ready
                 if (m_nSelect == 0)
                 {
-                    if ((m_xPCI.ReadCFG((int)EEPROM_CTRL) & EEPROM_Start) == 0)
+                    if ((m_xPCI.ReadCFG(EEPROM_CTRL) & EEPROM_Start) == 0)
                     {
                         break;
                     }
@@ -1046,7 +1046,7 @@ namespace PCIBuddy
                 else
                     data = (int)m_xI2C.ReadReg(EEPROM_ADDRESS_DATA);
 
-                if ((data & (int)EEPROM_Busy) == 0)
+                if ((data & EEPROM_Busy) == 0)
                 {
                     break;
                 }
@@ -1314,14 +1314,14 @@ namespace PCIBuddy
                         // Stored image layout: 0x1516 marker word at 0, byte length at 2, data
                         // from 4, then the marker again at 4 + length and the checksum at 6 +
                         // length. EepromReadPartition reads it back in the same order.
-                        nData = (int)0x1516;
+                        nData = 0x1516;
                         if (!EepromWriteWord(nOffset, nData & 0xffff))
                         {
                             strStatus = "Write Fail";
                             MessageBox.Show(strStatus);
                             break;
                         }
-                        nData = (int)contents.Length;
+                        nData = contents.Length;
                         if (!EepromWriteWord(nOffset + 2, nData & 0xffff))
                         {
                             strStatus = "Write Fail";
@@ -1334,7 +1334,7 @@ namespace PCIBuddy
                             // Packs two image bytes into one stored word, low byte first. Bytes
                             // 0x34, 0x12 give 0x1234. The image length must be even, or contents[n
                             // + 1] runs past the end.
-                            nData = (int)contents[n + 1];
+                            nData = contents[n + 1];
                             nData <<= 8;
                             nData |= contents[n];
                             if (!EepromWriteWord(nOffset + n, nData & 0xffff))
@@ -1367,7 +1367,7 @@ namespace PCIBuddy
                         if (strStatus == "Write Fail")
                             break;
 
-                        nData = (int)0x1516;
+                        nData = 0x1516;
                         if (!EepromWriteWord(nOffset + contents.Length, nData & 0xffff))
                         {
                             strStatus = "Write Fail";
@@ -1390,7 +1390,7 @@ namespace PCIBuddy
                             else
                                 wCRC <<= 1;
                         }
-                        nData = (int)wCRC;
+                        nData = wCRC;
                         if (!EepromWriteWord(nOffset + 2 + contents.Length, nData & 0xffff))
                         {
                             strStatus = "Write Fail";
@@ -1449,14 +1449,14 @@ namespace PCIBuddy
                         }
                     }
 
-                    nData = (int)0x1516;
+                    nData = 0x1516;
                     if (!EepromWriteWord(nOffset, nData & 0xffff))
                     {
                         strStatus = "Write Fail";
                         MessageBox.Show(strStatus);
                         break;
                     }
-                    nData = (int)contents.Length;
+                    nData = contents.Length;
                     if (!EepromWriteWord(nOffset + 2, nData & 0xffff))
                     {
                         strStatus = "Write Fail";
@@ -1466,7 +1466,7 @@ namespace PCIBuddy
                     nOffset = nOffset + 4;
                     for (int n = 0; n < contents.Length; n += 2)
                     {
-                        nData = (int)contents[n + 1];
+                        nData = contents[n + 1];
                         nData <<= 8;
                         nData |= contents[n];
                         if (!EepromWriteWord(nOffset + n, nData & 0xffff))
@@ -1499,7 +1499,7 @@ namespace PCIBuddy
                     if (strStatus == "Write Fail")
                         break;
 
-                    nData = (int)0x1516;
+                    nData = 0x1516;
                     if (!EepromWriteWord(nOffset + contents.Length, nData & 0xffff))
                     {
                         strStatus = "Write Fail";
@@ -1516,7 +1516,7 @@ namespace PCIBuddy
                         else
                             wCRC <<= 1;
                     }
-                    nData = (int)wCRC;
+                    nData = wCRC;
                     if (!EepromWriteWord(nOffset + 2 + contents.Length, nData & 0xffff))
                     {
                         strStatus = "Write Fail";
@@ -1627,7 +1627,7 @@ namespace PCIBuddy
             nData = EepromReadWord(nStart + nOffset);
             m_lstContents.Add(nData);
             nOffset = nOffset + 2;
-            len = (int)nData;
+            len = nData;
 
             if (buttonRead.InvokeRequired)
             {
