@@ -1711,25 +1711,25 @@ namespace PCIBuddy
         {
             string strContents = "";
             int nData;
-            int[] Array = null;
+            int[] nWords = null;
             ushort wCRC = 0;
 
-            Array = EepromReadPartition(0);
-            if (Array != null)
+            nWords = EepromReadPartition(0);
+            if (nWords != null)
             {
                 // Rebuilds the text image format that ParsingEepromFile(string) parses. First a
                 // total length of all list words * 2 + 4, then partition 0, then each word as
                 // low/high hex bytes. Example: marker, length 8 and four data words give 6 * 2 + 4
                 // = 0x10, so "10 00 00 00 16 15 08 00 …". Total length is data length + 8, the
                 // same as a saved text file.
-                nData = Array.Length * 2;
+                nData = nWords.Length * 2;
                 nData = nData + 4;
                 strContents += String.Format("{0:X2} {1:X2}", (uint)(nData & 0xFF), (uint)(nData >> 8) & 0xFF);
                 strContents += " ";
                 nData = 0;
                 strContents += String.Format("{0:X2} {1:X2}", (uint)(nData & 0xFF), (uint)(nData >> 8) & 0xFF);
 
-                for (int n = 0; n < Array.Length; n++)
+                for (int n = 0; n < nWords.Length; n++)
                 {
                     if (strContents != "")
                         strContents += " ";
@@ -1848,7 +1848,7 @@ namespace PCIBuddy
             // The tab view is cleared before validation, so input that fails the checks leaves no
             // pages shown.
             tabControl.Controls.Clear();
-            ushort i = 0;
+            ushort nTotal = 0;
             ushort Parti = 0;
             ushort Pchange = 0;
             ushort p = 0;
@@ -1859,26 +1859,26 @@ namespace PCIBuddy
             if ((strArray.Length < 8) || (strArray[4 + Pchange] != "16") || (strArray[5 + Pchange] != "15"))
                 return false;
 
-            EepromContents m_datasheetpage;
+            EepromContents datasheet_page;
 
             Pchange = p;
-            i = Convert.ToUInt16(strArray[1 + Pchange], 16);
-            i <<= 8;
-            i |= Convert.ToUInt16(strArray[0 + Pchange], 16);
+            nTotal = Convert.ToUInt16(strArray[1 + Pchange], 16);
+            nTotal <<= 8;
+            nTotal |= Convert.ToUInt16(strArray[0 + Pchange], 16);
             tabControl.Controls.Add(m_listPages[Parti]);
-            m_datasheetpage = m_listPages[Parti].Controls[0] as EepromContents;
-            m_datasheetpage.PARTITION = Parti;
-            m_datasheetpage.ClearContents();
-            p = (ushort)(p + i);
-            i = (ushort)(i - 4);
+            datasheet_page = m_listPages[Parti].Controls[0] as EepromContents;
+            datasheet_page.PARTITION = Parti;
+            datasheet_page.ClearContents();
+            p = (ushort)(p + nTotal);
+            nTotal = (ushort)(nTotal - 4);
 
             ushort nLength = Convert.ToUInt16(strArray[7 + Pchange], 16);
             nLength = (ushort)((nLength << 8) | Convert.ToUInt16(strArray[6 + Pchange], 16));
-            // Total length is data length + 8 both when saved and when rebuilt after a read, so i
-            // - 4 equals the data length. Example: total 0x18 gives i = 0x14 and a limit of 16
+            // Total length is data length + 8 both when saved and when rebuilt after a read, so
+            // nTotal - 4 equals the data length. Example: total 0x18 gives nTotal = 0x14 and a limit of 16
             // bytes. The clamp only acts when the declared data length is larger.
-            if (nLength > i - 4)
-                nLength = (ushort)(i - 4);
+            if (nLength > nTotal - 4)
+                nLength = (ushort)(nTotal - 4);
 
             ushort nPort = 0;
             uint nOffset = 0;
@@ -1914,13 +1914,13 @@ namespace PCIBuddy
                         {
                             if (ulOffset == 0xffffffff)
                             {
-                                m_datasheetpage.AddContentItem(0, -1, -1, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
+                                datasheet_page.AddContentItem(0, -1, -1, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
                             }
                             else
                             {
                                 // The high byte of the record's port word goes in as tile and the
                                 // low byte as port.
-                                m_datasheetpage.AddContentItem(1, (nPort >> 8) & 0xff, nPort & 0xff, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
+                                datasheet_page.AddContentItem(1, (nPort >> 8) & 0xff, nPort & 0xff, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
                             }
 
                             nRow++;
@@ -1957,9 +1957,9 @@ namespace PCIBuddy
             nContent = p;
 
             tabControl.Controls.Add(m_listPages[Parti]);
-            EepromContents m_datasheetpage = m_listPages[Parti].Controls[0] as EepromContents;
-            m_datasheetpage.PARTITION = Parti;
-            m_datasheetpage.ClearContents();
+            EepromContents datasheet_page = m_listPages[Parti].Controls[0] as EepromContents;
+            datasheet_page.PARTITION = Parti;
+            datasheet_page.ClearContents();
 
             ushort nTotal = (ushort)(contents.Length - 4);
 
@@ -1994,11 +1994,11 @@ namespace PCIBuddy
                         {
                             if (ulOffset == 0xffffffff)
                             {
-                                m_datasheetpage.AddContentItem(0, -1, -1, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
+                                datasheet_page.AddContentItem(0, -1, -1, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
                             }
                             else
                             {
-                                m_datasheetpage.AddContentItem(1, (nPort >> 8) & 0xff, nPort & 0xff, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
+                                datasheet_page.AddContentItem(1, (nPort >> 8) & 0xff, nPort & 0xff, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
                             }
 
                             nRow++;
