@@ -136,7 +136,7 @@ namespace PCIBuddy
             UInt32 nOffset = 0;
             UInt32 nPort = 0;
 
-            UInt32 nRangeLow = 0;
+            UInt32 nValue = 0;
             UInt32 nTile = 0;
 
             for (int i = 0; i < m_dtContents.Rows.Count; i++)
@@ -148,7 +148,7 @@ namespace PCIBuddy
 
                     nPort = Convert.ToUInt32((string)m_dtContents.Rows[i]["m_nPort"], 16);
 
-                    nRangeLow = Convert.ToUInt32((string)m_dtContents.Rows[i]["m_nValue"], 16);
+                    nValue = Convert.ToUInt32((string)m_dtContents.Rows[i]["m_nValue"], 16);
 
                     contentsBuffer.Add((byte)((nPort) & 0xff));
                     contentsBuffer.Add((byte)((nTile) & 0xff));
@@ -156,10 +156,10 @@ namespace PCIBuddy
                     contentsBuffer.Add((byte)((nOffset >> 2) & 0xff));
                     contentsBuffer.Add((byte)((nOffset >> 10) & 0xff));
 
-                    contentsBuffer.Add((byte)((nRangeLow) & 0xff));
-                    contentsBuffer.Add((byte)((nRangeLow >> 8) & 0xff));
-                    contentsBuffer.Add((byte)((nRangeLow >> 16) & 0xff));
-                    contentsBuffer.Add((byte)((nRangeLow >> 24) & 0xff));
+                    contentsBuffer.Add((byte)((nValue) & 0xff));
+                    contentsBuffer.Add((byte)((nValue >> 8) & 0xff));
+                    contentsBuffer.Add((byte)((nValue >> 16) & 0xff));
+                    contentsBuffer.Add((byte)((nValue >> 24) & 0xff));
                 }
             }
 
@@ -730,8 +730,8 @@ namespace PCIBuddy
                 UInt32 nOffset = (UInt32)m_dtContents.Rows[e.RowIndex]["m_nOffset"];
                 if (nOffset != uint.MaxValue)
                 {
-                    String strRange = (String)e.Value;
-                    e.Graphics.DrawString(strRange, e.CellStyle.Font,
+                    String strTile = (String)e.Value;
+                    e.Graphics.DrawString(strTile, e.CellStyle.Font,
                         brush, e.CellBounds.X + nMarginWidth, e.CellBounds.Y + nMarginHeight);
                 }
                 e.Handled = true;
@@ -741,8 +741,8 @@ namespace PCIBuddy
                 UInt32 nOffset = (UInt32)m_dtContents.Rows[e.RowIndex]["m_nOffset"];
                 if (nOffset != uint.MaxValue)
                 {
-                    String strRange = (String)e.Value;
-                    e.Graphics.DrawString(strRange, e.CellStyle.Font,
+                    String strPort = (String)e.Value;
+                    e.Graphics.DrawString(strPort, e.CellStyle.Font,
                         brush, e.CellBounds.X + nMarginWidth, e.CellBounds.Y + nMarginHeight);
                 }
                 e.Handled = true;
@@ -803,8 +803,8 @@ namespace PCIBuddy
             }
             else if (e.ColumnIndex == 6)
             {
-                String strRange = (String)e.Value;
-                e.Graphics.DrawString(strRange, e.CellStyle.Font,
+                String strValue = (String)e.Value;
+                e.Graphics.DrawString(strValue, e.CellStyle.Font,
                     brush, e.CellBounds.X + nMarginWidth, e.CellBounds.Y + nMarginHeight);
                 e.Handled = true;
             }
