@@ -540,7 +540,7 @@ namespace PCIBuddy
 
             m_xTabAddItems = new ToolStripItem[addToolStripMenuItem.DropDownItems.Count];
             for (int x = 0; x < addToolStripMenuItem.DropDownItems.Count; x++)
-                m_xTabAddItems[x] = (ToolStripItem)addToolStripMenuItem.DropDownItems[x];
+                m_xTabAddItems[x] = addToolStripMenuItem.DropDownItems[x];
         }
 
         private void dataGridViewItems_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
@@ -579,15 +579,15 @@ namespace PCIBuddy
                     {
                         if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] != 0)
                             m_dtItems.Rows[e.RowIndex][e.ColumnIndex] = 0;
-                        e.Graphics.DrawString(" ", e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                        e.Graphics.DrawString(" ", e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     }
                     else if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] == 1)
                     {
-                        e.Graphics.DrawString("+", e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                        e.Graphics.DrawString("+", e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     }
                     else if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] == 2)
                     {
-                        e.Graphics.DrawString("-", e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                        e.Graphics.DrawString("-", e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     }
                     e.Handled = true;
                 }
@@ -605,7 +605,7 @@ namespace PCIBuddy
                             p = new Pen(SystemColors.ControlDarkDark, 1.5f);
                             e.Graphics.DrawRectangle(p, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
                             p.Dispose();
-                            e.Graphics.DrawString("Add", e.CellStyle.Font, Brushes.Black, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                            e.Graphics.DrawString("Add", e.CellStyle.Font, Brushes.Black, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                         }
                         else
                         {
@@ -615,7 +615,7 @@ namespace PCIBuddy
                             p = new Pen(SystemColors.ControlDarkDark, 1.5f);
                             e.Graphics.DrawRectangle(p, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
                             p.Dispose();
-                            e.Graphics.DrawString("Add", e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                            e.Graphics.DrawString("Add", e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                         }
                     }
                     e.Handled = true;
@@ -630,7 +630,7 @@ namespace PCIBuddy
                         str = "Down";
                     else if (index == 1)
                         str = "Up";
-                    e.Graphics.DrawString(str, e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                    e.Graphics.DrawString(str, e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     e.Handled = true;
                 }
                 else if (e.ColumnIndex == 2)
@@ -639,7 +639,7 @@ namespace PCIBuddy
                     // 0xFFFFFFFF marks a field row, which has no offset of its own.
                     if ((uint)e.Value == 0xFFFFFFFF)
                         strValue = "";
-                    e.Graphics.DrawString(strValue, e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                    e.Graphics.DrawString(strValue, e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     e.Handled = true;
                 }
                 else if (e.ColumnIndex == 3)
@@ -677,13 +677,13 @@ namespace PCIBuddy
                         end = 31;
                     }
                     string strValue = String.Format("{1}:{0}", start, end);
-                    e.Graphics.DrawString(strValue, e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                    e.Graphics.DrawString(strValue, e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     e.Handled = true;
                 }
                 else if (e.ColumnIndex == 5)
                 {
                     string strValue = (string)e.Value;
-                    e.Graphics.DrawString(strValue, e.CellStyle.Font, brushForeColor, (float)(e.CellBounds.X + iXOffset), (float)(e.CellBounds.Y + iYOffset));
+                    e.Graphics.DrawString(strValue, e.CellStyle.Font, brushForeColor, e.CellBounds.X + iXOffset, e.CellBounds.Y + iYOffset);
                     e.Handled = true;
                 }
             }
@@ -998,7 +998,7 @@ namespace PCIBuddy
                 // every 2 ms test if eeprom is ready
                 if (m_nSelect == 0)
                 {
-                    if ((m_xPCI.ReadCFG((int)EEPROM_CTRL) & EEPROM_Start) == 0)
+                    if ((m_xPCI.ReadCFG(EEPROM_CTRL) & EEPROM_Start) == 0)
                     {
                         break;
                     }
@@ -1046,7 +1046,7 @@ namespace PCIBuddy
                 else
                     data = (int)m_xI2C.ReadReg(EEPROM_ADDRESS_DATA);
 
-                if ((data & (int)EEPROM_Busy) == 0)
+                if ((data & EEPROM_Busy) == 0)
                 {
                     break;
                 }
@@ -1314,14 +1314,14 @@ namespace PCIBuddy
                         // Stored image layout: 0x1516 marker word at 0, byte length at 2, data
                         // from 4, then the marker again at 4 + length and the checksum at 6 +
                         // length. EepromReadPartition reads it back in the same order.
-                        nData = (int)0x1516;
+                        nData = 0x1516;
                         if (!EepromWriteWord(nOffset, nData & 0xffff))
                         {
                             strStatus = "Write Fail";
                             MessageBox.Show(strStatus);
                             break;
                         }
-                        nData = (int)contents.Length;
+                        nData = contents.Length;
                         if (!EepromWriteWord(nOffset + 2, nData & 0xffff))
                         {
                             strStatus = "Write Fail";
@@ -1334,7 +1334,7 @@ namespace PCIBuddy
                             // Packs two image bytes into one stored word, low byte first. Bytes
                             // 0x34, 0x12 give 0x1234. The image length must be even, or contents[n
                             // + 1] runs past the end.
-                            nData = (int)contents[n + 1];
+                            nData = contents[n + 1];
                             nData <<= 8;
                             nData |= contents[n];
                             if (!EepromWriteWord(nOffset + n, nData & 0xffff))
@@ -1367,7 +1367,7 @@ namespace PCIBuddy
                         if (strStatus == "Write Fail")
                             break;
 
-                        nData = (int)0x1516;
+                        nData = 0x1516;
                         if (!EepromWriteWord(nOffset + contents.Length, nData & 0xffff))
                         {
                             strStatus = "Write Fail";
@@ -1390,7 +1390,7 @@ namespace PCIBuddy
                             else
                                 wCRC <<= 1;
                         }
-                        nData = (int)wCRC;
+                        nData = wCRC;
                         if (!EepromWriteWord(nOffset + 2 + contents.Length, nData & 0xffff))
                         {
                             strStatus = "Write Fail";
@@ -1449,14 +1449,14 @@ namespace PCIBuddy
                         }
                     }
 
-                    nData = (int)0x1516;
+                    nData = 0x1516;
                     if (!EepromWriteWord(nOffset, nData & 0xffff))
                     {
                         strStatus = "Write Fail";
                         MessageBox.Show(strStatus);
                         break;
                     }
-                    nData = (int)contents.Length;
+                    nData = contents.Length;
                     if (!EepromWriteWord(nOffset + 2, nData & 0xffff))
                     {
                         strStatus = "Write Fail";
@@ -1466,7 +1466,7 @@ namespace PCIBuddy
                     nOffset = nOffset + 4;
                     for (int n = 0; n < contents.Length; n += 2)
                     {
-                        nData = (int)contents[n + 1];
+                        nData = contents[n + 1];
                         nData <<= 8;
                         nData |= contents[n];
                         if (!EepromWriteWord(nOffset + n, nData & 0xffff))
@@ -1499,7 +1499,7 @@ namespace PCIBuddy
                     if (strStatus == "Write Fail")
                         break;
 
-                    nData = (int)0x1516;
+                    nData = 0x1516;
                     if (!EepromWriteWord(nOffset + contents.Length, nData & 0xffff))
                     {
                         strStatus = "Write Fail";
@@ -1516,7 +1516,7 @@ namespace PCIBuddy
                         else
                             wCRC <<= 1;
                     }
-                    nData = (int)wCRC;
+                    nData = wCRC;
                     if (!EepromWriteWord(nOffset + 2 + contents.Length, nData & 0xffff))
                     {
                         strStatus = "Write Fail";
@@ -1627,7 +1627,7 @@ namespace PCIBuddy
             nData = EepromReadWord(nStart + nOffset);
             m_lstContents.Add(nData);
             nOffset = nOffset + 2;
-            len = (int)nData;
+            len = nData;
 
             if (buttonRead.InvokeRequired)
             {
@@ -1711,25 +1711,25 @@ namespace PCIBuddy
         {
             string strContents = "";
             int nData;
-            int[] Array = null;
+            int[] nWords = null;
             ushort wCRC = 0;
 
-            Array = EepromReadPartition(0);
-            if (Array != null)
+            nWords = EepromReadPartition(0);
+            if (nWords != null)
             {
                 // Rebuilds the text image format that ParsingEepromFile(string) parses. First a
                 // total length of all list words * 2 + 4, then partition 0, then each word as
                 // low/high hex bytes. Example: marker, length 8 and four data words give 6 * 2 + 4
                 // = 0x10, so "10 00 00 00 16 15 08 00 …". Total length is data length + 8, the
                 // same as a saved text file.
-                nData = Array.Length * 2;
+                nData = nWords.Length * 2;
                 nData = nData + 4;
                 strContents += String.Format("{0:X2} {1:X2}", (uint)(nData & 0xFF), (uint)(nData >> 8) & 0xFF);
                 strContents += " ";
                 nData = 0;
                 strContents += String.Format("{0:X2} {1:X2}", (uint)(nData & 0xFF), (uint)(nData >> 8) & 0xFF);
 
-                for (int n = 0; n < Array.Length; n++)
+                for (int n = 0; n < nWords.Length; n++)
                 {
                     if (strContents != "")
                         strContents += " ";
@@ -1848,7 +1848,7 @@ namespace PCIBuddy
             // The tab view is cleared before validation, so input that fails the checks leaves no
             // pages shown.
             tabControl.Controls.Clear();
-            ushort i = 0;
+            ushort nTotal = 0;
             ushort Parti = 0;
             ushort Pchange = 0;
             ushort p = 0;
@@ -1859,26 +1859,26 @@ namespace PCIBuddy
             if ((strArray.Length < 8) || (strArray[4 + Pchange] != "16") || (strArray[5 + Pchange] != "15"))
                 return false;
 
-            EepromContents m_datasheetpage;
+            EepromContents datasheet_page;
 
             Pchange = p;
-            i = Convert.ToUInt16(strArray[1 + Pchange], 16);
-            i <<= 8;
-            i |= Convert.ToUInt16(strArray[0 + Pchange], 16);
+            nTotal = Convert.ToUInt16(strArray[1 + Pchange], 16);
+            nTotal <<= 8;
+            nTotal |= Convert.ToUInt16(strArray[0 + Pchange], 16);
             tabControl.Controls.Add(m_listPages[Parti]);
-            m_datasheetpage = m_listPages[Parti].Controls[0] as EepromContents;
-            m_datasheetpage.PARTITION = Parti;
-            m_datasheetpage.ClearContents();
-            p = (ushort)(p + i);
-            i = (ushort)(i - 4);
+            datasheet_page = m_listPages[Parti].Controls[0] as EepromContents;
+            datasheet_page.PARTITION = Parti;
+            datasheet_page.ClearContents();
+            p = (ushort)(p + nTotal);
+            nTotal = (ushort)(nTotal - 4);
 
             ushort nLength = Convert.ToUInt16(strArray[7 + Pchange], 16);
             nLength = (ushort)((nLength << 8) | Convert.ToUInt16(strArray[6 + Pchange], 16));
-            // Total length is data length + 8 both when saved and when rebuilt after a read, so i
-            // - 4 equals the data length. Example: total 0x18 gives i = 0x14 and a limit of 16
+            // Total length is data length + 8 both when saved and when rebuilt after a read, so
+            // nTotal - 4 equals the data length. Example: total 0x18 gives nTotal = 0x14 and a limit of 16
             // bytes. The clamp only acts when the declared data length is larger.
-            if (nLength > i - 4)
-                nLength = (ushort)(i - 4);
+            if (nLength > nTotal - 4)
+                nLength = (ushort)(nTotal - 4);
 
             ushort nPort = 0;
             uint nOffset = 0;
@@ -1914,13 +1914,13 @@ namespace PCIBuddy
                         {
                             if (ulOffset == 0xffffffff)
                             {
-                                m_datasheetpage.AddContentItem(0, -1, -1, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
+                                datasheet_page.AddContentItem(0, -1, -1, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
                             }
                             else
                             {
                                 // The high byte of the record's port word goes in as tile and the
                                 // low byte as port.
-                                m_datasheetpage.AddContentItem(1, (nPort >> 8) & 0xff, nPort & 0xff, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
+                                datasheet_page.AddContentItem(1, (nPort >> 8) & 0xff, nPort & 0xff, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
                             }
 
                             nRow++;
@@ -1957,9 +1957,9 @@ namespace PCIBuddy
             nContent = p;
 
             tabControl.Controls.Add(m_listPages[Parti]);
-            EepromContents m_datasheetpage = m_listPages[Parti].Controls[0] as EepromContents;
-            m_datasheetpage.PARTITION = Parti;
-            m_datasheetpage.ClearContents();
+            EepromContents datasheet_page = m_listPages[Parti].Controls[0] as EepromContents;
+            datasheet_page.PARTITION = Parti;
+            datasheet_page.ClearContents();
 
             ushort nTotal = (ushort)(contents.Length - 4);
 
@@ -1994,11 +1994,11 @@ namespace PCIBuddy
                         {
                             if (ulOffset == 0xffffffff)
                             {
-                                m_datasheetpage.AddContentItem(0, -1, -1, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
+                                datasheet_page.AddContentItem(0, -1, -1, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
                             }
                             else
                             {
-                                m_datasheetpage.AddContentItem(1, (nPort >> 8) & 0xff, nPort & 0xff, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
+                                datasheet_page.AddContentItem(1, (nPort >> 8) & 0xff, nPort & 0xff, ulOffset, ulRange, nData, (string)m_dtItems.Rows[nRow]["m_strRegisterString"], (uint)m_dtItems.Rows[nRow]["m_nAttribute"]);
                             }
 
                             nRow++;
