@@ -898,7 +898,7 @@ namespace PCIBuddy
 		}
 
 		/// <summary>
-		/// Polls bit 0 of the control register (776, EEPROM_CTRL) every 2 ms, at most 400 times. A
+		/// Polls bit 0 of the control register (EEPROM_CTRL) every 2 ms, at most 400 times. A
 		/// command that never finishes therefore fails after at least 0.8 s. Under I2C, the EEPROM
 		/// registers are always reached at tile 0, port 0.
 		/// </summary>
@@ -910,7 +910,7 @@ namespace PCIBuddy
 				Thread.Sleep(2);
 				if (m_nSelect == 0)
 				{
-					if ((m_xPCI.ReadCFG(776) & 1) == 0)
+					if ((m_xPCI.ReadCFG(EEPROM_CTRL) & EEPROM_Start) == 0)
 					{
 						break;
 					}
@@ -918,7 +918,7 @@ namespace PCIBuddy
 				}
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				if ((m_xI2C.ReadReg(776u) & 1) == 0)
+				if ((m_xI2C.ReadReg(EEPROM_CTRL) & EEPROM_Start) == 0)
 				{
 					break;
 				}
@@ -931,8 +931,8 @@ namespace PCIBuddy
 		}
 
 		/// <summary>
-		/// Sends the status command (327712, EEPROM_Status) and tests bits 0, 16 and 17 of the data
-		/// register (mask 0x30001, the value of EEPROM_Busy). Each round sleeps 100 ms, so 400
+		/// Sends the status command (EEPROM_Status) and tests bits 0, 16 and 17 of the data
+		/// register (mask EEPROM_Busy, 0x30001). Each round sleeps 100 ms, so 400
 		/// rounds can block the worker for over 40 s before false is returned.
 		/// </summary>
 		private bool EepromCheckBusy()
@@ -943,15 +943,15 @@ namespace PCIBuddy
 			{
 				if (m_nSelect == 0)
 				{
-					m_xPCI.WriteCFG(776, 327712 | EEPROM_Over64K);
-					m_xPCI.WriteCFG(776, 327712 + 1 | EEPROM_Over64K);
+					m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Status | EEPROM_Over64K);
+					m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Status + EEPROM_Start | EEPROM_Over64K);
 				}
 				else
 				{
 					m_xI2C.Tile_Number = 0;
 					m_xI2C.Port_Number = 0;
-					m_xI2C.WriteReg(776u, (uint)(327712 | EEPROM_Over64K));
-					m_xI2C.WriteReg(776u, (uint)(327712 + 1 | EEPROM_Over64K));
+					m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Status | EEPROM_Over64K);
+					m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Status + EEPROM_Start | EEPROM_Over64K);
 				}
 				if (!EepromWaitForStop())
 				{
@@ -960,15 +960,15 @@ namespace PCIBuddy
 				Thread.Sleep(100);
 				if (m_nSelect == 0)
 				{
-					num2 = (int)m_xPCI.ReadCFG(780);
+					num2 = (int)m_xPCI.ReadCFG(EEPROM_ADDRESS_DATA);
 				}
 				else
 				{
 					m_xI2C.Tile_Number = 0;
 					m_xI2C.Port_Number = 0;
-					num2 = (int)m_xI2C.ReadReg(780u);
+					num2 = (int)m_xI2C.ReadReg(EEPROM_ADDRESS_DATA);
 				}
-				if ((num2 & 0x30001) == 0)
+				if ((num2 & EEPROM_Busy) == 0)
 				{
 					break;
 				}
@@ -981,22 +981,22 @@ namespace PCIBuddy
 		}
 
 		/// <summary>
-		/// Write enable comes first, then the erase command (13041696, EEPROM_Erase). The erase
+		/// Write enable comes first, then the erase command (EEPROM_Erase). The erase
 		/// only counts as done once the status poll reports idle.
 		/// </summary>
 		private bool EepromErase()
 		{
 			if (m_nSelect == 0)
 			{
-				m_xPCI.WriteCFG(776, 393248 | EEPROM_Over64K);
-				m_xPCI.WriteCFG(776, 393248 + 1 | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_WriteEnable | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_WriteEnable + EEPROM_Start | EEPROM_Over64K);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				m_xI2C.WriteReg(776u, (uint)(393248 | EEPROM_Over64K));
-				m_xI2C.WriteReg(776u, (uint)(393248 + 1 | EEPROM_Over64K));
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_WriteEnable | EEPROM_Over64K);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_WriteEnable + EEPROM_Start | EEPROM_Over64K);
 			}
 			if (!EepromWaitForStop())
 			{
@@ -1004,15 +1004,15 @@ namespace PCIBuddy
 			}
 			if (m_nSelect == 0)
 			{
-				m_xPCI.WriteCFG(776, 13041696 | EEPROM_Over64K);
-				m_xPCI.WriteCFG(776, 13041696 + 1 | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Erase | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Erase + EEPROM_Start | EEPROM_Over64K);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				m_xI2C.WriteReg(776u, (uint)(13041696 | EEPROM_Over64K));
-				m_xI2C.WriteReg(776u, (uint)(13041696 + 1 | EEPROM_Over64K));
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Erase | EEPROM_Over64K);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Erase + EEPROM_Start | EEPROM_Over64K);
 			}
 			if (!EepromWaitForStop())
 			{
@@ -1030,17 +1030,17 @@ namespace PCIBuddy
 			int num = 0;
 			if (m_nSelect == 0)
 			{
-				m_xPCI.WriteCFG(780, (uint)nOffset);
-				m_xPCI.WriteCFG(776, 196640 | EEPROM_Over64K);
-				m_xPCI.WriteCFG(776, 196640 + 1 | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_ADDRESS_DATA, (uint)nOffset);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Read | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Read + EEPROM_Start | EEPROM_Over64K);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				m_xI2C.WriteReg(780u, (uint)nOffset);
-				m_xI2C.WriteReg(776u, (uint)(196640 | EEPROM_Over64K));
-				m_xI2C.WriteReg(776u, (uint)(196640 + 1 | EEPROM_Over64K));
+				m_xI2C.WriteReg(EEPROM_ADDRESS_DATA, (uint)nOffset);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Read | EEPROM_Over64K);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Read + EEPROM_Start | EEPROM_Over64K);
 			}
 			if (!EepromWaitForStop())
 			{
@@ -1048,13 +1048,13 @@ namespace PCIBuddy
 			}
 			if (m_nSelect == 0)
 			{
-				num = (int)m_xPCI.ReadCFG(780);
+				num = (int)m_xPCI.ReadCFG(EEPROM_ADDRESS_DATA);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				num = (int)m_xI2C.ReadReg(780u);
+				num = (int)m_xI2C.ReadReg(EEPROM_ADDRESS_DATA);
 			}
 			// Read data comes back in bits 16–31 of the address/data register. On a timeout, 0 is
 			// returned, which callers cannot tell apart from a stored 0.
@@ -1068,17 +1068,16 @@ namespace PCIBuddy
 			{
 				// Every command goes to the control register twice: first as is, then with bit 0
 				// (EEPROM_Start) added. Because + binds tighter than |, the flag is ORed onto the
-				// started command. 393248 is EEPROM_WriteEnable, which this method sends before
-				// every write.
-				m_xPCI.WriteCFG(776, 393248 | EEPROM_Over64K);
-				m_xPCI.WriteCFG(776, 393248 + 1 | EEPROM_Over64K);
+				// started command. EEPROM_WriteEnable is sent before every write.
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_WriteEnable | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_WriteEnable + EEPROM_Start | EEPROM_Over64K);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				m_xI2C.WriteReg(776u, (uint)(393248 | EEPROM_Over64K));
-				m_xI2C.WriteReg(776u, (uint)(393248 + 1 | EEPROM_Over64K));
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_WriteEnable | EEPROM_Over64K);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_WriteEnable + EEPROM_Start | EEPROM_Over64K);
 			}
 			if (!EepromWaitForStop())
 			{
@@ -1090,19 +1089,19 @@ namespace PCIBuddy
 			nData |= (nOffset & 0xFFFF);
 			if (m_nSelect == 0)
 			{
-				m_xPCI.WriteCFG(780, (uint)nData);
-				m_xPCI.ReadCFG(780);
-				m_xPCI.WriteCFG(776, 131104 | EEPROM_Over64K);
-				m_xPCI.WriteCFG(776, 131104 + 1 | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_ADDRESS_DATA, (uint)nData);
+				m_xPCI.ReadCFG(EEPROM_ADDRESS_DATA);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Write | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Write + EEPROM_Start | EEPROM_Over64K);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				m_xI2C.WriteReg(780u, (uint)nData);
-				m_xI2C.ReadReg(780u);
-				m_xI2C.WriteReg(776u, (uint)(131104 | EEPROM_Over64K));
-				m_xI2C.WriteReg(776u, (uint)(131104 + 1 | EEPROM_Over64K));
+				m_xI2C.WriteReg(EEPROM_ADDRESS_DATA, (uint)nData);
+				m_xI2C.ReadReg(EEPROM_ADDRESS_DATA);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Write | EEPROM_Over64K);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Write + EEPROM_Start | EEPROM_Over64K);
 			}
 			if (!EepromWaitForStop())
 			{
