@@ -904,8 +904,8 @@ namespace PCIBuddy
 		/// </summary>
 		private bool EepromWaitForStop()
 		{
-			int num;
-			for (num = 0; num < 400; num++)
+			int nPoll;
+			for (nPoll = 0; nPoll < 400; nPoll++)
 			{
 				Thread.Sleep(2);
 				if (m_nSelect == 0)
@@ -923,7 +923,7 @@ namespace PCIBuddy
 					break;
 				}
 			}
-			if (num == 400)
+			if (nPoll == 400)
 			{
 				return false;
 			}
@@ -937,9 +937,9 @@ namespace PCIBuddy
 		/// </summary>
 		private bool EepromCheckBusy()
 		{
-			int num = 0;
-			int num2 = 0;
-			for (num = 0; num < 400; num++)
+			int nRound = 0;
+			int nStatus = 0;
+			for (nRound = 0; nRound < 400; nRound++)
 			{
 				if (m_nSelect == 0)
 				{
@@ -960,20 +960,20 @@ namespace PCIBuddy
 				Thread.Sleep(100);
 				if (m_nSelect == 0)
 				{
-					num2 = (int)m_xPCI.ReadCFG(EEPROM_ADDRESS_DATA);
+					nStatus = (int)m_xPCI.ReadCFG(EEPROM_ADDRESS_DATA);
 				}
 				else
 				{
 					m_xI2C.Tile_Number = 0;
 					m_xI2C.Port_Number = 0;
-					num2 = (int)m_xI2C.ReadReg(EEPROM_ADDRESS_DATA);
+					nStatus = (int)m_xI2C.ReadReg(EEPROM_ADDRESS_DATA);
 				}
-				if ((num2 & EEPROM_Busy) == 0)
+				if ((nStatus & EEPROM_Busy) == 0)
 				{
 					break;
 				}
 			}
-			if (num == 400)
+			if (nRound == 400)
 			{
 				return false;
 			}
@@ -1027,7 +1027,7 @@ namespace PCIBuddy
 
 		private int EepromReadWord(int nOffset)
 		{
-			int num = 0;
+			int nData = 0;
 			if (m_nSelect == 0)
 			{
 				m_xPCI.WriteCFG(EEPROM_ADDRESS_DATA, (uint)nOffset);
@@ -1048,18 +1048,17 @@ namespace PCIBuddy
 			}
 			if (m_nSelect == 0)
 			{
-				num = (int)m_xPCI.ReadCFG(EEPROM_ADDRESS_DATA);
+				nData = (int)m_xPCI.ReadCFG(EEPROM_ADDRESS_DATA);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				num = (int)m_xI2C.ReadReg(EEPROM_ADDRESS_DATA);
+				nData = (int)m_xI2C.ReadReg(EEPROM_ADDRESS_DATA);
 			}
 			// Read data comes back in bits 16–31 of the address/data register. On a timeout, 0 is
 			// returned, which callers cannot tell apart from a stored 0.
-			num = (num >> 16) & 0xFFFF;
-			return num;
+			return (nData >> 16) & 0xFFFF;
 		}
 
 		private bool EepromWriteWord(int nOffset, int nData)
