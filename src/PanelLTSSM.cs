@@ -1117,33 +1117,33 @@ namespace PCIBuddy
 		{
 			int nOffset = 0;
 			m_lstContents.Clear();
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
+			int nRemain = 0;
+			int nWord0 = 0;
+			int nWord4 = 0;
 			// EEPROM_Over64K is ORed into every control-register command. It starts with bit 31
 			// set for the probe reads. It is cleared only when words 0 and 4 read back equal and
 			// are not 0xFFFF.
 			EEPROM_Over64K = 2147483648u;
-			num2 = EepromReadWord(0);
-			num = EepromReadWord(2);
-			num3 = EepromReadWord(4);
-			if (num2 == num3 && num2 != 65535)
+			nWord0 = EepromReadWord(0);
+			EepromReadWord(2);
+			nWord4 = EepromReadWord(4);
+			if (nWord0 == nWord4 && nWord0 != 65535)
 			{
 				EEPROM_Over64K = 0u;
 			}
-			int num4 = EepromReadWord(nStart + nOffset);
+			int nWord = EepromReadWord(nStart + nOffset);
 			// Without the 5398 tag at offset 0, the partition counts as absent.
 			// ButtonSaveThreadProc then builds a new one.
-			if (num4 != 5398)
+			if (nWord != 5398)
 			{
 				return null;
 			}
-			m_lstContents.Add(num4);
+			m_lstContents.Add(nWord);
 			nOffset += 2;
-			num4 = EepromReadWord(nStart + nOffset);
-			m_lstContents.Add(num4);
+			nWord = EepromReadWord(nStart + nOffset);
+			m_lstContents.Add(nWord);
 			nOffset += 2;
-			num = num4;
+			nRemain = nWord;
 			if (buttonSave.InvokeRequired)
 			{
 				buttonSave.Invoke((MethodInvoker)delegate
@@ -1156,7 +1156,7 @@ namespace PCIBuddy
 					if (m_xProgressBar != null)
 					{
 						m_xProgressBar.Minimum = 0;
-						m_xProgressBar.Maximum = num4;
+						m_xProgressBar.Maximum = nWord;
 						m_xProgressBar.Value = nOffset;
 						m_xProgressBar.Visible = true;
 						m_xProgressBar.Invalidate();
@@ -1173,7 +1173,7 @@ namespace PCIBuddy
 				if (m_xProgressBar != null)
 				{
 					m_xProgressBar.Minimum = 0;
-					m_xProgressBar.Maximum = num4;
+					m_xProgressBar.Maximum = nWord;
 					m_xProgressBar.Value = nOffset;
 					m_xProgressBar.Visible = true;
 					m_xProgressBar.Invalidate();
@@ -1187,10 +1187,10 @@ namespace PCIBuddy
 			{
 				lock (m_xLock)
 				{
-					num4 = EepromReadWord(nStart + nOffset);
-					m_lstContents.Add(num4);
+					nWord = EepromReadWord(nStart + nOffset);
+					m_lstContents.Add(nWord);
 					nOffset += 2;
-					num -= 2;
+					nRemain -= 2;
 				}
 				if (buttonSave.InvokeRequired)
 				{
@@ -1212,7 +1212,7 @@ namespace PCIBuddy
 					m_xProgressBar.Invalidate();
 				}
 			}
-			while (num > 0);
+			while (nRemain > 0);
 			// The tag and CRC sit right after the payload. They are only updated when word 0 held
 			// 5398. On a null return, rID and rCRC keep their older values.
 			rID = (ushort)EepromReadWord(nStart + nOffset);
@@ -1252,9 +1252,8 @@ namespace PCIBuddy
 			wCRC = 0;
 			int nRetry = 0;
 			bool fErased = false;
-			int num3 = 0;
-			int num4 = 0;
-			string text = "";
+			int nWord2 = 0;
+			int nWord0 = 0;
 			EEPROM_Over64K = 2147483648u;
 			// Words 0 and 4 are written with different values. If they then read back equal, the
 			// two offsets did not both keep what was written, and bit 31 stays set. These writes
@@ -1262,19 +1261,19 @@ namespace PCIBuddy
 			EepromWriteWord(0, 42330);
 			EepromWriteWord(2, 23205);
 			EepromWriteWord(4, 43605);
-			num4 = EepromReadWord(0);
-			num3 = EepromReadWord(2);
-			int num5 = EepromReadWord(4);
-			if (num4 == num5)
+			nWord0 = EepromReadWord(0);
+			nWord2 = EepromReadWord(2);
+			int nWord4 = EepromReadWord(4);
+			if (nWord0 == nWord4)
 			{
 				EEPROM_Over64K = 0u;
 			}
 			EepromWriteWord(0, 23205);
 			EepromWriteWord(2, 42330);
 			EepromWriteWord(4, 21930);
-			num3 = EepromReadWord(2);
+			nWord2 = EepromReadWord(2);
 			// The chip is erased only when word 2 does not read back the 42330 just written.
-			if (num3 != 42330)
+			if (nWord2 != 42330)
 			{
 				if (buttonSave.InvokeRequired)
 				{
@@ -1298,8 +1297,7 @@ namespace PCIBuddy
 				// Erase is attempted at most three times; it fails only when all three failed.
 				while (!(fErased = EepromErase()) && nRetry < 2)
 				{
-					int num6 = nRetry;
-					nRetry = num6 + 1;
+					nRetry++;
 					if (buttonSave.InvokeRequired)
 					{
 						buttonSave.Invoke((MethodInvoker)delegate
@@ -1322,8 +1320,7 @@ namespace PCIBuddy
 				}
 				if (!fErased)
 				{
-					text = "Erase Fail";
-					MessageBox.Show(text);
+					MessageBox.Show("Erase Fail");
 					return false;
 				}
 			}
@@ -1364,8 +1361,8 @@ namespace PCIBuddy
 			}
 			for (int i = 0; i < contents.Length; i++)
 			{
-				ushort num7 = (ushort)contents[i];
-				if (!EepromWriteWord(nStart + i * 2, num7 & 0xFFFF))
+				ushort wData = (ushort)contents[i];
+				if (!EepromWriteWord(nStart + i * 2, wData & 0xFFFF))
 				{
 					return false;
 				}
@@ -1376,7 +1373,7 @@ namespace PCIBuddy
 				// carry, then 0x2042 after the zero high byte.
 				if (i > 1)
 				{
-					wCRC = (ushort)(wCRC ^ ((num7 & 0xFF) << 8));
+					wCRC = (ushort)(wCRC ^ ((wData & 0xFF) << 8));
 					if ((wCRC & 0x8000) != 0)
 					{
 						wCRC = (ushort)((wCRC << 1) ^ 0x1021);
@@ -1385,7 +1382,7 @@ namespace PCIBuddy
 					{
 						wCRC = (ushort)(wCRC << 1);
 					}
-					wCRC = (ushort)(wCRC ^ (((num7 >> 8) & 0xFF) << 8));
+					wCRC = (ushort)(wCRC ^ (((wData >> 8) & 0xFF) << 8));
 					if ((wCRC & 0x8000) != 0)
 					{
 						wCRC = (ushort)((wCRC << 1) ^ 0x1021);
@@ -1416,13 +1413,13 @@ namespace PCIBuddy
 			// Two words follow the contents: the 5398 tag and then wCRC. EepromReadPartition finds
 			// them through the byte count in word 1, so that count must equal 2 × (contents.Length
 			// − 2). With 14 words, the tag lands at offset 28 and the CRC at 30.
-			ushort num8 = 5398;
-			if (!EepromWriteWord(nStart + contents.Length * 2, num8 & 0xFFFF))
+			ushort wTrailer = 5398;
+			if (!EepromWriteWord(nStart + contents.Length * 2, wTrailer & 0xFFFF))
 			{
 				return false;
 			}
-			num8 = wCRC;
-			if (!EepromWriteWord(nStart + 2 + contents.Length * 2, num8 & 0xFFFF))
+			wTrailer = wCRC;
+			if (!EepromWriteWord(nStart + 2 + contents.Length * 2, wTrailer & 0xFFFF))
 			{
 				return false;
 			}
