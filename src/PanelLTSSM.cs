@@ -228,22 +228,22 @@ namespace PCIBuddy
 				TotalPhase.AardvarkApi.aa_close(m_xI2C.handle);
 				m_xI2C.handle = TotalPhase.AardvarkApi.aa_open(0);
 			}
-			int[] array = EepromReadPartition(0);
+			int[] partition = EepromReadPartition(0);
 			// Same marker test that ButtonSaveThreadProc uses before rewriting the block in place.
-			if (array != null && array.Length >= 12 && array[array.Length - 3] == 460 && array[array.Length - 7] == 452 && array[array.Length - 11] == 228)
+			if (partition != null && partition.Length >= 12 && partition[partition.Length - 3] == 460 && partition[partition.Length - 7] == 452 && partition[partition.Length - 11] == 228)
 			{
 				// Tile and port come from the block's first word, which keeps all 4 bits of each;
 				// the trigger word holds only 3.
-				int num = (array[array.Length - 12] >> 8) & 0xF;
-				int num2 = array[array.Length - 12] & 0xF;
-				int num3 = array[array.Length - 6] & 0xF;
-				Tile_textBox.Text = num.ToString("X");
-				Port_textBox.Text = num2.ToString("X");
+				int nTile = (partition[partition.Length - 12] >> 8) & 0xF;
+				int nPort = partition[partition.Length - 12] & 0xF;
+				int nTrigger = partition[partition.Length - 6] & 0xF;
+				Tile_textBox.Text = nTile.ToString("X");
+				Port_textBox.Text = nPort.ToString("X");
 				// Trigger codes 1–10 map back to list positions 0–9.
-				comboBoxTriggerSelect.SelectedIndex = num3 - 1;
+				comboBoxTriggerSelect.SelectedIndex = nTrigger - 1;
 				// Set after the partition read, because every EEPROM access resets Tile_Number to
 				// 0.
-				m_xI2C.Tile_Number = Convert.ToByte(num);
+				m_xI2C.Tile_Number = Convert.ToByte(nTile);
 			}
 		}
 
@@ -590,7 +590,7 @@ namespace PCIBuddy
 
 		private void ButtonThreadProc()
 		{
-			uint[] array = new uint[4096];
+			uint[] trace = new uint[4096];
 			int i = 0;
 			if (buttonRun.InvokeRequired)
 			{
@@ -635,11 +635,11 @@ namespace PCIBuddy
 				if (m_xI2C != null)
 				{
 					m_xI2C.Port_Number = 0;
-					array[i] = m_xI2C.ReadReg(1844u);
+					trace[i] = m_xI2C.ReadReg(1844u);
 				}
 				else
 				{
-					array[i] = m_xPCI.ReadCFG(1844);
+					trace[i] = m_xPCI.ReadCFG(1844);
 				}
 				i++;
 				if (buttonRun.InvokeRequired)
@@ -699,7 +699,7 @@ namespace PCIBuddy
 				dataGridViewItems.Invoke((MethodInvoker)delegate
 				{
 					m_nItemCount = 0;
-					while (m_nItemCount < 4096 && InsertItemToTable(array[m_nItemCount]))
+					while (m_nItemCount < 4096 && InsertItemToTable(trace[m_nItemCount]))
 					{
 						m_nItemCount++;
 					}
@@ -710,7 +710,7 @@ namespace PCIBuddy
 			else
 			{
 				m_nItemCount = 0;
-				while (m_nItemCount < 4096 && InsertItemToTable(array[m_nItemCount]))
+				while (m_nItemCount < 4096 && InsertItemToTable(trace[m_nItemCount]))
 				{
 					m_nItemCount++;
 				}
