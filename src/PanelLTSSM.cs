@@ -773,81 +773,81 @@ namespace PCIBuddy
 			// cases. With no partition, a new one holds just that block. If the block is already
 			// last, it is rewritten in place and the length is unchanged. Otherwise the block is
 			// appended and the byte count in word 1 rises by 24.
-			int[] array = EepromReadPartition(0);
-			if (array == null)
+			int[] partition = EepromReadPartition(0);
+			if (partition == null)
 			{
-				array = new int[2];
-				array[0] = 5398;
-				array[1] = 0;
-				int[] array2 = new int[array.Length + 12];
-				Array.Copy(array, array2, array.Length);
+				partition = new int[2];
+				partition[0] = 5398;
+				partition[1] = 0;
+				int[] contents = new int[partition.Length + 12];
+				Array.Copy(partition, contents, partition.Length);
 				// Block layout: port|tile<<8, 228, 49155, 36608, port|tile<<8, 452, packed trigger
 				// word, 0, port|tile<<8, 460, 1, 0. The markers 228, 452 and 460 at fixed
 				// distances from the end are what identify the block later.
-				array2[array.Length] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array2[array.Length + 1] = 228;
-				array2[array.Length + 2] = 49155;
-				array2[array.Length + 3] = 36608;
-				array2[array.Length + 4] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array2[array.Length + 5] = 452;
+				contents[partition.Length] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length + 1] = 228;
+				contents[partition.Length + 2] = 49155;
+				contents[partition.Length + 3] = 36608;
+				contents[partition.Length + 4] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length + 5] = 452;
 				// Trigger sits in bits 0–3, port in bits 8–10 and tile in bits 11–13. For example,
 				// trigger 4 (L0), port 2 and tile 1 give 4 | 0x200 | 0x800 = 0xA04. Port and tile
 				// are cut to 3 bits here but to 4 bits in the other words, so tile 9 is stored as
 				// 1 here and as 9 elsewhere.
-				array2[array.Length + 6] = ((nTrigger & 0xF) | ((nPortSelect & 7) << 8) | ((nTileSelect & 7) << 11));
-				array2[array.Length + 7] = 0;
-				array2[array.Length + 8] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array2[array.Length + 9] = 460;
-				array2[array.Length + 10] = 1;
-				array2[array.Length + 11] = 0;
+				contents[partition.Length + 6] = ((nTrigger & 0xF) | ((nPortSelect & 7) << 8) | ((nTileSelect & 7) << 11));
+				contents[partition.Length + 7] = 0;
+				contents[partition.Length + 8] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length + 9] = 460;
+				contents[partition.Length + 10] = 1;
+				contents[partition.Length + 11] = 0;
 				// 12 words are 24 bytes, which keeps the count in word 1 equal to the payload
 				// EepromReadPartition reads back.
-				array2[1] += 24;
-				if (EepromWritePartition(0, array2))
+				contents[1] += 24;
+				if (EepromWritePartition(0, contents))
 				{
 					EepromReadPartition(0);
 				}
 			}
-			else if (array.Length >= 12 && array[array.Length - 3] == 460 && array[array.Length - 7] == 452 && array[array.Length - 11] == 228)
+			else if (partition.Length >= 12 && partition[partition.Length - 3] == 460 && partition[partition.Length - 7] == 452 && partition[partition.Length - 11] == 228)
 			{
-				int[] array3 = new int[array.Length];
-				Array.Copy(array, array3, array.Length);
+				int[] contents = new int[partition.Length];
+				Array.Copy(partition, contents, partition.Length);
 				// The block keeps its place, so word 1 stays as read.
-				array3[array.Length - 12] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array3[array.Length - 11] = 228;
-				array3[array.Length - 10] = 49155;
-				array3[array.Length - 9] = 36608;
-				array3[array.Length - 8] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array3[array.Length - 7] = 452;
-				array3[array.Length - 6] = ((nTrigger & 0xF) | ((nPortSelect & 7) << 8) | ((nTileSelect & 7) << 11));
-				array3[array.Length - 5] = 0;
-				array3[array.Length - 4] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array3[array.Length - 3] = 460;
-				array3[array.Length - 2] = 1;
-				array3[array.Length - 1] = 0;
-				if (EepromWritePartition(0, array3))
+				contents[partition.Length - 12] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length - 11] = 228;
+				contents[partition.Length - 10] = 49155;
+				contents[partition.Length - 9] = 36608;
+				contents[partition.Length - 8] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length - 7] = 452;
+				contents[partition.Length - 6] = ((nTrigger & 0xF) | ((nPortSelect & 7) << 8) | ((nTileSelect & 7) << 11));
+				contents[partition.Length - 5] = 0;
+				contents[partition.Length - 4] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length - 3] = 460;
+				contents[partition.Length - 2] = 1;
+				contents[partition.Length - 1] = 0;
+				if (EepromWritePartition(0, contents))
 				{
 					EepromReadPartition(0);
 				}
 			}
 			else
 			{
-				int[] array4 = new int[array.Length + 12];
-				Array.Copy(array, array4, array.Length);
-				array4[array.Length] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array4[array.Length + 1] = 228;
-				array4[array.Length + 2] = 49155;
-				array4[array.Length + 3] = 36608;
-				array4[array.Length + 4] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array4[array.Length + 5] = 452;
-				array4[array.Length + 6] = ((nTrigger & 0xF) | ((nPortSelect & 7) << 8) | ((nTileSelect & 7) << 11));
-				array4[array.Length + 7] = 0;
-				array4[array.Length + 8] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array4[array.Length + 9] = 460;
-				array4[array.Length + 10] = 1;
-				array4[array.Length + 11] = 0;
-				array4[1] += 24;
-				if (EepromWritePartition(0, array4))
+				int[] contents = new int[partition.Length + 12];
+				Array.Copy(partition, contents, partition.Length);
+				contents[partition.Length] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length + 1] = 228;
+				contents[partition.Length + 2] = 49155;
+				contents[partition.Length + 3] = 36608;
+				contents[partition.Length + 4] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length + 5] = 452;
+				contents[partition.Length + 6] = ((nTrigger & 0xF) | ((nPortSelect & 7) << 8) | ((nTileSelect & 7) << 11));
+				contents[partition.Length + 7] = 0;
+				contents[partition.Length + 8] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length + 9] = 460;
+				contents[partition.Length + 10] = 1;
+				contents[partition.Length + 11] = 0;
+				contents[1] += 24;
+				if (EepromWritePartition(0, contents))
 				{
 					EepromReadPartition(0);
 				}
