@@ -289,10 +289,10 @@ namespace PCIBuddy
 		public bool InsertItemToTable(uint nValue)
 		{
 			// The low 20 bits are the state code, shown as five hex digits; bits 31:20 are the time.
-			string text = ValueToStringLTSSM(nValue & 0xFFFFF);
+			string strDesc = ValueToStringLTSSM(nValue & 0xFFFFF);
 			// An unknown value ends the run. The caller stops at the first false, so no later rows
 			// are shown.
-			if (text == "")
+			if (strDesc == "")
 			{
 				return false;
 			}
@@ -300,7 +300,7 @@ namespace PCIBuddy
 			dataRow["m_nIndex"] = m_nItemCount;
 			dataRow["m_nTime"] = (nValue >> 20) & 0xFFF;
 			dataRow["m_nValue"] = $"{nValue & 0xFFFFF:X5}";
-			dataRow["m_strDesc"] = text;
+			dataRow["m_strDesc"] = strDesc;
 			m_dtLtssm.Rows.Add(dataRow);
 			return true;
 		}
@@ -1470,22 +1470,22 @@ namespace PCIBuddy
 				return;
 			}
 			StreamWriter streamWriter = new StreamWriter(saveFileDialog.FileName);
-			string text = "";
+			string strLine = "";
 			for (int i = 0; i < m_dtLtssm.Columns.Count; i++)
 			{
 				if (dataGridViewItems.Columns[i].Visible)
 				{
-					text += dataGridViewItems.Columns[i].HeaderText;
+					strLine += dataGridViewItems.Columns[i].HeaderText;
 					if (i < m_dtLtssm.Columns.Count - 1)
 					{
-						text += ",";
+						strLine += ",";
 					}
 				}
 			}
-			streamWriter.WriteLine(text);
+			streamWriter.WriteLine(strLine);
 			for (int j = 0; j < dataGridViewItems.RowCount; j++)
 			{
-				text = "";
+				strLine = "";
 				for (int i = 0; i < m_dtLtssm.Columns.Count; i++)
 				{
 					if (dataGridViewItems.Columns[i].Visible)
@@ -1494,23 +1494,23 @@ namespace PCIBuddy
 						{
 							// These casts match the Int32 and UInt32 column types from
 							// CreateLtssmDataTable. Changing those types breaks the export.
-							text += ((int)dataGridViewItems.Rows[j].Cells[i].Value).ToString();
+							strLine += ((int)dataGridViewItems.Rows[j].Cells[i].Value).ToString();
 						}
 						else if (i == 1)
 						{
-							text += ((uint)dataGridViewItems.Rows[j].Cells[i].Value).ToString();
+							strLine += ((uint)dataGridViewItems.Rows[j].Cells[i].Value).ToString();
 						}
 						else if (i == 2 || i == 3)
 						{
-							text += dataGridViewItems.Rows[j].Cells[i].Value.ToString();
+							strLine += dataGridViewItems.Rows[j].Cells[i].Value.ToString();
 						}
 						if (i < m_dtLtssm.Columns.Count - 1)
 						{
-							text += ",";
+							strLine += ",";
 						}
 					}
 				}
-				streamWriter.WriteLine(text);
+				streamWriter.WriteLine(strLine);
 			}
 			streamWriter.Close();
 		}
