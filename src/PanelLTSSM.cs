@@ -228,22 +228,22 @@ namespace PCIBuddy
 				TotalPhase.AardvarkApi.aa_close(m_xI2C.handle);
 				m_xI2C.handle = TotalPhase.AardvarkApi.aa_open(0);
 			}
-			int[] array = EepromReadPartition(0);
+			int[] partition = EepromReadPartition(0);
 			// Same marker test that ButtonSaveThreadProc uses before rewriting the block in place.
-			if (array != null && array.Length >= 12 && array[array.Length - 3] == 460 && array[array.Length - 7] == 452 && array[array.Length - 11] == 228)
+			if (partition != null && partition.Length >= 12 && partition[partition.Length - 3] == 460 && partition[partition.Length - 7] == 452 && partition[partition.Length - 11] == 228)
 			{
 				// Tile and port come from the block's first word, which keeps all 4 bits of each;
 				// the trigger word holds only 3.
-				int num = (array[array.Length - 12] >> 8) & 0xF;
-				int num2 = array[array.Length - 12] & 0xF;
-				int num3 = array[array.Length - 6] & 0xF;
-				Tile_textBox.Text = num.ToString("X");
-				Port_textBox.Text = num2.ToString("X");
+				int nTile = (partition[partition.Length - 12] >> 8) & 0xF;
+				int nPort = partition[partition.Length - 12] & 0xF;
+				int nTrigger = partition[partition.Length - 6] & 0xF;
+				Tile_textBox.Text = nTile.ToString("X");
+				Port_textBox.Text = nPort.ToString("X");
 				// Trigger codes 1–10 map back to list positions 0–9.
-				comboBoxTriggerSelect.SelectedIndex = num3 - 1;
+				comboBoxTriggerSelect.SelectedIndex = nTrigger - 1;
 				// Set after the partition read, because every EEPROM access resets Tile_Number to
 				// 0.
-				m_xI2C.Tile_Number = Convert.ToByte(num);
+				m_xI2C.Tile_Number = Convert.ToByte(nTile);
 			}
 		}
 
@@ -289,10 +289,10 @@ namespace PCIBuddy
 		public bool InsertItemToTable(uint nValue)
 		{
 			// The low 20 bits are the state code, shown as five hex digits; bits 31:20 are the time.
-			string text = ValueToStringLTSSM(nValue & 0xFFFFF);
+			string strDesc = ValueToStringLTSSM(nValue & 0xFFFFF);
 			// An unknown value ends the run. The caller stops at the first false, so no later rows
 			// are shown.
-			if (text == "")
+			if (strDesc == "")
 			{
 				return false;
 			}
@@ -300,7 +300,7 @@ namespace PCIBuddy
 			dataRow["m_nIndex"] = m_nItemCount;
 			dataRow["m_nTime"] = (nValue >> 20) & 0xFFF;
 			dataRow["m_nValue"] = $"{nValue & 0xFFFFF:X5}";
-			dataRow["m_strDesc"] = text;
+			dataRow["m_strDesc"] = strDesc;
 			m_dtLtssm.Rows.Add(dataRow);
 			return true;
 		}
@@ -590,7 +590,7 @@ namespace PCIBuddy
 
 		private void ButtonThreadProc()
 		{
-			uint[] array = new uint[4096];
+			uint[] trace = new uint[4096];
 			int i = 0;
 			if (buttonRun.InvokeRequired)
 			{
@@ -635,11 +635,11 @@ namespace PCIBuddy
 				if (m_xI2C != null)
 				{
 					m_xI2C.Port_Number = 0;
-					array[i] = m_xI2C.ReadReg(1844u);
+					trace[i] = m_xI2C.ReadReg(1844u);
 				}
 				else
 				{
-					array[i] = m_xPCI.ReadCFG(1844);
+					trace[i] = m_xPCI.ReadCFG(1844);
 				}
 				i++;
 				if (buttonRun.InvokeRequired)
@@ -699,7 +699,7 @@ namespace PCIBuddy
 				dataGridViewItems.Invoke((MethodInvoker)delegate
 				{
 					m_nItemCount = 0;
-					while (m_nItemCount < 4096 && InsertItemToTable(array[m_nItemCount]))
+					while (m_nItemCount < 4096 && InsertItemToTable(trace[m_nItemCount]))
 					{
 						m_nItemCount++;
 					}
@@ -710,7 +710,7 @@ namespace PCIBuddy
 			else
 			{
 				m_nItemCount = 0;
-				while (m_nItemCount < 4096 && InsertItemToTable(array[m_nItemCount]))
+				while (m_nItemCount < 4096 && InsertItemToTable(trace[m_nItemCount]))
 				{
 					m_nItemCount++;
 				}
@@ -773,81 +773,81 @@ namespace PCIBuddy
 			// cases. With no partition, a new one holds just that block. If the block is already
 			// last, it is rewritten in place and the length is unchanged. Otherwise the block is
 			// appended and the byte count in word 1 rises by 24.
-			int[] array = EepromReadPartition(0);
-			if (array == null)
+			int[] partition = EepromReadPartition(0);
+			if (partition == null)
 			{
-				array = new int[2];
-				array[0] = 5398;
-				array[1] = 0;
-				int[] array2 = new int[array.Length + 12];
-				Array.Copy(array, array2, array.Length);
+				partition = new int[2];
+				partition[0] = 5398;
+				partition[1] = 0;
+				int[] contents = new int[partition.Length + 12];
+				Array.Copy(partition, contents, partition.Length);
 				// Block layout: port|tile<<8, 228, 49155, 36608, port|tile<<8, 452, packed trigger
 				// word, 0, port|tile<<8, 460, 1, 0. The markers 228, 452 and 460 at fixed
 				// distances from the end are what identify the block later.
-				array2[array.Length] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array2[array.Length + 1] = 228;
-				array2[array.Length + 2] = 49155;
-				array2[array.Length + 3] = 36608;
-				array2[array.Length + 4] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array2[array.Length + 5] = 452;
+				contents[partition.Length] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length + 1] = 228;
+				contents[partition.Length + 2] = 49155;
+				contents[partition.Length + 3] = 36608;
+				contents[partition.Length + 4] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length + 5] = 452;
 				// Trigger sits in bits 0–3, port in bits 8–10 and tile in bits 11–13. For example,
 				// trigger 4 (L0), port 2 and tile 1 give 4 | 0x200 | 0x800 = 0xA04. Port and tile
 				// are cut to 3 bits here but to 4 bits in the other words, so tile 9 is stored as
 				// 1 here and as 9 elsewhere.
-				array2[array.Length + 6] = ((nTrigger & 0xF) | ((nPortSelect & 7) << 8) | ((nTileSelect & 7) << 11));
-				array2[array.Length + 7] = 0;
-				array2[array.Length + 8] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array2[array.Length + 9] = 460;
-				array2[array.Length + 10] = 1;
-				array2[array.Length + 11] = 0;
+				contents[partition.Length + 6] = ((nTrigger & 0xF) | ((nPortSelect & 7) << 8) | ((nTileSelect & 7) << 11));
+				contents[partition.Length + 7] = 0;
+				contents[partition.Length + 8] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length + 9] = 460;
+				contents[partition.Length + 10] = 1;
+				contents[partition.Length + 11] = 0;
 				// 12 words are 24 bytes, which keeps the count in word 1 equal to the payload
 				// EepromReadPartition reads back.
-				array2[1] += 24;
-				if (EepromWritePartition(0, array2))
+				contents[1] += 24;
+				if (EepromWritePartition(0, contents))
 				{
 					EepromReadPartition(0);
 				}
 			}
-			else if (array.Length >= 12 && array[array.Length - 3] == 460 && array[array.Length - 7] == 452 && array[array.Length - 11] == 228)
+			else if (partition.Length >= 12 && partition[partition.Length - 3] == 460 && partition[partition.Length - 7] == 452 && partition[partition.Length - 11] == 228)
 			{
-				int[] array3 = new int[array.Length];
-				Array.Copy(array, array3, array.Length);
+				int[] contents = new int[partition.Length];
+				Array.Copy(partition, contents, partition.Length);
 				// The block keeps its place, so word 1 stays as read.
-				array3[array.Length - 12] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array3[array.Length - 11] = 228;
-				array3[array.Length - 10] = 49155;
-				array3[array.Length - 9] = 36608;
-				array3[array.Length - 8] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array3[array.Length - 7] = 452;
-				array3[array.Length - 6] = ((nTrigger & 0xF) | ((nPortSelect & 7) << 8) | ((nTileSelect & 7) << 11));
-				array3[array.Length - 5] = 0;
-				array3[array.Length - 4] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array3[array.Length - 3] = 460;
-				array3[array.Length - 2] = 1;
-				array3[array.Length - 1] = 0;
-				if (EepromWritePartition(0, array3))
+				contents[partition.Length - 12] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length - 11] = 228;
+				contents[partition.Length - 10] = 49155;
+				contents[partition.Length - 9] = 36608;
+				contents[partition.Length - 8] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length - 7] = 452;
+				contents[partition.Length - 6] = ((nTrigger & 0xF) | ((nPortSelect & 7) << 8) | ((nTileSelect & 7) << 11));
+				contents[partition.Length - 5] = 0;
+				contents[partition.Length - 4] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length - 3] = 460;
+				contents[partition.Length - 2] = 1;
+				contents[partition.Length - 1] = 0;
+				if (EepromWritePartition(0, contents))
 				{
 					EepromReadPartition(0);
 				}
 			}
 			else
 			{
-				int[] array4 = new int[array.Length + 12];
-				Array.Copy(array, array4, array.Length);
-				array4[array.Length] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array4[array.Length + 1] = 228;
-				array4[array.Length + 2] = 49155;
-				array4[array.Length + 3] = 36608;
-				array4[array.Length + 4] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array4[array.Length + 5] = 452;
-				array4[array.Length + 6] = ((nTrigger & 0xF) | ((nPortSelect & 7) << 8) | ((nTileSelect & 7) << 11));
-				array4[array.Length + 7] = 0;
-				array4[array.Length + 8] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
-				array4[array.Length + 9] = 460;
-				array4[array.Length + 10] = 1;
-				array4[array.Length + 11] = 0;
-				array4[1] += 24;
-				if (EepromWritePartition(0, array4))
+				int[] contents = new int[partition.Length + 12];
+				Array.Copy(partition, contents, partition.Length);
+				contents[partition.Length] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length + 1] = 228;
+				contents[partition.Length + 2] = 49155;
+				contents[partition.Length + 3] = 36608;
+				contents[partition.Length + 4] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length + 5] = 452;
+				contents[partition.Length + 6] = ((nTrigger & 0xF) | ((nPortSelect & 7) << 8) | ((nTileSelect & 7) << 11));
+				contents[partition.Length + 7] = 0;
+				contents[partition.Length + 8] = ((nPortSelect & 0xF) | ((nTileSelect & 0xF) << 8));
+				contents[partition.Length + 9] = 460;
+				contents[partition.Length + 10] = 1;
+				contents[partition.Length + 11] = 0;
+				contents[1] += 24;
+				if (EepromWritePartition(0, contents))
 				{
 					EepromReadPartition(0);
 				}
@@ -898,19 +898,19 @@ namespace PCIBuddy
 		}
 
 		/// <summary>
-		/// Polls bit 0 of the control register (776, EEPROM_CTRL) every 2 ms, at most 400 times. A
+		/// Polls bit 0 of the control register (EEPROM_CTRL) every 2 ms, at most 400 times. A
 		/// command that never finishes therefore fails after at least 0.8 s. Under I2C, the EEPROM
 		/// registers are always reached at tile 0, port 0.
 		/// </summary>
 		private bool EepromWaitForStop()
 		{
-			int num;
-			for (num = 0; num < 400; num++)
+			int nPoll;
+			for (nPoll = 0; nPoll < 400; nPoll++)
 			{
 				Thread.Sleep(2);
 				if (m_nSelect == 0)
 				{
-					if ((m_xPCI.ReadCFG(776) & 1) == 0)
+					if ((m_xPCI.ReadCFG(EEPROM_CTRL) & EEPROM_Start) == 0)
 					{
 						break;
 					}
@@ -918,12 +918,12 @@ namespace PCIBuddy
 				}
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				if ((m_xI2C.ReadReg(776u) & 1) == 0)
+				if ((m_xI2C.ReadReg(EEPROM_CTRL) & EEPROM_Start) == 0)
 				{
 					break;
 				}
 			}
-			if (num == 400)
+			if (nPoll == 400)
 			{
 				return false;
 			}
@@ -931,27 +931,27 @@ namespace PCIBuddy
 		}
 
 		/// <summary>
-		/// Sends the status command (327712, EEPROM_Status) and tests bits 0, 16 and 17 of the data
-		/// register (mask 0x30001, the value of EEPROM_Busy). Each round sleeps 100 ms, so 400
+		/// Sends the status command (EEPROM_Status) and tests bits 0, 16 and 17 of the data
+		/// register (mask EEPROM_Busy, 0x30001). Each round sleeps 100 ms, so 400
 		/// rounds can block the worker for over 40 s before false is returned.
 		/// </summary>
 		private bool EepromCheckBusy()
 		{
-			int num = 0;
-			int num2 = 0;
-			for (num = 0; num < 400; num++)
+			int nRound = 0;
+			int nStatus = 0;
+			for (nRound = 0; nRound < 400; nRound++)
 			{
 				if (m_nSelect == 0)
 				{
-					m_xPCI.WriteCFG(776, 327712 | EEPROM_Over64K);
-					m_xPCI.WriteCFG(776, 327712 + 1 | EEPROM_Over64K);
+					m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Status | EEPROM_Over64K);
+					m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Status + EEPROM_Start | EEPROM_Over64K);
 				}
 				else
 				{
 					m_xI2C.Tile_Number = 0;
 					m_xI2C.Port_Number = 0;
-					m_xI2C.WriteReg(776u, (uint)(327712 | EEPROM_Over64K));
-					m_xI2C.WriteReg(776u, (uint)(327712 + 1 | EEPROM_Over64K));
+					m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Status | EEPROM_Over64K);
+					m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Status + EEPROM_Start | EEPROM_Over64K);
 				}
 				if (!EepromWaitForStop())
 				{
@@ -960,20 +960,20 @@ namespace PCIBuddy
 				Thread.Sleep(100);
 				if (m_nSelect == 0)
 				{
-					num2 = (int)m_xPCI.ReadCFG(780);
+					nStatus = (int)m_xPCI.ReadCFG(EEPROM_ADDRESS_DATA);
 				}
 				else
 				{
 					m_xI2C.Tile_Number = 0;
 					m_xI2C.Port_Number = 0;
-					num2 = (int)m_xI2C.ReadReg(780u);
+					nStatus = (int)m_xI2C.ReadReg(EEPROM_ADDRESS_DATA);
 				}
-				if ((num2 & 0x30001) == 0)
+				if ((nStatus & EEPROM_Busy) == 0)
 				{
 					break;
 				}
 			}
-			if (num == 400)
+			if (nRound == 400)
 			{
 				return false;
 			}
@@ -981,22 +981,22 @@ namespace PCIBuddy
 		}
 
 		/// <summary>
-		/// Write enable comes first, then the erase command (13041696, EEPROM_Erase). The erase
+		/// Write enable comes first, then the erase command (EEPROM_Erase). The erase
 		/// only counts as done once the status poll reports idle.
 		/// </summary>
 		private bool EepromErase()
 		{
 			if (m_nSelect == 0)
 			{
-				m_xPCI.WriteCFG(776, 393248 | EEPROM_Over64K);
-				m_xPCI.WriteCFG(776, 393248 + 1 | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_WriteEnable | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_WriteEnable + EEPROM_Start | EEPROM_Over64K);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				m_xI2C.WriteReg(776u, (uint)(393248 | EEPROM_Over64K));
-				m_xI2C.WriteReg(776u, (uint)(393248 + 1 | EEPROM_Over64K));
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_WriteEnable | EEPROM_Over64K);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_WriteEnable + EEPROM_Start | EEPROM_Over64K);
 			}
 			if (!EepromWaitForStop())
 			{
@@ -1004,15 +1004,15 @@ namespace PCIBuddy
 			}
 			if (m_nSelect == 0)
 			{
-				m_xPCI.WriteCFG(776, 13041696 | EEPROM_Over64K);
-				m_xPCI.WriteCFG(776, 13041696 + 1 | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Erase | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Erase + EEPROM_Start | EEPROM_Over64K);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				m_xI2C.WriteReg(776u, (uint)(13041696 | EEPROM_Over64K));
-				m_xI2C.WriteReg(776u, (uint)(13041696 + 1 | EEPROM_Over64K));
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Erase | EEPROM_Over64K);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Erase + EEPROM_Start | EEPROM_Over64K);
 			}
 			if (!EepromWaitForStop())
 			{
@@ -1027,20 +1027,20 @@ namespace PCIBuddy
 
 		private int EepromReadWord(int nOffset)
 		{
-			int num = 0;
+			int nData = 0;
 			if (m_nSelect == 0)
 			{
-				m_xPCI.WriteCFG(780, (uint)nOffset);
-				m_xPCI.WriteCFG(776, 196640 | EEPROM_Over64K);
-				m_xPCI.WriteCFG(776, 196640 + 1 | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_ADDRESS_DATA, (uint)nOffset);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Read | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Read + EEPROM_Start | EEPROM_Over64K);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				m_xI2C.WriteReg(780u, (uint)nOffset);
-				m_xI2C.WriteReg(776u, (uint)(196640 | EEPROM_Over64K));
-				m_xI2C.WriteReg(776u, (uint)(196640 + 1 | EEPROM_Over64K));
+				m_xI2C.WriteReg(EEPROM_ADDRESS_DATA, (uint)nOffset);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Read | EEPROM_Over64K);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Read + EEPROM_Start | EEPROM_Over64K);
 			}
 			if (!EepromWaitForStop())
 			{
@@ -1048,18 +1048,17 @@ namespace PCIBuddy
 			}
 			if (m_nSelect == 0)
 			{
-				num = (int)m_xPCI.ReadCFG(780);
+				nData = (int)m_xPCI.ReadCFG(EEPROM_ADDRESS_DATA);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				num = (int)m_xI2C.ReadReg(780u);
+				nData = (int)m_xI2C.ReadReg(EEPROM_ADDRESS_DATA);
 			}
 			// Read data comes back in bits 16–31 of the address/data register. On a timeout, 0 is
 			// returned, which callers cannot tell apart from a stored 0.
-			num = (num >> 16) & 0xFFFF;
-			return num;
+			return (nData >> 16) & 0xFFFF;
 		}
 
 		private bool EepromWriteWord(int nOffset, int nData)
@@ -1068,17 +1067,16 @@ namespace PCIBuddy
 			{
 				// Every command goes to the control register twice: first as is, then with bit 0
 				// (EEPROM_Start) added. Because + binds tighter than |, the flag is ORed onto the
-				// started command. 393248 is EEPROM_WriteEnable, which this method sends before
-				// every write.
-				m_xPCI.WriteCFG(776, 393248 | EEPROM_Over64K);
-				m_xPCI.WriteCFG(776, 393248 + 1 | EEPROM_Over64K);
+				// started command. EEPROM_WriteEnable is sent before every write.
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_WriteEnable | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_WriteEnable + EEPROM_Start | EEPROM_Over64K);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				m_xI2C.WriteReg(776u, (uint)(393248 | EEPROM_Over64K));
-				m_xI2C.WriteReg(776u, (uint)(393248 + 1 | EEPROM_Over64K));
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_WriteEnable | EEPROM_Over64K);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_WriteEnable + EEPROM_Start | EEPROM_Over64K);
 			}
 			if (!EepromWaitForStop())
 			{
@@ -1090,19 +1088,19 @@ namespace PCIBuddy
 			nData |= (nOffset & 0xFFFF);
 			if (m_nSelect == 0)
 			{
-				m_xPCI.WriteCFG(780, (uint)nData);
-				m_xPCI.ReadCFG(780);
-				m_xPCI.WriteCFG(776, 131104 | EEPROM_Over64K);
-				m_xPCI.WriteCFG(776, 131104 + 1 | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_ADDRESS_DATA, (uint)nData);
+				m_xPCI.ReadCFG(EEPROM_ADDRESS_DATA);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Write | EEPROM_Over64K);
+				m_xPCI.WriteCFG(EEPROM_CTRL, EEPROM_Write + EEPROM_Start | EEPROM_Over64K);
 			}
 			else
 			{
 				m_xI2C.Tile_Number = 0;
 				m_xI2C.Port_Number = 0;
-				m_xI2C.WriteReg(780u, (uint)nData);
-				m_xI2C.ReadReg(780u);
-				m_xI2C.WriteReg(776u, (uint)(131104 | EEPROM_Over64K));
-				m_xI2C.WriteReg(776u, (uint)(131104 + 1 | EEPROM_Over64K));
+				m_xI2C.WriteReg(EEPROM_ADDRESS_DATA, (uint)nData);
+				m_xI2C.ReadReg(EEPROM_ADDRESS_DATA);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Write | EEPROM_Over64K);
+				m_xI2C.WriteReg(EEPROM_CTRL, EEPROM_Write + EEPROM_Start | EEPROM_Over64K);
 			}
 			if (!EepromWaitForStop())
 			{
@@ -1119,33 +1117,33 @@ namespace PCIBuddy
 		{
 			int nOffset = 0;
 			m_lstContents.Clear();
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
+			int nRemain = 0;
+			int nWord0 = 0;
+			int nWord4 = 0;
 			// EEPROM_Over64K is ORed into every control-register command. It starts with bit 31
 			// set for the probe reads. It is cleared only when words 0 and 4 read back equal and
 			// are not 0xFFFF.
 			EEPROM_Over64K = 2147483648u;
-			num2 = EepromReadWord(0);
-			num = EepromReadWord(2);
-			num3 = EepromReadWord(4);
-			if (num2 == num3 && num2 != 65535)
+			nWord0 = EepromReadWord(0);
+			EepromReadWord(2);
+			nWord4 = EepromReadWord(4);
+			if (nWord0 == nWord4 && nWord0 != 65535)
 			{
 				EEPROM_Over64K = 0u;
 			}
-			int num4 = EepromReadWord(nStart + nOffset);
+			int nWord = EepromReadWord(nStart + nOffset);
 			// Without the 5398 tag at offset 0, the partition counts as absent.
 			// ButtonSaveThreadProc then builds a new one.
-			if (num4 != 5398)
+			if (nWord != 5398)
 			{
 				return null;
 			}
-			m_lstContents.Add(num4);
+			m_lstContents.Add(nWord);
 			nOffset += 2;
-			num4 = EepromReadWord(nStart + nOffset);
-			m_lstContents.Add(num4);
+			nWord = EepromReadWord(nStart + nOffset);
+			m_lstContents.Add(nWord);
 			nOffset += 2;
-			num = num4;
+			nRemain = nWord;
 			if (buttonSave.InvokeRequired)
 			{
 				buttonSave.Invoke((MethodInvoker)delegate
@@ -1158,7 +1156,7 @@ namespace PCIBuddy
 					if (m_xProgressBar != null)
 					{
 						m_xProgressBar.Minimum = 0;
-						m_xProgressBar.Maximum = num4;
+						m_xProgressBar.Maximum = nWord;
 						m_xProgressBar.Value = nOffset;
 						m_xProgressBar.Visible = true;
 						m_xProgressBar.Invalidate();
@@ -1175,7 +1173,7 @@ namespace PCIBuddy
 				if (m_xProgressBar != null)
 				{
 					m_xProgressBar.Minimum = 0;
-					m_xProgressBar.Maximum = num4;
+					m_xProgressBar.Maximum = nWord;
 					m_xProgressBar.Value = nOffset;
 					m_xProgressBar.Visible = true;
 					m_xProgressBar.Invalidate();
@@ -1189,10 +1187,10 @@ namespace PCIBuddy
 			{
 				lock (m_xLock)
 				{
-					num4 = EepromReadWord(nStart + nOffset);
-					m_lstContents.Add(num4);
+					nWord = EepromReadWord(nStart + nOffset);
+					m_lstContents.Add(nWord);
 					nOffset += 2;
-					num -= 2;
+					nRemain -= 2;
 				}
 				if (buttonSave.InvokeRequired)
 				{
@@ -1214,7 +1212,7 @@ namespace PCIBuddy
 					m_xProgressBar.Invalidate();
 				}
 			}
-			while (num > 0);
+			while (nRemain > 0);
 			// The tag and CRC sit right after the payload. They are only updated when word 0 held
 			// 5398. On a null return, rID and rCRC keep their older values.
 			rID = (ushort)EepromReadWord(nStart + nOffset);
@@ -1254,9 +1252,8 @@ namespace PCIBuddy
 			wCRC = 0;
 			int nRetry = 0;
 			bool fErased = false;
-			int num3 = 0;
-			int num4 = 0;
-			string text = "";
+			int nWord2 = 0;
+			int nWord0 = 0;
 			EEPROM_Over64K = 2147483648u;
 			// Words 0 and 4 are written with different values. If they then read back equal, the
 			// two offsets did not both keep what was written, and bit 31 stays set. These writes
@@ -1264,19 +1261,19 @@ namespace PCIBuddy
 			EepromWriteWord(0, 42330);
 			EepromWriteWord(2, 23205);
 			EepromWriteWord(4, 43605);
-			num4 = EepromReadWord(0);
-			num3 = EepromReadWord(2);
-			int num5 = EepromReadWord(4);
-			if (num4 == num5)
+			nWord0 = EepromReadWord(0);
+			nWord2 = EepromReadWord(2);
+			int nWord4 = EepromReadWord(4);
+			if (nWord0 == nWord4)
 			{
 				EEPROM_Over64K = 0u;
 			}
 			EepromWriteWord(0, 23205);
 			EepromWriteWord(2, 42330);
 			EepromWriteWord(4, 21930);
-			num3 = EepromReadWord(2);
+			nWord2 = EepromReadWord(2);
 			// The chip is erased only when word 2 does not read back the 42330 just written.
-			if (num3 != 42330)
+			if (nWord2 != 42330)
 			{
 				if (buttonSave.InvokeRequired)
 				{
@@ -1300,8 +1297,7 @@ namespace PCIBuddy
 				// Erase is attempted at most three times; it fails only when all three failed.
 				while (!(fErased = EepromErase()) && nRetry < 2)
 				{
-					int num6 = nRetry;
-					nRetry = num6 + 1;
+					nRetry++;
 					if (buttonSave.InvokeRequired)
 					{
 						buttonSave.Invoke((MethodInvoker)delegate
@@ -1324,8 +1320,7 @@ namespace PCIBuddy
 				}
 				if (!fErased)
 				{
-					text = "Erase Fail";
-					MessageBox.Show(text);
+					MessageBox.Show("Erase Fail");
 					return false;
 				}
 			}
@@ -1366,8 +1361,8 @@ namespace PCIBuddy
 			}
 			for (int i = 0; i < contents.Length; i++)
 			{
-				ushort num7 = (ushort)contents[i];
-				if (!EepromWriteWord(nStart + i * 2, num7 & 0xFFFF))
+				ushort wData = (ushort)contents[i];
+				if (!EepromWriteWord(nStart + i * 2, wData & 0xFFFF))
 				{
 					return false;
 				}
@@ -1378,7 +1373,7 @@ namespace PCIBuddy
 				// carry, then 0x2042 after the zero high byte.
 				if (i > 1)
 				{
-					wCRC = (ushort)(wCRC ^ ((num7 & 0xFF) << 8));
+					wCRC = (ushort)(wCRC ^ ((wData & 0xFF) << 8));
 					if ((wCRC & 0x8000) != 0)
 					{
 						wCRC = (ushort)((wCRC << 1) ^ 0x1021);
@@ -1387,7 +1382,7 @@ namespace PCIBuddy
 					{
 						wCRC = (ushort)(wCRC << 1);
 					}
-					wCRC = (ushort)(wCRC ^ (((num7 >> 8) & 0xFF) << 8));
+					wCRC = (ushort)(wCRC ^ (((wData >> 8) & 0xFF) << 8));
 					if ((wCRC & 0x8000) != 0)
 					{
 						wCRC = (ushort)((wCRC << 1) ^ 0x1021);
@@ -1418,13 +1413,13 @@ namespace PCIBuddy
 			// Two words follow the contents: the 5398 tag and then wCRC. EepromReadPartition finds
 			// them through the byte count in word 1, so that count must equal 2 × (contents.Length
 			// − 2). With 14 words, the tag lands at offset 28 and the CRC at 30.
-			ushort num8 = 5398;
-			if (!EepromWriteWord(nStart + contents.Length * 2, num8 & 0xFFFF))
+			ushort wTrailer = 5398;
+			if (!EepromWriteWord(nStart + contents.Length * 2, wTrailer & 0xFFFF))
 			{
 				return false;
 			}
-			num8 = wCRC;
-			if (!EepromWriteWord(nStart + 2 + contents.Length * 2, num8 & 0xFFFF))
+			wTrailer = wCRC;
+			if (!EepromWriteWord(nStart + 2 + contents.Length * 2, wTrailer & 0xFFFF))
 			{
 				return false;
 			}
@@ -1475,22 +1470,22 @@ namespace PCIBuddy
 				return;
 			}
 			StreamWriter streamWriter = new StreamWriter(saveFileDialog.FileName);
-			string text = "";
+			string strLine = "";
 			for (int i = 0; i < m_dtLtssm.Columns.Count; i++)
 			{
 				if (dataGridViewItems.Columns[i].Visible)
 				{
-					text += dataGridViewItems.Columns[i].HeaderText;
+					strLine += dataGridViewItems.Columns[i].HeaderText;
 					if (i < m_dtLtssm.Columns.Count - 1)
 					{
-						text += ",";
+						strLine += ",";
 					}
 				}
 			}
-			streamWriter.WriteLine(text);
+			streamWriter.WriteLine(strLine);
 			for (int j = 0; j < dataGridViewItems.RowCount; j++)
 			{
-				text = "";
+				strLine = "";
 				for (int i = 0; i < m_dtLtssm.Columns.Count; i++)
 				{
 					if (dataGridViewItems.Columns[i].Visible)
@@ -1499,23 +1494,23 @@ namespace PCIBuddy
 						{
 							// These casts match the Int32 and UInt32 column types from
 							// CreateLtssmDataTable. Changing those types breaks the export.
-							text += ((int)dataGridViewItems.Rows[j].Cells[i].Value).ToString();
+							strLine += ((int)dataGridViewItems.Rows[j].Cells[i].Value).ToString();
 						}
 						else if (i == 1)
 						{
-							text += ((uint)dataGridViewItems.Rows[j].Cells[i].Value).ToString();
+							strLine += ((uint)dataGridViewItems.Rows[j].Cells[i].Value).ToString();
 						}
 						else if (i == 2 || i == 3)
 						{
-							text += dataGridViewItems.Rows[j].Cells[i].Value.ToString();
+							strLine += dataGridViewItems.Rows[j].Cells[i].Value.ToString();
 						}
 						if (i < m_dtLtssm.Columns.Count - 1)
 						{
-							text += ",";
+							strLine += ",";
 						}
 					}
 				}
-				streamWriter.WriteLine(text);
+				streamWriter.WriteLine(strLine);
 			}
 			streamWriter.Close();
 		}
