@@ -1043,7 +1043,7 @@ namespace PCIBuddy
             {
                 // Adds the BUTTON_ENTER_CELL amount, so the cell is painted pressed until
                 // CellMouseUp removes it. The cast back to uint matches the UInt32 column.
-                m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] = (uint)((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] + 0x1000);
+                m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] = (uint)((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] + BUTTON_ENTER_CELL);
             }
         }
 
@@ -1054,9 +1054,9 @@ namespace PCIBuddy
                 return;
             if ((e.ColumnIndex == 4) || (e.ColumnIndex == 5))
             {
-                // The remainder by 0x1000 drops the pressed offset and keeps the original button
-                // value.
-                m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] = (uint)((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] % 0x1000);
+                // The remainder by BUTTON_ENTER_CELL drops the pressed offset and keeps the original
+                // button value.
+                m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] = (uint)((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] % BUTTON_ENTER_CELL);
             }
         }
 
