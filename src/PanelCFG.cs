@@ -46,7 +46,7 @@ namespace PCIBuddy
                         // The upper 16 bits of offset 0 pick the chip name. This read happens only
                         // on port 0 or port type 1; otherwise selectdev keeps whatever an earlier
                         // call set.
-                        ulValue = (UInt32)(m_xPCI.ReadCFG(0x0));
+                        ulValue = m_xPCI.ReadCFG(0x0);
                         devsel = ulValue >> 16;
                         devsel = devsel & 0xFFFF;
                         switch (devsel)
@@ -119,7 +119,7 @@ namespace PCIBuddy
                     // selectdev keeps its previous value.
                     if (m_xI2C.Tile_Number == 0x0 && m_xI2C.Port_Number == 0x0)
                     {
-                        ulValue = (UInt32)(m_xI2C.ReadReg(0x0));
+                        ulValue = m_xI2C.ReadReg(0x0);
                         devsel = ulValue >> 16;
                         devsel = devsel & 0xFFFF;
                         selectmode = "_TRANSPARENT";
@@ -500,7 +500,7 @@ namespace PCIBuddy
                     int nBitfieldEnd = 0;
                     for ( nBitfieldStart = 0 ; nBitfieldStart < 32 ; nBitfieldStart++)
 	                {
-                        if (((UInt32)lBuffer & (1 << nBitfieldStart)) != 0)
+                        if ((lBuffer & (1 << nBitfieldStart)) != 0)
                         {
                             break;
                         }
@@ -510,7 +510,7 @@ namespace PCIBuddy
                         nBitfieldEnd = nBitfieldStart + 1;
                         for (; nBitfieldEnd < 32; nBitfieldEnd++)
                         {
-                            if (((UInt32)lBuffer & (1 << nBitfieldEnd)) == 0)
+                            if ((lBuffer & (1 << nBitfieldEnd)) == 0)
                             {
                                 nBitfieldEnd--;
                                 break; 
@@ -637,7 +637,7 @@ namespace PCIBuddy
         private void dataGridViewCfgList_Resize(object sender, EventArgs e)
         {
             Control xOwner = (Control)sender;
-            int nResetWidth = (int)xOwner.Size.Width;
+            int nResetWidth = xOwner.Size.Width;
 
             // Every column except the last two is subtracted, and the remainder goes to
             // Description; the hidden Page column after it takes no space. Example: 846 −
@@ -730,7 +730,7 @@ namespace PCIBuddy
 
                     for ( int nCalc = 0 ; nCalc < 32; nCalc++)
                     {
-                        if (((UInt32)ulRange & (1 << nCalc)) != 0)
+                        if ((ulRange & (1 << nCalc)) != 0)
                         {
                             ulValue >>= nCalc;
                             break; 
@@ -751,12 +751,12 @@ namespace PCIBuddy
                    
                     if (m_nSelect == 0)
                     {
-                        ulValue = ((UInt32)m_xPCI.ReadCFG((int)ulExpend)) & ulRange;
+                        ulValue = m_xPCI.ReadCFG((int)ulExpend) & ulRange;
                         
                     }
                     else
                     {
-                        ulValue = ((UInt32)m_xI2C.ReadReg((UInt32)ulExpend)) & ulRange;
+                        ulValue = m_xI2C.ReadReg(ulExpend) & ulRange;
                     }
 
                     ulTmpValue = ulValue;
@@ -786,7 +786,7 @@ namespace PCIBuddy
                 int nCntFld = 0;
                 for (int nLen = 0; nLen < 32; nLen++)
                 {
-                    if (((UInt32)ulRange & (1 << nLen)) != 0)
+                    if ((ulRange & (1 << nLen)) != 0)
                     {
                         nCntFld += 1;
                     }
@@ -1090,9 +1090,9 @@ namespace PCIBuddy
             {
                 UInt32 lValue = 0;
                 if (m_nSelect == 1)
-                    lValue = (UInt32)m_xI2C.ReadReg((UInt32)lOffset);
+                    lValue = m_xI2C.ReadReg(lOffset);
                 else
-                    lValue = (UInt32)m_xPCI.ReadCFG((int)lOffset);
+                    lValue = m_xPCI.ReadCFG((int)lOffset);
 
                 // The register row gets the full 32-bit value here, in eight digits. Loading
                 // stores it masked by the register's range instead.
@@ -1112,7 +1112,7 @@ namespace PCIBuddy
                     nCntFld = 0;
                     for (int nLen = 0; nLen < 32; nLen++)
                     {
-                        if (((UInt32)lBitAnd & (1 << nLen)) != 0)
+                        if ((lBitAnd & (1 << nLen)) != 0)
                         {
                             nCntFld += 1;
                         }
@@ -1120,7 +1120,7 @@ namespace PCIBuddy
 
                     for (int nLen = 0; nLen < 32; nLen++)
                     {
-                        if (((UInt32)lBitAnd & (1 << nLen)) != 0)
+                        if ((lBitAnd & (1 << nLen)) != 0)
                         {
                             if (nCntFld > 28)
                             {
@@ -1186,7 +1186,7 @@ namespace PCIBuddy
                 lValue &= ~lBitAnd;
                 for (int nLen = 0; nLen < 32; nLen++)
                 {
-                    if (((UInt32)lBitAnd & (1 << nLen)) != 0)
+                    if ((lBitAnd & (1 << nLen)) != 0)
                     {
                         strValue = (string)m_dtCfgList.Rows[e.RowIndex]["m_nValue"];
                         // The entered digits are shifted to the field's lowest bit and masked by
@@ -1197,15 +1197,15 @@ namespace PCIBuddy
                 }
                 if (m_nSelect == 1)
                 {
-                    m_xI2C.WriteReg((UInt32)lOffset, (UInt32)lValue);
+                    m_xI2C.WriteReg(lOffset, lValue);
                     // Reads the register back after the write, so the grid shows what the hardware
                     // holds rather than what was typed.
-                    lValue = (UInt32)m_xI2C.ReadReg((UInt32)lOffset);
+                    lValue = m_xI2C.ReadReg(lOffset);
                 }
                 else
                 {
                     m_xPCI.WriteCFG((int)lOffset, lValue);
-                    lValue = (UInt32)m_xPCI.ReadCFG((int)lOffset);
+                    lValue = m_xPCI.ReadCFG((int)lOffset);
                 }
 
                 int nCntFld = 0;
@@ -1217,13 +1217,13 @@ namespace PCIBuddy
                     nCntFld = 0;
                     for (int nLen = 0; nLen < 32; nLen++)
                     {
-                        if (((UInt32)lBitAnd & (1 << nLen)) != 0)
+                        if ((lBitAnd & (1 << nLen)) != 0)
                             nCntFld += 1;
                     }
 
                     for (int nLen = 0; nLen < 32; nLen++)
                     {
-                        if (((UInt32)lBitAnd & (1 << nLen)) != 0)
+                        if ((lBitAnd & (1 << nLen)) != 0)
                         {
                             if (nCntFld > 28)
                             {
