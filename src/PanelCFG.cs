@@ -113,8 +113,6 @@ namespace PCIBuddy
                     TotalPhase.AardvarkApi.aa_close(m_xI2C.handle);
                     m_xI2C.handle = TotalPhase.AardvarkApi.aa_open(0);
 
-                    byte port = m_xI2C.Port_Number;
-                    byte tile = m_xI2C.Tile_Number;
                     // Only tile 0, port 0 reads the device ID. For other tiles and ports,
                     // selectdev keeps its previous value.
                     if (m_xI2C.Tile_Number == 0x0 && m_xI2C.Port_Number == 0x0)
