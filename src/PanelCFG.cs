@@ -414,13 +414,13 @@ namespace PCIBuddy
             {
                 // The text is centred vertically, then moved down 2 px. A 24 px row with a 13 px
                 // font gives 11 / 2 + 2 = 7.
-                int nOffsetX = (e.CellBounds.Height - e.CellStyle.Font.Height) / 2 + 2;
+                int nOffsetY = (e.CellBounds.Height - e.CellStyle.Font.Height) / 2 + 2;
                 
                 
                 System.Drawing.Brush fontBrush = null;
                 
                 System.Drawing.Pen pen = null;
-                int nOffset = 5;
+                int nOffsetX = 5;
                 
 
                 // The Rd and Wr columns are left out of the blue selection fill so the buttons
@@ -459,17 +459,17 @@ namespace PCIBuddy
                     {
                         if ((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] == 1)
                         {
-                            e.Graphics.DrawString("+", e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                            e.Graphics.DrawString("+", e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                         }
                         else
                             if ((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] == 2)
                             {
-                                e.Graphics.DrawString("-", e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                                e.Graphics.DrawString("-", e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                             }
                     }
                     else
                         {
-                            e.Graphics.DrawString(" ", e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                            e.Graphics.DrawString(" ", e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                         }
 
                     // Each painted column sets Handled so the grid skips its own drawing of that
@@ -483,7 +483,7 @@ namespace PCIBuddy
                     // blank.
                     if ((uint)e.Value == 0xFFFFFFFF)
                         xBuffer = "";
-                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
 
                     e.Handled = true;
 
@@ -493,12 +493,12 @@ namespace PCIBuddy
                     // The Range cell shows "end:start" for the first run of set bits: 0x00F0 gives
                     // "7:4" and 0x80000000 gives "31:31". Bits after a gap in the mask are not
                     // shown.
-                    UInt32 lBuffer = (UInt32)e.Value;
+                    UInt32 ulRange = (UInt32)e.Value;
                     int nBitfieldStart = 0;
                     int nBitfieldEnd = 0;
                     for ( nBitfieldStart = 0 ; nBitfieldStart < 32 ; nBitfieldStart++)
 	                {
-                        if ((lBuffer & (1 << nBitfieldStart)) != 0)
+                        if ((ulRange & (1 << nBitfieldStart)) != 0)
                         {
                             break;
                         }
@@ -508,7 +508,7 @@ namespace PCIBuddy
                         nBitfieldEnd = nBitfieldStart + 1;
                         for (; nBitfieldEnd < 32; nBitfieldEnd++)
                         {
-                            if ((lBuffer & (1 << nBitfieldEnd)) == 0)
+                            if ((ulRange & (1 << nBitfieldEnd)) == 0)
                             {
                                 nBitfieldEnd--;
                                 break; 
@@ -525,7 +525,7 @@ namespace PCIBuddy
                     } 
                     
                     xBuffer = string.Format(@"{1}:{0}", nBitfieldStart, nBitfieldEnd);
-                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
 
                     e.Handled = true;
 
@@ -534,7 +534,7 @@ namespace PCIBuddy
                 {
 
                     xBuffer = (string)e.Value;
-                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
 
                     e.Handled = true;
                 }
@@ -559,7 +559,7 @@ namespace PCIBuddy
                             e.Graphics.DrawRectangle(pen, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
 
                             e.Graphics.DrawString("Read", e.CellStyle.Font,
-                           Brushes.Black, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                           Brushes.Black, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                         }
                         else
                         {
@@ -572,7 +572,7 @@ namespace PCIBuddy
                             e.Graphics.DrawRectangle(pen, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
 
                             e.Graphics.DrawString("Read", e.CellStyle.Font,
-                           fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                           fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                         }
                         pen.Dispose();
                     }
@@ -596,7 +596,7 @@ namespace PCIBuddy
                             e.Graphics.DrawRectangle(pen, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
 
                             e.Graphics.DrawString("Write", e.CellStyle.Font,
-                           Brushes.Black, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                           Brushes.Black, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                         }
                         else
                         {
@@ -609,7 +609,7 @@ namespace PCIBuddy
                             e.Graphics.DrawRectangle(pen, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
 
                             e.Graphics.DrawString("Write", e.CellStyle.Font,
-                           fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                           fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                         }
                         pen.Dispose();
                     }
@@ -618,14 +618,14 @@ namespace PCIBuddy
                 else if (e.ColumnIndex == 6)
                 {
                     string strBuf = (string)e.Value;
-                    e.Graphics.DrawString(strBuf, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                    e.Graphics.DrawString(strBuf, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                     e.Handled = true;
 
                 }
                 else if (e.ColumnIndex == 7)
                 {
                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font,
-                           fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                           fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                    e.Handled = true;
                      
                 }
