@@ -640,9 +640,9 @@ namespace PCIBuddy
             // Every column except the last two is subtracted, and the remainder goes to
             // Description; the hidden Page column after it takes no space. Example: 846 −
             // (20+60+80+100+40+40) = 506, minus the scrollbar width.
-            for (int nAnd = 0; nAnd < dataGridViewCfgList.Columns.Count - 2; nAnd++)
+            for (int nColumn = 0; nColumn < dataGridViewCfgList.Columns.Count - 2; nColumn++)
             {
-                nResetWidth -= dataGridViewCfgList.Columns[nAnd].Width;
+                nResetWidth -= dataGridViewCfgList.Columns[nColumn].Width;
             }
             if (dataGridViewCfgList.Columns.Count >= 2)
                 dataGridViewCfgList.Columns[dataGridViewCfgList.Columns.Count - 2].Width = nResetWidth - SystemInformation.VerticalScrollBarWidth;
@@ -726,11 +726,11 @@ namespace PCIBuddy
                     // bits outside that range read as zero.
                     ulValue = ulTmpValue & ulRange;
 
-                    for ( int nCalc = 0 ; nCalc < 32; nCalc++)
+                    for ( int nBit = 0 ; nBit < 32; nBit++)
                     {
-                        if ((ulRange & (1 << nCalc)) != 0)
+                        if ((ulRange & (1 << nBit)) != 0)
                         {
-                            ulValue >>= nCalc;
+                            ulValue >>= nBit;
                             break; 
                         }
                     }
@@ -843,13 +843,13 @@ namespace PCIBuddy
             // Bound once filled: Mono takes the last row added to a bound table for its new row.
             InitializeDataGridViewCfgList();
             dataGridViewCfgList.ClearSelection();
-                for (int nAnd = 0; nAnd < m_dtCfgList.Rows.Count; nAnd++)
+                for (int nRow = 0; nRow < m_dtCfgList.Rows.Count; nRow++)
                 {
                     // Every bitfield row is hidden after loading, so each register starts
                     // collapsed, matching the "+" drawn for button value 1.
-                    if (((uint)m_dtCfgList.Rows[nAnd][0] == 0) && ((uint)m_dtCfgList.Rows[nAnd][1] == 0xFFFFFFFF))
+                    if (((uint)m_dtCfgList.Rows[nRow][0] == 0) && ((uint)m_dtCfgList.Rows[nRow][1] == 0xFFFFFFFF))
                     {
-                        dataGridViewCfgList.Rows[nAnd].Visible = false;
+                        dataGridViewCfgList.Rows[nRow].Visible = false;
                     }
                 }
 
@@ -889,16 +889,16 @@ namespace PCIBuddy
                     {
                         // Scanning ends at the first row that isn't a bitfield row or at the end
                         // of the table; reaching RowCount - 3 also shows the row after it.
-                        for (int nCalc = e.RowIndex + 1; ; nCalc++)
+                        for (int nRow = e.RowIndex + 1; ; nRow++)
                         {
-                            if ((nCalc < m_dtCfgList.Rows.Count) &&
-                                ((uint)m_dtCfgList.Rows[nCalc][0x0] == 0x0) &&
-                                ((uint)m_dtCfgList.Rows[nCalc][0x1] == 0xFFFFFFFF)
+                            if ((nRow < m_dtCfgList.Rows.Count) &&
+                                ((uint)m_dtCfgList.Rows[nRow][0x0] == 0x0) &&
+                                ((uint)m_dtCfgList.Rows[nRow][0x1] == 0xFFFFFFFF)
                                )
                             {
-                                dataGridViewCfgList.Rows[nCalc].Visible = true;
-                                if (nCalc == dataGridViewCfgList.RowCount - 3)
-                                    dataGridViewCfgList.Rows[nCalc+1].Visible = true;
+                                dataGridViewCfgList.Rows[nRow].Visible = true;
+                                if (nRow == dataGridViewCfgList.RowCount - 3)
+                                    dataGridViewCfgList.Rows[nRow+1].Visible = true;
                             }
                             else
                                 break;
@@ -919,16 +919,16 @@ namespace PCIBuddy
                             // Mirrors the expand loop: it hides bitfield rows up to the next
                             // register row or the end of the table, and in the RowCount - 3 case
                             // the last data row only when it is a bitfield row too.
-                            for (int nCalc = e.RowIndex + 1; ; nCalc++)
+                            for (int nRow = e.RowIndex + 1; ; nRow++)
                             {
-                                if ((nCalc < m_dtCfgList.Rows.Count) &&
-                                    ((uint)m_dtCfgList.Rows[nCalc][0x0] == 0x0) &&
-                                    ((uint)m_dtCfgList.Rows[nCalc][0x1] == 0xFFFFFFFF)
+                                if ((nRow < m_dtCfgList.Rows.Count) &&
+                                    ((uint)m_dtCfgList.Rows[nRow][0x0] == 0x0) &&
+                                    ((uint)m_dtCfgList.Rows[nRow][0x1] == 0xFFFFFFFF)
                                    )
                                 {
-                                    dataGridViewCfgList.Rows[nCalc].Visible = false;
-                                    if (nCalc == dataGridViewCfgList.RowCount - 3 && (uint)m_dtCfgList.Rows[nCalc+1][0x1] == 0xFFFFFFFF)
-                                        dataGridViewCfgList.Rows[nCalc+1].Visible = false;
+                                    dataGridViewCfgList.Rows[nRow].Visible = false;
+                                    if (nRow == dataGridViewCfgList.RowCount - 3 && (uint)m_dtCfgList.Rows[nRow+1][0x1] == 0xFFFFFFFF)
+                                        dataGridViewCfgList.Rows[nRow+1].Visible = false;
                                 }
                                 else
                                     break;
@@ -1065,22 +1065,22 @@ namespace PCIBuddy
                 return;
             if (e.RowIndex < 0)
                 return;
-            int nAnd = e.RowIndex;
+            int nRow = e.RowIndex;
 
             //If row inside the Expend Field, use up row instead
-            if (nAnd <= dataGridViewCfgList.RowCount - 2)
+            if (nRow <= dataGridViewCfgList.RowCount - 2)
             {
                 // Walks up from a bitfield row to the register row that owns it, since only
                 // register rows hold a real offset.
-                while ((uint)m_dtCfgList.Rows[nAnd]["m_nOffset"] == 0xFFFFFFFF)
+                while ((uint)m_dtCfgList.Rows[nRow]["m_nOffset"] == 0xFFFFFFFF)
                 {
-                    if (nAnd < 0)
+                    if (nRow < 0)
                         break;
-                    nAnd--;
+                    nRow--;
                 }
             }
 
-            UInt32 lOffset = (uint)m_dtCfgList.Rows[nAnd]["m_nOffset"];
+            UInt32 lOffset = (uint)m_dtCfgList.Rows[nRow]["m_nOffset"];
 
 
             // Reads and writes go over the interface the list was loaded from (m_nSelect).
@@ -1094,19 +1094,19 @@ namespace PCIBuddy
 
                 // The register row gets the full 32-bit value here, in eight digits. Loading
                 // stores it masked by the register's range instead.
-                m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X8}", lValue);
+                m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X8}", lValue);
 
 
 
-                if (nAnd < dataGridViewCfgList.RowCount - 2)
-                    nAnd += 1;
+                if (nRow < dataGridViewCfgList.RowCount - 2)
+                    nRow += 1;
                 int nCntFld = 0;
                 // Refreshes each following bitfield row from this single register read, masked by
                 // its range and shifted to bit 0. It stops at the next register row or at the last
                 // data row.
-                while ((uint)m_dtCfgList.Rows[nAnd]["m_nOffset"] == 0xFFFFFFFF)
+                while ((uint)m_dtCfgList.Rows[nRow]["m_nOffset"] == 0xFFFFFFFF)
                 {
-                    UInt32 lBitAnd = (uint)m_dtCfgList.Rows[nAnd]["m_nRange"];
+                    UInt32 lBitAnd = (uint)m_dtCfgList.Rows[nRow]["m_nRange"];
                     nCntFld = 0;
                     for (int nLen = 0; nLen < 32; nLen++)
                     {
@@ -1122,48 +1122,48 @@ namespace PCIBuddy
                         {
                             if (nCntFld > 28)
                             {
-                                m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X8}", (lValue & lBitAnd) >> nLen);
+                                m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X8}", (lValue & lBitAnd) >> nLen);
                             }
                             else
                                 if (nCntFld > 24)
                                 {
-                                    m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X7}", (lValue & lBitAnd) >> nLen);
+                                    m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X7}", (lValue & lBitAnd) >> nLen);
                                 }
                                 else
                                     if (nCntFld > 20)
                                     {
-                                        m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X6}", (lValue & lBitAnd) >> nLen);
+                                        m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X6}", (lValue & lBitAnd) >> nLen);
                                     }
                                     else
                                         if (nCntFld > 16)
                                         {
-                                            m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X5}", (lValue & lBitAnd) >> nLen);
+                                            m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X5}", (lValue & lBitAnd) >> nLen);
                                         }
                                         else
                                             if (nCntFld > 12)
                                             {
-                                                m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X4}", (lValue & lBitAnd) >> nLen);
+                                                m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X4}", (lValue & lBitAnd) >> nLen);
                                             }
                                             else
                                                 if (nCntFld > 8)
                                                 {
-                                                    m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X3}", (lValue & lBitAnd) >> nLen);
+                                                    m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X3}", (lValue & lBitAnd) >> nLen);
                                                 }
                                                 else
                                                     if (nCntFld > 4)
                                                     {
-                                                        m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X2}", (lValue & lBitAnd) >> nLen);
+                                                        m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X2}", (lValue & lBitAnd) >> nLen);
                                                     }
                                                     else
                                                     {
-                                                        m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X1}", (lValue & lBitAnd) >> nLen);
+                                                        m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X1}", (lValue & lBitAnd) >> nLen);
                                                     }
                             break;
                         }
                     }
 
-                    if (nAnd < dataGridViewCfgList.RowCount - 2)
-                        nAnd++;
+                    if (nRow < dataGridViewCfgList.RowCount - 2)
+                        nRow++;
                     else
                         break;
                 }
@@ -1175,7 +1175,7 @@ namespace PCIBuddy
                 // Example: register "00001234" and field range 0x00F0 with value "A" give (0x1234
                 // & ~0xF0) | (0xA << 4) = 0x12A4.
                 UInt32 lBitAnd = (uint)m_dtCfgList.Rows[e.RowIndex]["m_nRange"];
-                string strValue = m_dtCfgList.Rows[nAnd]["m_nValue"] as string;
+                string strValue = m_dtCfgList.Rows[nRow]["m_nValue"] as string;
                 // A cleared Value cell, the register's or the clicked field's, writes nothing, as a
                 // key that isn't a hex digit enters nothing.
                 if (string.IsNullOrEmpty(strValue) || string.IsNullOrEmpty(m_dtCfgList.Rows[e.RowIndex]["m_nValue"] as string))
@@ -1211,7 +1211,7 @@ namespace PCIBuddy
                 // with its own range and shift, the same way as a field.
                 do
                 {
-                    lBitAnd = (uint)m_dtCfgList.Rows[nAnd]["m_nRange"];
+                    lBitAnd = (uint)m_dtCfgList.Rows[nRow]["m_nRange"];
                     nCntFld = 0;
                     for (int nLen = 0; nLen < 32; nLen++)
                     {
@@ -1225,52 +1225,52 @@ namespace PCIBuddy
                         {
                             if (nCntFld > 28)
                             {
-                                m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X8}", (lValue & lBitAnd) >> nLen);
+                                m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X8}", (lValue & lBitAnd) >> nLen);
                             }
                             else
                                 if (nCntFld > 24)
                                 {
-                                    m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X7}", (lValue & lBitAnd) >> nLen);
+                                    m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X7}", (lValue & lBitAnd) >> nLen);
                                 }
                                 else
                                     if (nCntFld > 20)
                                     {
-                                        m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X6}", (lValue & lBitAnd) >> nLen);
+                                        m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X6}", (lValue & lBitAnd) >> nLen);
                                     }
                                     else
                                         if (nCntFld > 16)
                                         {
-                                            m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X5}", (lValue & lBitAnd) >> nLen);
+                                            m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X5}", (lValue & lBitAnd) >> nLen);
                                         }
                                         else
                                             if (nCntFld > 12)
                                             {
-                                                m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X4}", (lValue & lBitAnd) >> nLen);
+                                                m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X4}", (lValue & lBitAnd) >> nLen);
                                             }
                                             else
                                                 if (nCntFld > 8)
                                                 {
-                                                    m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X3}", (lValue & lBitAnd) >> nLen);
+                                                    m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X3}", (lValue & lBitAnd) >> nLen);
                                                 }
                                                 else
                                                     if (nCntFld > 4)
                                                     {
-                                                        m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X2}", (lValue & lBitAnd) >> nLen);
+                                                        m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X2}", (lValue & lBitAnd) >> nLen);
                                                     }
                                                     else
                                                     {
-                                                        m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X1}", (lValue & lBitAnd) >> nLen);
+                                                        m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X1}", (lValue & lBitAnd) >> nLen);
                                                     }
                             break;
                         }
                     }
 
-                    if (nAnd < dataGridViewCfgList.RowCount - 2)
-                        nAnd++;
+                    if (nRow < dataGridViewCfgList.RowCount - 2)
+                        nRow++;
                     else
                         break;
 
-                } while ((uint)m_dtCfgList.Rows[nAnd]["m_nOffset"] == 0xFFFFFFFF);
+                } while ((uint)m_dtCfgList.Rows[nRow]["m_nOffset"] == 0xFFFFFFFF);
             }
         }
 
