@@ -673,7 +673,7 @@ namespace PCIBuddy
 
             UInt32 ulValue = 0;
 
-            UInt32 ulExpend = 0;
+            UInt32 ulOffset = 0;
             UInt32 ulRange = 0;
             UInt32 ulTmpValue = 0;
             int nPageNum = 0;
@@ -719,7 +719,7 @@ namespace PCIBuddy
                 // offset, and Convert.ToUInt32 throws on text that isn't hex.
                 if ((xSubStrings[0] == "\t\t") || (xSubStrings[0] == "") || (xSubStrings[0] == "        "))
                 {
-                    ulExpend = 0xFFFFFFFF;
+                    ulOffset = 0xFFFFFFFF;
                     // A bitfield row shows the register value masked by the field range and
                     // shifted down to bit 0. Example: register 0x1234 with range 0x00F0 gives 0x30
                     // >> 4 = 3. ulTmpValue is already masked by the register's own range, so field
@@ -737,24 +737,24 @@ namespace PCIBuddy
                 }
                 else
                 {
-                    // ulExpend still holds the previous row's offset here. If that row was a
+                    // ulOffset still holds the previous row's offset here. If that row was a
                     // register rather than a bitfield row (0xFFFFFFFF), nothing was listed under
                     // it, so its expand button is set to 0. The count check keeps this off an
                     // empty table.
-                    if ((ulExpend != 0xFFFFFFFF) && (m_dtCfgList.Rows.Count > 0))
+                    if ((ulOffset != 0xFFFFFFFF) && (m_dtCfgList.Rows.Count > 0))
                     {
                         m_dtCfgList.Rows[m_dtCfgList.Rows.Count - 1][0] = 0;
                     }
-                    ulExpend = Convert.ToUInt32(xSubStrings[0], 16);
+                    ulOffset = Convert.ToUInt32(xSubStrings[0], 16);
                    
                     if (m_nSelect == 0)
                     {
-                        ulValue = m_xPCI.ReadCFG((int)ulExpend) & ulRange;
+                        ulValue = m_xPCI.ReadCFG((int)ulOffset) & ulRange;
                         
                     }
                     else
                     {
-                        ulValue = m_xI2C.ReadReg(ulExpend) & ulRange;
+                        ulValue = m_xI2C.ReadReg(ulOffset) & ulRange;
                     }
 
                     ulTmpValue = ulValue;
@@ -765,7 +765,7 @@ namespace PCIBuddy
                 // Register rows start with button 1, drawn as "+", and bitfield rows get 0.
                 // Bitfield rows also keep 0xFFFFFFFF as their offset, and every handler uses that
                 // value to tell the two kinds of row apart.
-                if (ulExpend == 0xFFFFFFFF)
+                if (ulOffset == 0xFFFFFFFF)
                 {
                     xDataRow["m_nExpendButton"] = 0;
                 }
@@ -774,7 +774,7 @@ namespace PCIBuddy
                     xDataRow["m_nExpendButton"] = 1;
                 }
 
-                xDataRow["m_nOffset"] = ulExpend;
+                xDataRow["m_nOffset"] = ulOffset;
                 xDataRow["m_nRange"] = ulRange;
 
 
