@@ -1279,17 +1279,17 @@ namespace PCIBuddy
             e = new DataGridViewCellEventArgs(e.ColumnIndex, m_nDownRow);
             if (e.RowIndex >= 0 && e.RowIndex < m_dtCfgList.Rows.Count)
             {
-                uint ulRset = (uint)m_dtCfgList.Rows[e.RowIndex]["m_nAttribute"];
+                uint ulPage = (uint)m_dtCfgList.Rows[e.RowIndex]["m_nAttribute"];
                 
 
                 if (e.ColumnIndex == 6)
                 {
                     // Page 0 means the row has no datasheet link.
-                    if (ulRset != 0)
+                    if (ulPage != 0)
                     {
                         // The page is printed with four digits: page 12 gives /A "page=0012",
                         // followed by the datasheet file name.
-                        string strPage = string.Format(@"/A ""page={0:D4}"" ", ulRset);
+                        string strPage = string.Format(@"/A ""page={0:D4}"" ", ulPage);
                         Process proc = new Process();
                         proc.StartInfo.FileName = "AcroRd32.exe";
                         proc.StartInfo.Arguments = strPage + datasheet;
