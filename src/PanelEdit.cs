@@ -358,7 +358,7 @@ namespace PCIBuddy
                 EepromContents ctrl = tabControl.Controls[i].Controls[0] as EepromContents;
             }
             tabControl.Controls.Clear();
-            tabControl.Controls.Add((TabPage)m_listPages[0]);
+            tabControl.Controls.Add(m_listPages[0]);
 
             m_xTabAddItems = new ToolStripItem[addToolStripMenuItem.DropDownItems.Count];
             for (int i = 0; i < addToolStripMenuItem.DropDownItems.Count; i++)
@@ -859,13 +859,13 @@ namespace PCIBuddy
             tabControl.Controls.Clear();
 
             index = start;
-            length = (ushort)Convert.ToUInt16(bArray[1 + index], 16);
+            length = Convert.ToUInt16(bArray[1 + index], 16);
             length <<= 8;
-            length |= (ushort)Convert.ToUInt16(bArray[0 + index], 16);
+            length |= Convert.ToUInt16(bArray[0 + index], 16);
 
 
 
-            tabControl.Controls.Add((TabPage)m_listPages[partition]);
+            tabControl.Controls.Add(m_listPages[partition]);
             EepromContents ctrl =
                 m_listPages[partition].Controls[0] as EepromContents;
             ctrl.PARTITION = partition;
@@ -875,7 +875,7 @@ namespace PCIBuddy
             start += length;
             length -= 4;
 
-            ushort scriptLength = (ushort)Convert.ToUInt16(bArray[7 + index], 16);
+            ushort scriptLength = Convert.ToUInt16(bArray[7 + index], 16);
             scriptLength = (ushort)((scriptLength << 8) | Convert.ToUInt16(bArray[6 + index], 16));
 
             // Block length minus the 8 header bytes bounds how much is read, whatever the script
@@ -890,21 +890,21 @@ namespace PCIBuddy
             {
                 // The tag's high and low bytes become the two arguments that a manual Add passes
                 // as 0.
-                tag = (ushort)Convert.ToUInt16(bArray[9 + index + i], 16);
+                tag = Convert.ToUInt16(bArray[9 + index + i], 16);
                 tag = (ushort)((tag << 8) | Convert.ToUInt16(bArray[8 + index + i], 16));
 
-                toff = (uint)Convert.ToUInt16(bArray[11 + index + i], 16);
-                toff = (toff << 8) | (uint)Convert.ToUInt16(bArray[10 + index + i], 16);
+                toff = Convert.ToUInt16(bArray[11 + index + i], 16);
+                toff = (toff << 8) | Convert.ToUInt16(bArray[10 + index + i], 16);
                 // The file stores the offset as a count of 4-byte registers, so it is scaled back
                 // to a byte offset to match m_nOffset; 0x0010 becomes 0x40. The result is at most
                 // 0x3FFFC, so it can never equal the 0xffffffff continuation marker.
                 toff <<= 2;
 
 
-                tval = (uint)Convert.ToUInt16(bArray[15 + index + i], 16);
-                tval = (tval << 8) | (uint)Convert.ToUInt16(bArray[14 + index + i], 16);
-                tval = (tval << 8) | (uint)Convert.ToUInt16(bArray[13 + index + i], 16);
-                tval = (tval << 8) | (uint)Convert.ToUInt16(bArray[12 + index + i], 16);
+                tval = Convert.ToUInt16(bArray[15 + index + i], 16);
+                tval = (tval << 8) | Convert.ToUInt16(bArray[14 + index + i], 16);
+                tval = (tval << 8) | Convert.ToUInt16(bArray[13 + index + i], 16);
+                tval = (tval << 8) | Convert.ToUInt16(bArray[12 + index + i], 16);
 
                 // Each entry is matched to the first grid row with the same offset; that row and
                 // the continuation rows directly after it are added, all with the same value.
@@ -1106,7 +1106,7 @@ namespace PCIBuddy
                     {
                         ctrl = tabControl.Controls[i].Controls[0] as EepromContents;
 
-                        partition = (ctrl as EepromContents).PARTITION;
+                        partition = ctrl.PARTITION;
 
 
                         script = ctrl.GetContents();
