@@ -1091,7 +1091,6 @@ namespace PCIBuddy
                 fd.RestoreDirectory = true;
                 int partition;
                 byte[] script;
-                int scriptSize;
                 const ushort head = 0x1516;
                 if (fd.ShowDialog() == DialogResult.OK)
                 {
@@ -1244,7 +1243,6 @@ namespace PCIBuddy
             if (e.Button != MouseButtons.Left || tc.Tag == null) return;
 
             TabPage dragTab = (TabPage)tc.Tag;
-            var nSource = tc.TabPages.IndexOf(dragTab);
 
             tc.DoDragDrop(dragTab, DragDropEffects.All);
         }
