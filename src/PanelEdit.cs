@@ -1084,7 +1084,7 @@ namespace PCIBuddy
             {
                 EepromContents ctrl;
                 SaveFileDialog fd = new SaveFileDialog();
-                String fileName = "";
+                String txtLine = "";
                 String fileTxt = "";
                 fd.Filter = "Binary (*.bin) and Text (*.txt) Files|*.bin";
                 fd.FilterIndex = 2;
@@ -1116,21 +1116,21 @@ namespace PCIBuddy
                         count = script.Length + 8;
 
 
-                        fileName = string.Format("{0:X2} {1:X2} ", count & 0xff, (count >> 8) & 0xff);
-                        totxt.WriteLine(fileName);
+                        txtLine = string.Format("{0:X2} {1:X2} ", count & 0xff, (count >> 8) & 0xff);
+                        totxt.WriteLine(txtLine);
 
-                        fileName = string.Format("{0:X2} {1:X2} ", partition & 0xff, (partition >> 8) & 0xff);
-                        totxt.WriteLine(fileName);
+                        txtLine = string.Format("{0:X2} {1:X2} ", partition & 0xff, (partition >> 8) & 0xff);
+                        totxt.WriteLine(txtLine);
 
                         count -= 8;
 
-                        fileName = "16 15 ";
-                        totxt.WriteLine(fileName);
+                        txtLine = "16 15 ";
+                        totxt.WriteLine(txtLine);
                         writer.Write(head);
 
 
-                        fileName = string.Format("{0:X2} {1:X2} ", count & 0xff, (count >> 8) & 0xff);
-                        totxt.WriteLine(fileName);
+                        txtLine = string.Format("{0:X2} {1:X2} ", count & 0xff, (count >> 8) & 0xff);
+                        totxt.WriteLine(txtLine);
 
                         // Convert.ToUInt16 throws OverflowException if the script exceeds 65535
                         // bytes.
@@ -1141,7 +1141,7 @@ namespace PCIBuddy
                         for (int j = 0; j < count; j += 8)
                         {
 
-                            fileName = string.Format("{0:X2} {1:X2} {2:X2} {3:X2} {4:X2} {5:X2} {6:X2} {7:X2} ",
+                            txtLine = string.Format("{0:X2} {1:X2} {2:X2} {3:X2} {4:X2} {5:X2} {6:X2} {7:X2} ",
                                 script[j],
                                 script[j + 1],
                                 script[j + 2],
@@ -1151,14 +1151,14 @@ namespace PCIBuddy
                                 script[j + 6],
                                 script[j + 7]
                                 );
-                            totxt.WriteLine(fileName);
+                            totxt.WriteLine(txtLine);
                         }
                         for (int j = 0; j < count; j++)
                         {
                             writer.Write(script[j]);
                         }
-                        fileName = "16 15 ";  //crc signiture
-                        totxt.WriteLine(fileName);
+                        txtLine = "16 15 ";  //crc signiture
+                        totxt.WriteLine(txtLine);
 
                         writer.Write(head);
 
@@ -1177,8 +1177,8 @@ namespace PCIBuddy
                         }
                         // Low byte first, matching the little-endian order BinaryWriter uses for
                         // the ushort written below.
-                        fileName = string.Format("{0:X2} {1:X2}", (crc & 0xff), ((crc >> 8) & 0xff));
-                        totxt.WriteLine(fileName);
+                        txtLine = string.Format("{0:X2} {1:X2}", (crc & 0xff), ((crc >> 8) & 0xff));
+                        totxt.WriteLine(txtLine);
 
                         writer.Write(crc);
                     }
