@@ -721,7 +721,7 @@ namespace PCIBuddy
         private void LoadItems(object context)
         {
             List<string> lstRegister = context as List<string>;
-            string[] strArrays = null;
+            string[] strFields = null;
             uint dOffset = 0;
             uint dRange = 0;
 
@@ -735,13 +735,13 @@ namespace PCIBuddy
             InitializeDataGridViewItems();
             for (int index = 0; index < lstRegister.Count; index++)
             {
-                strArrays = lstRegister[index].Split(',');
-                if (strArrays.Length >= 5)
+                strFields = lstRegister[index].Split(',');
+                if (strFields.Length >= 5)
                 {
-                    dRange = Convert.ToUInt32(strArrays[1], 16);
+                    dRange = Convert.ToUInt32(strFields[1], 16);
                     // Only these three exact strings mark a continuation row; any other blank or
                     // whitespace offset fails hex conversion and throws.
-                    if ((strArrays[0] == "\t\t" || strArrays[0] == "" || strArrays[0] == "        "))
+                    if ((strFields[0] == "\t\t" || strFields[0] == "" || strFields[0] == "        "))
                     {
                         dOffset = 0xffffffff;
                     }
@@ -753,7 +753,7 @@ namespace PCIBuddy
                         {
                             m_dtItems.Rows[m_dtItems.Rows.Count - 1][0] = 0;
                         }
-                        dOffset = Convert.ToUInt32(strArrays[0], 16);
+                        dOffset = Convert.ToUInt32(strFields[0], 16);
                     }
 
                     DataRow row = m_dtItems.NewRow();
@@ -768,13 +768,13 @@ namespace PCIBuddy
                         row["m_nAddButton"] = 1;
                     }
 
-                    row["m_nDirection"] = Convert.ToInt32(strArrays[3]);
+                    row["m_nDirection"] = Convert.ToInt32(strFields[3]);
                     row["m_nOffset"] = dOffset;
                     row["m_nRange"] = dRange;
-                    row["m_strRegisterString"] = strArrays[2];
+                    row["m_strRegisterString"] = strFields[2];
                     // The string is converted by the UInt32 column, so the page must be a decimal
                     // number.
-                    row["m_nAttribute"] = strArrays[4];
+                    row["m_nAttribute"] = strFields[4];
 
                     // 寫入新行
                     m_dtItems.Rows.Add(row);
