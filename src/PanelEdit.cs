@@ -653,7 +653,7 @@ namespace PCIBuddy
         {
             e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
             if (e.RowIndex < 0) return;
-            int playIndex = e.RowIndex;
+            int rowIndex = e.RowIndex;
 
             if (e.ColumnIndex == 1)
             {
@@ -661,9 +661,9 @@ namespace PCIBuddy
                 uint range = 0;
                 uint first = 0;
                 uint value = 0;
-                offset = (uint)m_dtItems.Rows[playIndex]["m_nOffset"];
-                range = (uint)m_dtItems.Rows[playIndex]["m_nRange"];
-                first = (uint)m_dtItems.Rows[playIndex]["m_nExpendButton"];
+                offset = (uint)m_dtItems.Rows[rowIndex]["m_nOffset"];
+                range = (uint)m_dtItems.Rows[rowIndex]["m_nRange"];
+                first = (uint)m_dtItems.Rows[rowIndex]["m_nExpendButton"];
 
                 EepromContents eeprom =
                     tabControl.Controls[tabControl.SelectedIndex].Controls[0] as EepromContents;
@@ -673,20 +673,20 @@ namespace PCIBuddy
                     if (offset == 0xffffffff)
                     {
 
-                        eeprom.AddContentItem(0, -1, -1, offset, range, value, (string)m_dtItems.Rows[playIndex]["m_strRegisterString"], 1);
+                        eeprom.AddContentItem(0, -1, -1, offset, range, value, (string)m_dtItems.Rows[rowIndex]["m_strRegisterString"], 1);
                     }
                     else
                     {
-                        eeprom.AddContentItem(first, 0, 0, offset, range, value, (string)m_dtItems.Rows[playIndex]["m_strRegisterString"], 1);
+                        eeprom.AddContentItem(first, 0, 0, offset, range, value, (string)m_dtItems.Rows[rowIndex]["m_strRegisterString"], 1);
                     }
-                    playIndex++;
-                    if (playIndex >= m_dtItems.Rows.Count)
+                    rowIndex++;
+                    if (rowIndex >= m_dtItems.Rows.Count)
                     {
                         break;
 
                     }
-                    offset = (uint)m_dtItems.Rows[playIndex]["m_nOffset"];
-                    range = (uint)m_dtItems.Rows[playIndex]["m_nRange"];
+                    offset = (uint)m_dtItems.Rows[rowIndex]["m_nOffset"];
+                    range = (uint)m_dtItems.Rows[rowIndex]["m_nRange"];
 
                 }
                 while (offset == 0xffffffff);
