@@ -427,8 +427,8 @@ namespace PCIBuddy
                 else if (e.ColumnIndex == 1)    //繪制"添加"按鈕
                 {
                     // Continuation rows hold 0 here and get no button.
-                    uint offset = (uint)e.Value;
-                    if (offset != 0)
+                    uint addButton = (uint)e.Value;
+                    if (addButton != 0)
                     {
                         if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] < BUTTON_ENTER_CELL)
                         {
