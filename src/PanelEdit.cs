@@ -1263,24 +1263,24 @@ namespace PCIBuddy
             TabPage dstTab = tc.TabPages[hoverIndex];
             e.Effect = DragDropEffects.Move;
             if (srcTab == dstTab) return;
-            var nSrcRectangle = tc.GetTabRect(nSource);
-            var nDstRectangle = tc.GetTabRect(hoverIndex);
+            var srcRect = tc.GetTabRect(nSource);
+            var dstRect = tc.GetTabRect(hoverIndex);
             // When the dragged tab is narrower, the swap waits until the cursor has crossed far
             // enough that the tabs would not swap straight back. With a 40-pixel source over a
             // 60-pixel target at X 100, moving right needs X past 120 and moving left needs X
             // below 140. e.X is on screen, so the tab control's client origin on screen is taken
             // off.
-            if (nSrcRectangle.Width < nDstRectangle.Width)
+            if (srcRect.Width < dstRect.Width)
             {
-                var lstScreen = tc.PointToScreen(Point.Empty);
+                var ptScreen = tc.PointToScreen(Point.Empty);
                 if (nSource < hoverIndex)
                 {
-                    if (e.X - lstScreen.X > nDstRectangle.X + (nDstRectangle.Width - nSrcRectangle.Width))
+                    if (e.X - ptScreen.X > dstRect.X + (dstRect.Width - srcRect.Width))
                         swapTabPages(tc, srcTab, dstTab);
                 }
                 else if (nSource > hoverIndex)
                 {
-                    if (e.X - lstScreen.X < nDstRectangle.X + nSrcRectangle.Width)
+                    if (e.X - ptScreen.X < dstRect.X + srcRect.Width)
                         swapTabPages(tc, srcTab, dstTab);
                 }
             }
