@@ -46,7 +46,7 @@ namespace PCIBuddy
                         // The upper 16 bits of offset 0 pick the chip name. This read happens only
                         // on port 0 or port type 1; otherwise selectdev keeps whatever an earlier
                         // call set.
-                        ulValue = (UInt32)(m_xPCI.ReadCFG(0x0));
+                        ulValue = m_xPCI.ReadCFG(0x0);
                         devsel = ulValue >> 16;
                         devsel = devsel & 0xFFFF;
                         switch (devsel)
@@ -113,13 +113,11 @@ namespace PCIBuddy
                     TotalPhase.AardvarkApi.aa_close(m_xI2C.handle);
                     m_xI2C.handle = TotalPhase.AardvarkApi.aa_open(0);
 
-                    byte port = m_xI2C.Port_Number;
-                    byte tile = m_xI2C.Tile_Number;
                     // Only tile 0, port 0 reads the device ID. For other tiles and ports,
                     // selectdev keeps its previous value.
                     if (m_xI2C.Tile_Number == 0x0 && m_xI2C.Port_Number == 0x0)
                     {
-                        ulValue = (UInt32)(m_xI2C.ReadReg(0x0));
+                        ulValue = m_xI2C.ReadReg(0x0);
                         devsel = ulValue >> 16;
                         devsel = devsel & 0xFFFF;
                         selectmode = "_TRANSPARENT";
@@ -416,13 +414,13 @@ namespace PCIBuddy
             {
                 // The text is centred vertically, then moved down 2 px. A 24 px row with a 13 px
                 // font gives 11 / 2 + 2 = 7.
-                int nOffsetX = (e.CellBounds.Height - e.CellStyle.Font.Height) / 2 + 2;
+                int nOffsetY = (e.CellBounds.Height - e.CellStyle.Font.Height) / 2 + 2;
                 
                 
                 System.Drawing.Brush fontBrush = null;
                 
                 System.Drawing.Pen pen = null;
-                int nOffset = 5;
+                int nOffsetX = 5;
                 
 
                 // The Rd and Wr columns are left out of the blue selection fill so the buttons
@@ -461,17 +459,17 @@ namespace PCIBuddy
                     {
                         if ((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] == 1)
                         {
-                            e.Graphics.DrawString("+", e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                            e.Graphics.DrawString("+", e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                         }
                         else
                             if ((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] == 2)
                             {
-                                e.Graphics.DrawString("-", e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                                e.Graphics.DrawString("-", e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                             }
                     }
                     else
                         {
-                            e.Graphics.DrawString(" ", e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                            e.Graphics.DrawString(" ", e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                         }
 
                     // Each painted column sets Handled so the grid skips its own drawing of that
@@ -485,7 +483,7 @@ namespace PCIBuddy
                     // blank.
                     if ((uint)e.Value == 0xFFFFFFFF)
                         xBuffer = "";
-                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
 
                     e.Handled = true;
 
@@ -495,12 +493,12 @@ namespace PCIBuddy
                     // The Range cell shows "end:start" for the first run of set bits: 0x00F0 gives
                     // "7:4" and 0x80000000 gives "31:31". Bits after a gap in the mask are not
                     // shown.
-                    UInt32 lBuffer = (UInt32)e.Value;
+                    UInt32 ulRange = (UInt32)e.Value;
                     int nBitfieldStart = 0;
                     int nBitfieldEnd = 0;
                     for ( nBitfieldStart = 0 ; nBitfieldStart < 32 ; nBitfieldStart++)
 	                {
-                        if (((UInt32)lBuffer & (1 << nBitfieldStart)) != 0)
+                        if ((ulRange & (1 << nBitfieldStart)) != 0)
                         {
                             break;
                         }
@@ -510,7 +508,7 @@ namespace PCIBuddy
                         nBitfieldEnd = nBitfieldStart + 1;
                         for (; nBitfieldEnd < 32; nBitfieldEnd++)
                         {
-                            if (((UInt32)lBuffer & (1 << nBitfieldEnd)) == 0)
+                            if ((ulRange & (1 << nBitfieldEnd)) == 0)
                             {
                                 nBitfieldEnd--;
                                 break; 
@@ -527,7 +525,7 @@ namespace PCIBuddy
                     } 
                     
                     xBuffer = string.Format(@"{1}:{0}", nBitfieldStart, nBitfieldEnd);
-                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
 
                     e.Handled = true;
 
@@ -536,7 +534,7 @@ namespace PCIBuddy
                 {
 
                     xBuffer = (string)e.Value;
-                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
 
                     e.Handled = true;
                 }
@@ -561,7 +559,7 @@ namespace PCIBuddy
                             e.Graphics.DrawRectangle(pen, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
 
                             e.Graphics.DrawString("Read", e.CellStyle.Font,
-                           Brushes.Black, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                           Brushes.Black, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                         }
                         else
                         {
@@ -574,7 +572,7 @@ namespace PCIBuddy
                             e.Graphics.DrawRectangle(pen, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
 
                             e.Graphics.DrawString("Read", e.CellStyle.Font,
-                           fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                           fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                         }
                         pen.Dispose();
                     }
@@ -598,7 +596,7 @@ namespace PCIBuddy
                             e.Graphics.DrawRectangle(pen, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
 
                             e.Graphics.DrawString("Write", e.CellStyle.Font,
-                           Brushes.Black, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                           Brushes.Black, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                         }
                         else
                         {
@@ -611,7 +609,7 @@ namespace PCIBuddy
                             e.Graphics.DrawRectangle(pen, e.CellBounds.X + 1, e.CellBounds.Y + 1, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
 
                             e.Graphics.DrawString("Write", e.CellStyle.Font,
-                           fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                           fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                         }
                         pen.Dispose();
                     }
@@ -620,14 +618,14 @@ namespace PCIBuddy
                 else if (e.ColumnIndex == 6)
                 {
                     string strBuf = (string)e.Value;
-                    e.Graphics.DrawString(strBuf, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                    e.Graphics.DrawString(strBuf, e.CellStyle.Font, fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                     e.Handled = true;
 
                 }
                 else if (e.ColumnIndex == 7)
                 {
                    e.Graphics.DrawString(xBuffer, e.CellStyle.Font,
-                           fontBrush, e.CellBounds.X + nOffset, e.CellBounds.Y + nOffsetX);
+                           fontBrush, e.CellBounds.X + nOffsetX, e.CellBounds.Y + nOffsetY);
                    e.Handled = true;
                      
                 }
@@ -637,14 +635,14 @@ namespace PCIBuddy
         private void dataGridViewCfgList_Resize(object sender, EventArgs e)
         {
             Control xOwner = (Control)sender;
-            int nResetWidth = (int)xOwner.Size.Width;
+            int nResetWidth = xOwner.Size.Width;
 
             // Every column except the last two is subtracted, and the remainder goes to
             // Description; the hidden Page column after it takes no space. Example: 846 −
             // (20+60+80+100+40+40) = 506, minus the scrollbar width.
-            for (int nAnd = 0; nAnd < dataGridViewCfgList.Columns.Count - 2; nAnd++)
+            for (int nColumn = 0; nColumn < dataGridViewCfgList.Columns.Count - 2; nColumn++)
             {
-                nResetWidth -= dataGridViewCfgList.Columns[nAnd].Width;
+                nResetWidth -= dataGridViewCfgList.Columns[nColumn].Width;
             }
             if (dataGridViewCfgList.Columns.Count >= 2)
                 dataGridViewCfgList.Columns[dataGridViewCfgList.Columns.Count - 2].Width = nResetWidth - SystemInformation.VerticalScrollBarWidth;
@@ -675,7 +673,7 @@ namespace PCIBuddy
 
             UInt32 ulValue = 0;
 
-            UInt32 ulExpend = 0;
+            UInt32 ulOffset = 0;
             UInt32 ulRange = 0;
             UInt32 ulTmpValue = 0;
             int nPageNum = 0;
@@ -721,42 +719,42 @@ namespace PCIBuddy
                 // offset, and Convert.ToUInt32 throws on text that isn't hex.
                 if ((xSubStrings[0] == "\t\t") || (xSubStrings[0] == "") || (xSubStrings[0] == "        "))
                 {
-                    ulExpend = 0xFFFFFFFF;
+                    ulOffset = 0xFFFFFFFF;
                     // A bitfield row shows the register value masked by the field range and
                     // shifted down to bit 0. Example: register 0x1234 with range 0x00F0 gives 0x30
                     // >> 4 = 3. ulTmpValue is already masked by the register's own range, so field
                     // bits outside that range read as zero.
                     ulValue = ulTmpValue & ulRange;
 
-                    for ( int nCalc = 0 ; nCalc < 32; nCalc++)
+                    for ( int nBit = 0 ; nBit < 32; nBit++)
                     {
-                        if (((UInt32)ulRange & (1 << nCalc)) != 0)
+                        if ((ulRange & (1 << nBit)) != 0)
                         {
-                            ulValue >>= nCalc;
+                            ulValue >>= nBit;
                             break; 
                         }
                     }
                 }
                 else
                 {
-                    // ulExpend still holds the previous row's offset here. If that row was a
+                    // ulOffset still holds the previous row's offset here. If that row was a
                     // register rather than a bitfield row (0xFFFFFFFF), nothing was listed under
                     // it, so its expand button is set to 0. The count check keeps this off an
                     // empty table.
-                    if ((ulExpend != 0xFFFFFFFF) && (m_dtCfgList.Rows.Count > 0))
+                    if ((ulOffset != 0xFFFFFFFF) && (m_dtCfgList.Rows.Count > 0))
                     {
                         m_dtCfgList.Rows[m_dtCfgList.Rows.Count - 1][0] = 0;
                     }
-                    ulExpend = Convert.ToUInt32(xSubStrings[0], 16);
+                    ulOffset = Convert.ToUInt32(xSubStrings[0], 16);
                    
                     if (m_nSelect == 0)
                     {
-                        ulValue = ((UInt32)m_xPCI.ReadCFG((int)ulExpend)) & ulRange;
+                        ulValue = m_xPCI.ReadCFG((int)ulOffset) & ulRange;
                         
                     }
                     else
                     {
-                        ulValue = ((UInt32)m_xI2C.ReadReg((UInt32)ulExpend)) & ulRange;
+                        ulValue = m_xI2C.ReadReg(ulOffset) & ulRange;
                     }
 
                     ulTmpValue = ulValue;
@@ -767,7 +765,7 @@ namespace PCIBuddy
                 // Register rows start with button 1, drawn as "+", and bitfield rows get 0.
                 // Bitfield rows also keep 0xFFFFFFFF as their offset, and every handler uses that
                 // value to tell the two kinds of row apart.
-                if (ulExpend == 0xFFFFFFFF)
+                if (ulOffset == 0xFFFFFFFF)
                 {
                     xDataRow["m_nExpendButton"] = 0;
                 }
@@ -776,7 +774,7 @@ namespace PCIBuddy
                     xDataRow["m_nExpendButton"] = 1;
                 }
 
-                xDataRow["m_nOffset"] = ulExpend;
+                xDataRow["m_nOffset"] = ulOffset;
                 xDataRow["m_nRange"] = ulRange;
 
 
@@ -786,7 +784,7 @@ namespace PCIBuddy
                 int nCntFld = 0;
                 for (int nLen = 0; nLen < 32; nLen++)
                 {
-                    if (((UInt32)ulRange & (1 << nLen)) != 0)
+                    if ((ulRange & (1 << nLen)) != 0)
                     {
                         nCntFld += 1;
                     }
@@ -845,13 +843,13 @@ namespace PCIBuddy
             // Bound once filled: Mono takes the last row added to a bound table for its new row.
             InitializeDataGridViewCfgList();
             dataGridViewCfgList.ClearSelection();
-                for (int nAnd = 0; nAnd < m_dtCfgList.Rows.Count; nAnd++)
+                for (int nRow = 0; nRow < m_dtCfgList.Rows.Count; nRow++)
                 {
                     // Every bitfield row is hidden after loading, so each register starts
                     // collapsed, matching the "+" drawn for button value 1.
-                    if (((uint)m_dtCfgList.Rows[nAnd][0] == 0) && ((uint)m_dtCfgList.Rows[nAnd][1] == 0xFFFFFFFF))
+                    if (((uint)m_dtCfgList.Rows[nRow][0] == 0) && ((uint)m_dtCfgList.Rows[nRow][1] == 0xFFFFFFFF))
                     {
-                        dataGridViewCfgList.Rows[nAnd].Visible = false;
+                        dataGridViewCfgList.Rows[nRow].Visible = false;
                     }
                 }
 
@@ -891,16 +889,16 @@ namespace PCIBuddy
                     {
                         // Scanning ends at the first row that isn't a bitfield row or at the end
                         // of the table; reaching RowCount - 3 also shows the row after it.
-                        for (int nCalc = e.RowIndex + 1; ; nCalc++)
+                        for (int nRow = e.RowIndex + 1; ; nRow++)
                         {
-                            if ((nCalc < m_dtCfgList.Rows.Count) &&
-                                ((uint)m_dtCfgList.Rows[nCalc][0x0] == 0x0) &&
-                                ((uint)m_dtCfgList.Rows[nCalc][0x1] == 0xFFFFFFFF)
+                            if ((nRow < m_dtCfgList.Rows.Count) &&
+                                ((uint)m_dtCfgList.Rows[nRow][0x0] == 0x0) &&
+                                ((uint)m_dtCfgList.Rows[nRow][0x1] == 0xFFFFFFFF)
                                )
                             {
-                                dataGridViewCfgList.Rows[nCalc].Visible = true;
-                                if (nCalc == dataGridViewCfgList.RowCount - 3)
-                                    dataGridViewCfgList.Rows[nCalc+1].Visible = true;
+                                dataGridViewCfgList.Rows[nRow].Visible = true;
+                                if (nRow == dataGridViewCfgList.RowCount - 3)
+                                    dataGridViewCfgList.Rows[nRow+1].Visible = true;
                             }
                             else
                                 break;
@@ -921,16 +919,16 @@ namespace PCIBuddy
                             // Mirrors the expand loop: it hides bitfield rows up to the next
                             // register row or the end of the table, and in the RowCount - 3 case
                             // the last data row only when it is a bitfield row too.
-                            for (int nCalc = e.RowIndex + 1; ; nCalc++)
+                            for (int nRow = e.RowIndex + 1; ; nRow++)
                             {
-                                if ((nCalc < m_dtCfgList.Rows.Count) &&
-                                    ((uint)m_dtCfgList.Rows[nCalc][0x0] == 0x0) &&
-                                    ((uint)m_dtCfgList.Rows[nCalc][0x1] == 0xFFFFFFFF)
+                                if ((nRow < m_dtCfgList.Rows.Count) &&
+                                    ((uint)m_dtCfgList.Rows[nRow][0x0] == 0x0) &&
+                                    ((uint)m_dtCfgList.Rows[nRow][0x1] == 0xFFFFFFFF)
                                    )
                                 {
-                                    dataGridViewCfgList.Rows[nCalc].Visible = false;
-                                    if (nCalc == dataGridViewCfgList.RowCount - 3 && (uint)m_dtCfgList.Rows[nCalc+1][0x1] == 0xFFFFFFFF)
-                                        dataGridViewCfgList.Rows[nCalc+1].Visible = false;
+                                    dataGridViewCfgList.Rows[nRow].Visible = false;
+                                    if (nRow == dataGridViewCfgList.RowCount - 3 && (uint)m_dtCfgList.Rows[nRow+1][0x1] == 0xFFFFFFFF)
+                                        dataGridViewCfgList.Rows[nRow+1].Visible = false;
                                 }
                                 else
                                     break;
@@ -1043,7 +1041,7 @@ namespace PCIBuddy
             {
                 // Adds the BUTTON_ENTER_CELL amount, so the cell is painted pressed until
                 // CellMouseUp removes it. The cast back to uint matches the UInt32 column.
-                m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] = (uint)((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] + 0x1000);
+                m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] = (uint)((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] + BUTTON_ENTER_CELL);
             }
         }
 
@@ -1054,9 +1052,9 @@ namespace PCIBuddy
                 return;
             if ((e.ColumnIndex == 4) || (e.ColumnIndex == 5))
             {
-                // The remainder by 0x1000 drops the pressed offset and keeps the original button
-                // value.
-                m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] = (uint)((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] % 0x1000);
+                // The remainder by BUTTON_ENTER_CELL drops the pressed offset and keeps the original
+                // button value.
+                m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] = (uint)((uint)m_dtCfgList.Rows[e.RowIndex][e.ColumnIndex] % BUTTON_ENTER_CELL);
             }
         }
 
@@ -1067,22 +1065,22 @@ namespace PCIBuddy
                 return;
             if (e.RowIndex < 0)
                 return;
-            int nAnd = e.RowIndex;
+            int nRow = e.RowIndex;
 
             //If row inside the Expend Field, use up row instead
-            if (nAnd <= dataGridViewCfgList.RowCount - 2)
+            if (nRow <= dataGridViewCfgList.RowCount - 2)
             {
                 // Walks up from a bitfield row to the register row that owns it, since only
                 // register rows hold a real offset.
-                while ((uint)m_dtCfgList.Rows[nAnd]["m_nOffset"] == 0xFFFFFFFF)
+                while ((uint)m_dtCfgList.Rows[nRow]["m_nOffset"] == 0xFFFFFFFF)
                 {
-                    if (nAnd < 0)
+                    if (nRow < 0)
                         break;
-                    nAnd--;
+                    nRow--;
                 }
             }
 
-            UInt32 lOffset = (uint)m_dtCfgList.Rows[nAnd]["m_nOffset"];
+            UInt32 lOffset = (uint)m_dtCfgList.Rows[nRow]["m_nOffset"];
 
 
             // Reads and writes go over the interface the list was loaded from (m_nSelect).
@@ -1090,29 +1088,29 @@ namespace PCIBuddy
             {
                 UInt32 lValue = 0;
                 if (m_nSelect == 1)
-                    lValue = (UInt32)m_xI2C.ReadReg((UInt32)lOffset);
+                    lValue = m_xI2C.ReadReg(lOffset);
                 else
-                    lValue = (UInt32)m_xPCI.ReadCFG((int)lOffset);
+                    lValue = m_xPCI.ReadCFG((int)lOffset);
 
                 // The register row gets the full 32-bit value here, in eight digits. Loading
                 // stores it masked by the register's range instead.
-                m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X8}", lValue);
+                m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X8}", lValue);
 
 
 
-                if (nAnd < dataGridViewCfgList.RowCount - 2)
-                    nAnd += 1;
+                if (nRow < dataGridViewCfgList.RowCount - 2)
+                    nRow += 1;
                 int nCntFld = 0;
                 // Refreshes each following bitfield row from this single register read, masked by
                 // its range and shifted to bit 0. It stops at the next register row or at the last
                 // data row.
-                while ((uint)m_dtCfgList.Rows[nAnd]["m_nOffset"] == 0xFFFFFFFF)
+                while ((uint)m_dtCfgList.Rows[nRow]["m_nOffset"] == 0xFFFFFFFF)
                 {
-                    UInt32 lBitAnd = (uint)m_dtCfgList.Rows[nAnd]["m_nRange"];
+                    UInt32 lBitAnd = (uint)m_dtCfgList.Rows[nRow]["m_nRange"];
                     nCntFld = 0;
                     for (int nLen = 0; nLen < 32; nLen++)
                     {
-                        if (((UInt32)lBitAnd & (1 << nLen)) != 0)
+                        if ((lBitAnd & (1 << nLen)) != 0)
                         {
                             nCntFld += 1;
                         }
@@ -1120,52 +1118,52 @@ namespace PCIBuddy
 
                     for (int nLen = 0; nLen < 32; nLen++)
                     {
-                        if (((UInt32)lBitAnd & (1 << nLen)) != 0)
+                        if ((lBitAnd & (1 << nLen)) != 0)
                         {
                             if (nCntFld > 28)
                             {
-                                m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X8}", (lValue & lBitAnd) >> nLen);
+                                m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X8}", (lValue & lBitAnd) >> nLen);
                             }
                             else
                                 if (nCntFld > 24)
                                 {
-                                    m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X7}", (lValue & lBitAnd) >> nLen);
+                                    m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X7}", (lValue & lBitAnd) >> nLen);
                                 }
                                 else
                                     if (nCntFld > 20)
                                     {
-                                        m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X6}", (lValue & lBitAnd) >> nLen);
+                                        m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X6}", (lValue & lBitAnd) >> nLen);
                                     }
                                     else
                                         if (nCntFld > 16)
                                         {
-                                            m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X5}", (lValue & lBitAnd) >> nLen);
+                                            m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X5}", (lValue & lBitAnd) >> nLen);
                                         }
                                         else
                                             if (nCntFld > 12)
                                             {
-                                                m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X4}", (lValue & lBitAnd) >> nLen);
+                                                m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X4}", (lValue & lBitAnd) >> nLen);
                                             }
                                             else
                                                 if (nCntFld > 8)
                                                 {
-                                                    m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X3}", (lValue & lBitAnd) >> nLen);
+                                                    m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X3}", (lValue & lBitAnd) >> nLen);
                                                 }
                                                 else
                                                     if (nCntFld > 4)
                                                     {
-                                                        m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X2}", (lValue & lBitAnd) >> nLen);
+                                                        m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X2}", (lValue & lBitAnd) >> nLen);
                                                     }
                                                     else
                                                     {
-                                                        m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X1}", (lValue & lBitAnd) >> nLen);
+                                                        m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X1}", (lValue & lBitAnd) >> nLen);
                                                     }
                             break;
                         }
                     }
 
-                    if (nAnd < dataGridViewCfgList.RowCount - 2)
-                        nAnd++;
+                    if (nRow < dataGridViewCfgList.RowCount - 2)
+                        nRow++;
                     else
                         break;
                 }
@@ -1177,7 +1175,7 @@ namespace PCIBuddy
                 // Example: register "00001234" and field range 0x00F0 with value "A" give (0x1234
                 // & ~0xF0) | (0xA << 4) = 0x12A4.
                 UInt32 lBitAnd = (uint)m_dtCfgList.Rows[e.RowIndex]["m_nRange"];
-                string strValue = m_dtCfgList.Rows[nAnd]["m_nValue"] as string;
+                string strValue = m_dtCfgList.Rows[nRow]["m_nValue"] as string;
                 // A cleared Value cell, the register's or the clicked field's, writes nothing, as a
                 // key that isn't a hex digit enters nothing.
                 if (string.IsNullOrEmpty(strValue) || string.IsNullOrEmpty(m_dtCfgList.Rows[e.RowIndex]["m_nValue"] as string))
@@ -1186,7 +1184,7 @@ namespace PCIBuddy
                 lValue &= ~lBitAnd;
                 for (int nLen = 0; nLen < 32; nLen++)
                 {
-                    if (((UInt32)lBitAnd & (1 << nLen)) != 0)
+                    if ((lBitAnd & (1 << nLen)) != 0)
                     {
                         strValue = (string)m_dtCfgList.Rows[e.RowIndex]["m_nValue"];
                         // The entered digits are shifted to the field's lowest bit and masked by
@@ -1197,15 +1195,15 @@ namespace PCIBuddy
                 }
                 if (m_nSelect == 1)
                 {
-                    m_xI2C.WriteReg((UInt32)lOffset, (UInt32)lValue);
+                    m_xI2C.WriteReg(lOffset, lValue);
                     // Reads the register back after the write, so the grid shows what the hardware
                     // holds rather than what was typed.
-                    lValue = (UInt32)m_xI2C.ReadReg((UInt32)lOffset);
+                    lValue = m_xI2C.ReadReg(lOffset);
                 }
                 else
                 {
                     m_xPCI.WriteCFG((int)lOffset, lValue);
-                    lValue = (UInt32)m_xPCI.ReadCFG((int)lOffset);
+                    lValue = m_xPCI.ReadCFG((int)lOffset);
                 }
 
                 int nCntFld = 0;
@@ -1213,66 +1211,66 @@ namespace PCIBuddy
                 // with its own range and shift, the same way as a field.
                 do
                 {
-                    lBitAnd = (uint)m_dtCfgList.Rows[nAnd]["m_nRange"];
+                    lBitAnd = (uint)m_dtCfgList.Rows[nRow]["m_nRange"];
                     nCntFld = 0;
                     for (int nLen = 0; nLen < 32; nLen++)
                     {
-                        if (((UInt32)lBitAnd & (1 << nLen)) != 0)
+                        if ((lBitAnd & (1 << nLen)) != 0)
                             nCntFld += 1;
                     }
 
                     for (int nLen = 0; nLen < 32; nLen++)
                     {
-                        if (((UInt32)lBitAnd & (1 << nLen)) != 0)
+                        if ((lBitAnd & (1 << nLen)) != 0)
                         {
                             if (nCntFld > 28)
                             {
-                                m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X8}", (lValue & lBitAnd) >> nLen);
+                                m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X8}", (lValue & lBitAnd) >> nLen);
                             }
                             else
                                 if (nCntFld > 24)
                                 {
-                                    m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X7}", (lValue & lBitAnd) >> nLen);
+                                    m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X7}", (lValue & lBitAnd) >> nLen);
                                 }
                                 else
                                     if (nCntFld > 20)
                                     {
-                                        m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X6}", (lValue & lBitAnd) >> nLen);
+                                        m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X6}", (lValue & lBitAnd) >> nLen);
                                     }
                                     else
                                         if (nCntFld > 16)
                                         {
-                                            m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X5}", (lValue & lBitAnd) >> nLen);
+                                            m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X5}", (lValue & lBitAnd) >> nLen);
                                         }
                                         else
                                             if (nCntFld > 12)
                                             {
-                                                m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X4}", (lValue & lBitAnd) >> nLen);
+                                                m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X4}", (lValue & lBitAnd) >> nLen);
                                             }
                                             else
                                                 if (nCntFld > 8)
                                                 {
-                                                    m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X3}", (lValue & lBitAnd) >> nLen);
+                                                    m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X3}", (lValue & lBitAnd) >> nLen);
                                                 }
                                                 else
                                                     if (nCntFld > 4)
                                                     {
-                                                        m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X2}", (lValue & lBitAnd) >> nLen);
+                                                        m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X2}", (lValue & lBitAnd) >> nLen);
                                                     }
                                                     else
                                                     {
-                                                        m_dtCfgList.Rows[nAnd]["m_nValue"] = string.Format("{0:X1}", (lValue & lBitAnd) >> nLen);
+                                                        m_dtCfgList.Rows[nRow]["m_nValue"] = string.Format("{0:X1}", (lValue & lBitAnd) >> nLen);
                                                     }
                             break;
                         }
                     }
 
-                    if (nAnd < dataGridViewCfgList.RowCount - 2)
-                        nAnd++;
+                    if (nRow < dataGridViewCfgList.RowCount - 2)
+                        nRow++;
                     else
                         break;
 
-                } while ((uint)m_dtCfgList.Rows[nAnd]["m_nOffset"] == 0xFFFFFFFF);
+                } while ((uint)m_dtCfgList.Rows[nRow]["m_nOffset"] == 0xFFFFFFFF);
             }
         }
 
@@ -1281,17 +1279,17 @@ namespace PCIBuddy
             e = new DataGridViewCellEventArgs(e.ColumnIndex, m_nDownRow);
             if (e.RowIndex >= 0 && e.RowIndex < m_dtCfgList.Rows.Count)
             {
-                uint ulRset = (uint)m_dtCfgList.Rows[e.RowIndex]["m_nAttribute"];
+                uint ulPage = (uint)m_dtCfgList.Rows[e.RowIndex]["m_nAttribute"];
                 
 
                 if (e.ColumnIndex == 6)
                 {
                     // Page 0 means the row has no datasheet link.
-                    if (ulRset != 0)
+                    if (ulPage != 0)
                     {
                         // The page is printed with four digits: page 12 gives /A "page=0012",
                         // followed by the datasheet file name.
-                        string strPage = string.Format(@"/A ""page={0:D4}"" ", ulRset);
+                        string strPage = string.Format(@"/A ""page={0:D4}"" ", ulPage);
                         Process proc = new Process();
                         proc.StartInfo.FileName = "AcroRd32.exe";
                         proc.StartInfo.Arguments = strPage + datasheet;

@@ -358,7 +358,7 @@ namespace PCIBuddy
                 EepromContents ctrl = tabControl.Controls[i].Controls[0] as EepromContents;
             }
             tabControl.Controls.Clear();
-            tabControl.Controls.Add((TabPage)m_listPages[0]);
+            tabControl.Controls.Add(m_listPages[0]);
 
             m_xTabAddItems = new ToolStripItem[addToolStripMenuItem.DropDownItems.Count];
             for (int i = 0; i < addToolStripMenuItem.DropDownItems.Count; i++)
@@ -427,8 +427,8 @@ namespace PCIBuddy
                 else if (e.ColumnIndex == 1)    //繪制"添加"按鈕
                 {
                     // Continuation rows hold 0 here and get no button.
-                    uint offset = (uint)e.Value;
-                    if (offset != 0)
+                    uint addButton = (uint)e.Value;
+                    if (addButton != 0)
                     {
                         if ((uint)m_dtItems.Rows[e.RowIndex][e.ColumnIndex] < BUTTON_ENTER_CELL)
                         {
@@ -653,7 +653,7 @@ namespace PCIBuddy
         {
             e = new DataGridViewCellMouseEventArgs(e.ColumnIndex, m_nDownRow, e.X, e.Y, e);
             if (e.RowIndex < 0) return;
-            int playIndex = e.RowIndex;
+            int rowIndex = e.RowIndex;
 
             if (e.ColumnIndex == 1)
             {
@@ -661,9 +661,9 @@ namespace PCIBuddy
                 uint range = 0;
                 uint first = 0;
                 uint value = 0;
-                offset = (uint)m_dtItems.Rows[playIndex]["m_nOffset"];
-                range = (uint)m_dtItems.Rows[playIndex]["m_nRange"];
-                first = (uint)m_dtItems.Rows[playIndex]["m_nExpendButton"];
+                offset = (uint)m_dtItems.Rows[rowIndex]["m_nOffset"];
+                range = (uint)m_dtItems.Rows[rowIndex]["m_nRange"];
+                first = (uint)m_dtItems.Rows[rowIndex]["m_nExpendButton"];
 
                 EepromContents eeprom =
                     tabControl.Controls[tabControl.SelectedIndex].Controls[0] as EepromContents;
@@ -673,20 +673,20 @@ namespace PCIBuddy
                     if (offset == 0xffffffff)
                     {
 
-                        eeprom.AddContentItem(0, -1, -1, offset, range, value, (string)m_dtItems.Rows[playIndex]["m_strRegisterString"], 1);
+                        eeprom.AddContentItem(0, -1, -1, offset, range, value, (string)m_dtItems.Rows[rowIndex]["m_strRegisterString"], 1);
                     }
                     else
                     {
-                        eeprom.AddContentItem(first, 0, 0, offset, range, value, (string)m_dtItems.Rows[playIndex]["m_strRegisterString"], 1);
+                        eeprom.AddContentItem(first, 0, 0, offset, range, value, (string)m_dtItems.Rows[rowIndex]["m_strRegisterString"], 1);
                     }
-                    playIndex++;
-                    if (playIndex >= m_dtItems.Rows.Count)
+                    rowIndex++;
+                    if (rowIndex >= m_dtItems.Rows.Count)
                     {
                         break;
 
                     }
-                    offset = (uint)m_dtItems.Rows[playIndex]["m_nOffset"];
-                    range = (uint)m_dtItems.Rows[playIndex]["m_nRange"];
+                    offset = (uint)m_dtItems.Rows[rowIndex]["m_nOffset"];
+                    range = (uint)m_dtItems.Rows[rowIndex]["m_nRange"];
 
                 }
                 while (offset == 0xffffffff);
@@ -721,7 +721,7 @@ namespace PCIBuddy
         private void LoadItems(object context)
         {
             List<string> lstRegister = context as List<string>;
-            string[] strArrays = null;
+            string[] strFields = null;
             uint dOffset = 0;
             uint dRange = 0;
 
@@ -735,13 +735,13 @@ namespace PCIBuddy
             InitializeDataGridViewItems();
             for (int index = 0; index < lstRegister.Count; index++)
             {
-                strArrays = lstRegister[index].Split(',');
-                if (strArrays.Length >= 5)
+                strFields = lstRegister[index].Split(',');
+                if (strFields.Length >= 5)
                 {
-                    dRange = Convert.ToUInt32(strArrays[1], 16);
+                    dRange = Convert.ToUInt32(strFields[1], 16);
                     // Only these three exact strings mark a continuation row; any other blank or
                     // whitespace offset fails hex conversion and throws.
-                    if ((strArrays[0] == "\t\t" || strArrays[0] == "" || strArrays[0] == "        "))
+                    if ((strFields[0] == "\t\t" || strFields[0] == "" || strFields[0] == "        "))
                     {
                         dOffset = 0xffffffff;
                     }
@@ -753,7 +753,7 @@ namespace PCIBuddy
                         {
                             m_dtItems.Rows[m_dtItems.Rows.Count - 1][0] = 0;
                         }
-                        dOffset = Convert.ToUInt32(strArrays[0], 16);
+                        dOffset = Convert.ToUInt32(strFields[0], 16);
                     }
 
                     DataRow row = m_dtItems.NewRow();
@@ -768,13 +768,13 @@ namespace PCIBuddy
                         row["m_nAddButton"] = 1;
                     }
 
-                    row["m_nDirection"] = Convert.ToInt32(strArrays[3]);
+                    row["m_nDirection"] = Convert.ToInt32(strFields[3]);
                     row["m_nOffset"] = dOffset;
                     row["m_nRange"] = dRange;
-                    row["m_strRegisterString"] = strArrays[2];
+                    row["m_strRegisterString"] = strFields[2];
                     // The string is converted by the UInt32 column, so the page must be a decimal
                     // number.
-                    row["m_nAttribute"] = strArrays[4];
+                    row["m_nAttribute"] = strFields[4];
 
                     // 寫入新行
                     m_dtItems.Rows.Add(row);
@@ -859,13 +859,13 @@ namespace PCIBuddy
             tabControl.Controls.Clear();
 
             index = start;
-            length = (ushort)Convert.ToUInt16(bArray[1 + index], 16);
+            length = Convert.ToUInt16(bArray[1 + index], 16);
             length <<= 8;
-            length |= (ushort)Convert.ToUInt16(bArray[0 + index], 16);
+            length |= Convert.ToUInt16(bArray[0 + index], 16);
 
 
 
-            tabControl.Controls.Add((TabPage)m_listPages[partition]);
+            tabControl.Controls.Add(m_listPages[partition]);
             EepromContents ctrl =
                 m_listPages[partition].Controls[0] as EepromContents;
             ctrl.PARTITION = partition;
@@ -875,7 +875,7 @@ namespace PCIBuddy
             start += length;
             length -= 4;
 
-            ushort scriptLength = (ushort)Convert.ToUInt16(bArray[7 + index], 16);
+            ushort scriptLength = Convert.ToUInt16(bArray[7 + index], 16);
             scriptLength = (ushort)((scriptLength << 8) | Convert.ToUInt16(bArray[6 + index], 16));
 
             // Block length minus the 8 header bytes bounds how much is read, whatever the script
@@ -890,21 +890,21 @@ namespace PCIBuddy
             {
                 // The tag's high and low bytes become the two arguments that a manual Add passes
                 // as 0.
-                tag = (ushort)Convert.ToUInt16(bArray[9 + index + i], 16);
+                tag = Convert.ToUInt16(bArray[9 + index + i], 16);
                 tag = (ushort)((tag << 8) | Convert.ToUInt16(bArray[8 + index + i], 16));
 
-                toff = (uint)Convert.ToUInt16(bArray[11 + index + i], 16);
-                toff = (toff << 8) | (uint)Convert.ToUInt16(bArray[10 + index + i], 16);
+                toff = Convert.ToUInt16(bArray[11 + index + i], 16);
+                toff = (toff << 8) | Convert.ToUInt16(bArray[10 + index + i], 16);
                 // The file stores the offset as a count of 4-byte registers, so it is scaled back
                 // to a byte offset to match m_nOffset; 0x0010 becomes 0x40. The result is at most
                 // 0x3FFFC, so it can never equal the 0xffffffff continuation marker.
                 toff <<= 2;
 
 
-                tval = (uint)Convert.ToUInt16(bArray[15 + index + i], 16);
-                tval = (tval << 8) | (uint)Convert.ToUInt16(bArray[14 + index + i], 16);
-                tval = (tval << 8) | (uint)Convert.ToUInt16(bArray[13 + index + i], 16);
-                tval = (tval << 8) | (uint)Convert.ToUInt16(bArray[12 + index + i], 16);
+                tval = Convert.ToUInt16(bArray[15 + index + i], 16);
+                tval = (tval << 8) | Convert.ToUInt16(bArray[14 + index + i], 16);
+                tval = (tval << 8) | Convert.ToUInt16(bArray[13 + index + i], 16);
+                tval = (tval << 8) | Convert.ToUInt16(bArray[12 + index + i], 16);
 
                 // Each entry is matched to the first grid row with the same offset; that row and
                 // the continuation rows directly after it are added, all with the same value.
@@ -1084,14 +1084,13 @@ namespace PCIBuddy
             {
                 EepromContents ctrl;
                 SaveFileDialog fd = new SaveFileDialog();
-                String fileName = "";
+                String txtLine = "";
                 String fileTxt = "";
                 fd.Filter = "Binary (*.bin) and Text (*.txt) Files|*.bin";
                 fd.FilterIndex = 2;
                 fd.RestoreDirectory = true;
                 int partition;
                 byte[] script;
-                int scriptSize;
                 const ushort head = 0x1516;
                 if (fd.ShowDialog() == DialogResult.OK)
                 {
@@ -1106,7 +1105,7 @@ namespace PCIBuddy
                     {
                         ctrl = tabControl.Controls[i].Controls[0] as EepromContents;
 
-                        partition = (ctrl as EepromContents).PARTITION;
+                        partition = ctrl.PARTITION;
 
 
                         script = ctrl.GetContents();
@@ -1117,21 +1116,21 @@ namespace PCIBuddy
                         count = script.Length + 8;
 
 
-                        fileName = string.Format("{0:X2} {1:X2} ", count & 0xff, (count >> 8) & 0xff);
-                        totxt.WriteLine(fileName);
+                        txtLine = string.Format("{0:X2} {1:X2} ", count & 0xff, (count >> 8) & 0xff);
+                        totxt.WriteLine(txtLine);
 
-                        fileName = string.Format("{0:X2} {1:X2} ", partition & 0xff, (partition >> 8) & 0xff);
-                        totxt.WriteLine(fileName);
+                        txtLine = string.Format("{0:X2} {1:X2} ", partition & 0xff, (partition >> 8) & 0xff);
+                        totxt.WriteLine(txtLine);
 
                         count -= 8;
 
-                        fileName = "16 15 ";
-                        totxt.WriteLine(fileName);
+                        txtLine = "16 15 ";
+                        totxt.WriteLine(txtLine);
                         writer.Write(head);
 
 
-                        fileName = string.Format("{0:X2} {1:X2} ", count & 0xff, (count >> 8) & 0xff);
-                        totxt.WriteLine(fileName);
+                        txtLine = string.Format("{0:X2} {1:X2} ", count & 0xff, (count >> 8) & 0xff);
+                        totxt.WriteLine(txtLine);
 
                         // Convert.ToUInt16 throws OverflowException if the script exceeds 65535
                         // bytes.
@@ -1142,7 +1141,7 @@ namespace PCIBuddy
                         for (int j = 0; j < count; j += 8)
                         {
 
-                            fileName = string.Format("{0:X2} {1:X2} {2:X2} {3:X2} {4:X2} {5:X2} {6:X2} {7:X2} ",
+                            txtLine = string.Format("{0:X2} {1:X2} {2:X2} {3:X2} {4:X2} {5:X2} {6:X2} {7:X2} ",
                                 script[j],
                                 script[j + 1],
                                 script[j + 2],
@@ -1152,14 +1151,14 @@ namespace PCIBuddy
                                 script[j + 6],
                                 script[j + 7]
                                 );
-                            totxt.WriteLine(fileName);
+                            totxt.WriteLine(txtLine);
                         }
                         for (int j = 0; j < count; j++)
                         {
                             writer.Write(script[j]);
                         }
-                        fileName = "16 15 ";  //crc signiture
-                        totxt.WriteLine(fileName);
+                        txtLine = "16 15 ";  //crc signiture
+                        totxt.WriteLine(txtLine);
 
                         writer.Write(head);
 
@@ -1178,8 +1177,8 @@ namespace PCIBuddy
                         }
                         // Low byte first, matching the little-endian order BinaryWriter uses for
                         // the ushort written below.
-                        fileName = string.Format("{0:X2} {1:X2}", (crc & 0xff), ((crc >> 8) & 0xff));
-                        totxt.WriteLine(fileName);
+                        txtLine = string.Format("{0:X2} {1:X2}", (crc & 0xff), ((crc >> 8) & 0xff));
+                        totxt.WriteLine(txtLine);
 
                         writer.Write(crc);
                     }
@@ -1244,7 +1243,6 @@ namespace PCIBuddy
             if (e.Button != MouseButtons.Left || tc.Tag == null) return;
 
             TabPage dragTab = (TabPage)tc.Tag;
-            var nSource = tc.TabPages.IndexOf(dragTab);
 
             tc.DoDragDrop(dragTab, DragDropEffects.All);
         }
@@ -1265,24 +1263,24 @@ namespace PCIBuddy
             TabPage dstTab = tc.TabPages[hoverIndex];
             e.Effect = DragDropEffects.Move;
             if (srcTab == dstTab) return;
-            var nSrcRectangle = tc.GetTabRect(nSource);
-            var nDstRectangle = tc.GetTabRect(hoverIndex);
+            var srcRect = tc.GetTabRect(nSource);
+            var dstRect = tc.GetTabRect(hoverIndex);
             // When the dragged tab is narrower, the swap waits until the cursor has crossed far
             // enough that the tabs would not swap straight back. With a 40-pixel source over a
             // 60-pixel target at X 100, moving right needs X past 120 and moving left needs X
             // below 140. e.X is on screen, so the tab control's client origin on screen is taken
             // off.
-            if (nSrcRectangle.Width < nDstRectangle.Width)
+            if (srcRect.Width < dstRect.Width)
             {
-                var lstScreen = tc.PointToScreen(Point.Empty);
+                var ptScreen = tc.PointToScreen(Point.Empty);
                 if (nSource < hoverIndex)
                 {
-                    if (e.X - lstScreen.X > nDstRectangle.X + (nDstRectangle.Width - nSrcRectangle.Width))
+                    if (e.X - ptScreen.X > dstRect.X + (dstRect.Width - srcRect.Width))
                         swapTabPages(tc, srcTab, dstTab);
                 }
                 else if (nSource > hoverIndex)
                 {
-                    if (e.X - lstScreen.X < nDstRectangle.X + nSrcRectangle.Width)
+                    if (e.X - ptScreen.X < dstRect.X + srcRect.Width)
                         swapTabPages(tc, srcTab, dstTab);
                 }
             }
