@@ -150,7 +150,7 @@ namespace PCIBuddy
 					Point location2 = buttonRun.Location;
 					location2.Y += 115;
 					buttonRun.Location = location2;
-					PanelTSSM_Load();
+					PanelLTSSM_Load();
 					m_nLoad = 1;
 				}
 			}
@@ -221,7 +221,7 @@ namespace PCIBuddy
 			m_lstContents = new List<int>();
 		}
 
-		private void PanelTSSM_Load()
+		private void PanelLTSSM_Load()
 		{
 			if (m_xI2C != null)
 			{
@@ -629,7 +629,7 @@ namespace PCIBuddy
 			}
 			// Register 1844 is read 4096 times and each result is kept in order. Under I2C only
 			// the port is set here. The tile stays as last set: the saved tile after
-			// PanelTSSM_Load, or 0 after any EEPROM access.
+			// PanelLTSSM_Load, or 0 after any EEPROM access.
 			while (i < 4096)
 			{
 				if (m_xI2C != null)
