@@ -14,7 +14,7 @@ namespace PCIBuddy
     public partial class PanelEmLA : UserControl
     {
         private int m_nChartWidth = 128;
-        private object m_lockMouserPos = new object();
+        private object m_lockMousePos = new object();
         private bool m_fInChart = false;
         private int m_iStart = 0;
         private bool m_fDataAvailable = false;
@@ -793,7 +793,7 @@ namespace PCIBuddy
             chart.ChartAreas[0].CursorX.SetCursorPixelPosition(ptPosition, true);
             chart.ChartAreas[0].CursorY.SetCursorPixelPosition(ptPosition, true);
 
-            lock (m_lockMouserPos)
+            lock (m_lockMousePos)
             {
                 m_ptMouse = ptPosition;
                 m_fInChart = true;
@@ -803,7 +803,7 @@ namespace PCIBuddy
         }
         private void chart_MouseLeave(object sender, EventArgs e)
         {
-            lock (m_lockMouserPos)
+            lock (m_lockMousePos)
             {
                 m_fInChart = false;
             }
