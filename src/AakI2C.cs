@@ -83,7 +83,7 @@ internal class AakI2C
 			TotalPhase.AardvarkApi.aa_close(handle);
 	}
 
-	private bool IsAllDigits(string s)
+	private bool IsAllLettersOrDigits(string s)
 	{
 		foreach (char c in s)
 		{

@@ -887,10 +887,9 @@ namespace PCIBuddy
             }
         }
 
-        private bool IsAllDigits(string s)
+        private bool IsAllLettersOrDigits(string s)
         {
-            // Despite the name, this accepts letters as well as digits. It returns true for an
-            // empty string.
+            // It returns true for an empty string.
             return s.All(Char.IsLetterOrDigit);
         }
 
