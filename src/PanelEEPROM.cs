@@ -1950,11 +1950,7 @@ namespace PCIBuddy
             if ((contents[0] != 0x16) || (contents[1] != 0x15))
                 return false;
 
-            ushort nLength = 0;
             ushort Parti = 0;
-            ushort nContent = 0;
-            ushort p = 0;
-            nContent = p;
 
             tabControl.Controls.Add(m_listPages[Parti]);
             EepromContents datasheet_page = m_listPages[Parti].Controls[0] as EepromContents;
