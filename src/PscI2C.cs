@@ -331,10 +331,9 @@ namespace PCIBuddy
                         // A reply read only in part has no CR after the eight digits.
                         if (sRes.Substring(0, 2) == "++" && sRes.IndexOf('\r') == 10)
                         {
-                            // Base 16 parses the eight characters after
-                            // "++" as a hexadecimal 32-bit word. Bits 23..20 are then isolated;
-                            // for a reply of "++00500000", (0x00500000 >> 20) & 0xF is 5, which is
-                            // reported as PCIe.
+                            // The eight characters after "++" parse as a hexadecimal 32-bit word.
+                            // Bits 23..20 are then isolated; for a reply of "++00500000",
+                            // (0x00500000 >> 20) & 0xF is 5, which is reported as PCIe.
                             UInt32 nData = Convert.ToUInt32(sRes.Substring(2, 8), 16);
                             nData = (nData >> 20) & 0xf;
                             if (nData == 5)
@@ -416,8 +415,7 @@ namespace PCIBuddy
 
                             if (sRes.Substring(0, 2) == "++")
                             {
-                                // The same base 16 is used here, so the
-                                // eight characters after "++" are read as hex, not decimal. Only
+                                // The eight characters after "++" are read as hex again. Only
                                 // bits 8..6 (mask 0x1C0) are kept, which gives one of eight values
                                 // in steps of 0x40.
                                 nData = Convert.ToUInt32(sRes.Substring(2, 8), 16);
@@ -994,8 +992,7 @@ namespace PCIBuddy
                 // has no CR there, and nLength goes negative.
                 int nLength = sRes.IndexOf('\r', pIndex) - pIndex;
 
-                // This also parses as hexadecimal, because 16 is given as the number
-                // base.
+                // This also parses as hexadecimal.
                 if (nLength > 0)
                 {
                     nData = Convert.ToUInt32(sRes.Substring(pIndex, nLength), 16);
